@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BoutonEnd : MonoBehaviour {
+
+	void OnMouseUpAsButton ()
+	{
+		Didacticiel.instance.EndTuto();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BoutonSpeed : MonoBehaviour {
+	
+	void Start () {
+		
+
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BoutonSuivant : MonoBehaviour {
+
+	void OnMouseUpAsButton ()
+	{
+		Didacticiel.instance.Next();
+	}
+}

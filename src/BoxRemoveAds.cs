@@ -1,0 +1,21 @@
+/*
+ * Hides its own object when it is pressed or clicked.
+ */
+using UnityEngine;
+
+public class BoxRemoveAds : MonoBehaviour {
+	
+
+	void OnClick()
+	{
+
+		gameObject.SetActive( false);
+	}
+
+	void OnMouseUpAsButton()
+	{
+
+		gameObject.SetActive( false);
+	}
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ChoixMode : MonoBehaviour 
+{
+	public string Mode= "Mode"; 
+
+	void OnMouseUpAsButton()
+	{
+		PlayerPrefs.SetString("Mode",Mode);
+	}
+}

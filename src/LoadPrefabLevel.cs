@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LoadPrefabLevel : MonoBehaviour {
+	
+	public GameObject PrefabLevel;
+	
+	void OnClick()
+	{
+		Instantiate(PrefabLevel);
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class SpriteMode : MonoBehaviour
+{
+    public static SpriteMode instance;
+    
+    public Sprite[] TabSprite;
+
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+
+        gameObject.GetComponent<SpriteRenderer>().sprite = TabSprite[PlayerPrefs.GetInt("Speed") - 1];
+    }
+    public void ChangeSprite(int _sprite)
+    {
+        gameObject.GetComponent<SpriteRenderer>().sprite = TabSprite[_sprite - 1];
+    }
+}
