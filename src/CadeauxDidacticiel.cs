@@ -107,7 +107,7 @@ public class CadeauxDidacticiel : MonoBehaviour
 				animal.layer = 9;
 				animal.renderer.sortingLayerName = "Enclos";
 				animal.renderer.sortingOrder = -1;
-                animal.GetComponent<MouseDrag>().TestAnimalGaucheDansBonEnclos();
+                animal.GetComponent<MouseDragDidacticiel>().TestAnimalGaucheDansBonEnclos();
             }
         }
         this.SRCadeau.enabled = false;

@@ -130,7 +130,7 @@ public class ChoixSpeed : MonoBehaviour
 
 			if(GameObject.Find("Fade"))
 			{
-				GameObject.Find("Fade").GetComponent<Fade>().StartAction();
+				GameObject.Find("Fade").GetComponent<ChangementSpeed>().StartFondu();
 			}
 			
 			PlayerPrefs.SetInt("Speed",  int.Parse(this.gameObject.name));
