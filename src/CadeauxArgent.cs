@@ -37,7 +37,7 @@ public class CadeauxArgent : MonoBehaviour {
 	
 	void OnTriggerStay (Collider other)
 	{
-		if(other.gameObject.name.Length > 12 )
+		if(other.gameObject.name.Length > 11 )
 		{
 			if(other.gameObject.name.Substring(0,11) == "AnimalDroit" && !other.gameObject.GetComponent<ControlAnimal>().Picked)
 			{

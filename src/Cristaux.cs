@@ -34,8 +34,8 @@ public class Cristaux : MonoBehaviour {
 
 	void OnTriggerStay(Collider other)
 	{
-		// A length above 12 makes sure both the 11- and 12-character prefixes can be taken.
-		if (other.gameObject.name.Length > 12)
+		// A length of 12 or more makes sure both the 11- and 12-character prefixes can be taken.
+		if (other.gameObject.name.Length > 11)
 		{
 			if(other.gameObject.name.Substring(0, 11) == "AnimalDroit" || other.gameObject.name.Substring(0, 12) == "AnimalGauche")
 			{
