@@ -67,7 +67,7 @@ public class Aigle : MonoBehaviour {
 		    if(Vector3.Distance(NuageBleu.position, transform.position) < 1.0f)
             {
                 AnimalChopper.transform.localScale /= 1.5f;
-				ScriptAnimeFinMonde.flagDetruitEnclosGauche = true;
+				ScriptAnimeFinMonde.flagDetruitEnclosDroit = true;
 				ScriptAnimeFinMonde.flagFail = true;
 				ScriptAnimeFinMonde.enabled = true;
 				ScriptAnimeFinMonde.Start();
