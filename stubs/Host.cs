@@ -88,7 +88,7 @@ namespace UnityEngine
 			Physics.SendTriggers();
 			Input.SendMouseMessages();
 			foreach (MonoBehaviour mb in Live())
-				if (!mb.started) { mb.started = true; Call(mb, "Start", null); }
+				if (!mb.started && mb.enabled) { mb.started = true; Call(mb, "Start", null); }
 			foreach (MonoBehaviour mb in Live())
 				if (mb.started) Call(mb, "Update", null);
 			RunCoroutines();

@@ -206,4 +206,263 @@ public class CreatureTests : GameTest
 		Assert.True(fish == null);
 		AssertNoScriptError();
 	}
+
+	/// <summary>A manager as the level holds it: its box, its script set up before it wakes.</summary>
+	static T Manager<T>(string name, Vector3 at, Vector3 size, Action<T> setup) where T : Component
+	{
+		T manager = null;
+		Host.Build(() =>
+		{
+			GameObject go = Level.Make(name, at);
+			go.AddComponent<BoxCollider>().size = size;
+			go.collider.isTrigger = true;
+			setup(manager = go.AddComponent<T>());
+		});
+		return manager;
+	}
+
+	static GameObject Shark()
+	{
+		GameObject shark = Creature("Requin", 0.8f, typeof(Requin), typeof(AnimRequin), typeof(RequinRode));
+		AnimRequin anim = shark.GetComponent<AnimRequin>();
+		anim.PrefabAnimStart = Level.Prefab("RequinStart", typeof(AnimeStartFinRequin));
+		anim.PrefabAnimMove = Level.Prefab("RequinMove", typeof(AnimeStartFinRequin));
+		anim.PrefabAnimEnd = Level.Prefab("RequinEnd", typeof(DestroyFinAnime));
+		return shark;
+	}
+
+	static GameObject Under(GameObject parent, string name)
+	{
+		foreach (Transform t in parent.transform) if (t.name == name) return t.gameObject;
+		return null;
+	}
+
+	[Fact]
+	public void SharkAppearsInItsManagersBoxCatchesAnimalsAtOnceThenPlaysItsAnimationsWhileTheProwlerFades()
+	{
+		LoadLevel();
+		SpriteRenderer prowler = Level.Make("RequinRode", new Vector3(3, -3, 0), typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		GameObject prefab = Shark();
+		Manager<ManagerEvent>("ManagerRequin", Vector3.zero, new Vector3(6, 6, 1), m => { m.Prefab_Event = prefab; m.RandomTimerEntre = m.Et = 12f; });
+		GameObject animal = Loose();
+		while (Find("Requin(Clone)") == null) Host.Step();
+		GameObject shark = Find("Requin(Clone)");
+		Assert.InRange(Time.time, 12f, 12.1f);
+		Assert.True(Mathf.Abs(shark.transform.position.x) <= 3f && Mathf.Abs(shark.transform.position.y) <= 3f);
+		Meet(animal, shark, 1.55f);
+		Host.Run(0.1f);
+		GameObject[] caught = Array.FindAll(GameObject.FindGameObjectsWithTag("HorsEnclos"), go => go.GetComponent<ControlAnimal>().flagAdetruire);
+		Assert.Contains(animal, caught);
+		Assert.All(caught, go => Assert.Equal(shark.transform.position + new Vector3(-0.15f, 3.3f, 0), go.transform.position));
+		Assert.Equal((-10 * caught.Length).ToString(), Score());
+		Host.Run(0.3f);
+		Assert.True(animal == null);
+		Assert.False(shark.collider.enabled);
+		Assert.True(prowler.color.a < 0.8f);
+		while (Under(shark, "RequinStart(Clone)") == null) Host.Step();
+		Assert.InRange(Time.time, 18.5f, 18.6f);
+		Host.Step();
+		Under(shark, "RequinStart(Clone)").SendMessage("StartEnd");
+		Host.Run(0.05f);
+		Assert.Null(Under(shark, "RequinStart(Clone)"));
+		Under(shark, "RequinMove(Clone)").SendMessage("MoveEnd");
+		Host.Step();
+		Assert.Null(Under(shark, "RequinMove(Clone)"));
+		GameObject end = Under(shark, "RequinEnd(Clone)");
+		float alpha = prowler.color.a;
+		Host.Step();
+		Assert.True(prowler.color.a > alpha);
+		end.SendMessage("DestroyAnime");
+		Host.Run(3.4f);
+		Assert.True(end == null);
+		Assert.InRange(prowler.color.a, 1f, 1.02f);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void StormPausesTheSpawnerHidesTheScoreAndCoversLooseAnimalsWithIce()
+	{
+		LoadLevel();
+		GameObject ice = Level.Prefab("Glacon");
+		Level.AnimalDroit.GetComponent<ControlAnimal>().PrefabGlacon = Level.AnimalGauche.GetComponent<ControlAnimal>().PrefabGlacon = ice;
+		GameObject animal = Loose();
+		GameObject prefab = Level.Prefab("Tempete", typeof(SpriteRenderer), typeof(ParticleSystem), typeof(Fondu), typeof(Tempete));
+		prefab.GetComponent<Fondu>().enabled = false;
+		prefab.GetComponent<Fondu>().duree = 2f;
+		GameObject storm = Spawn(prefab);
+		SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>();
+		Host.Step();
+		Assert.False(Find("ScoreCurrent").guiText.enabled);
+		Assert.False(spawner.enabled);
+		int loose = GameObject.FindGameObjectsWithTag("HorsEnclos").Length;
+		Host.Run(2f);
+		Assert.Equal(loose, GameObject.FindGameObjectsWithTag("HorsEnclos").Length);
+		Assert.NotNull(Under(animal, "Glacon(Clone)"));
+		Assert.False(animal.GetComponent<ControlAnimal>().CanPick);
+		Assert.True(spawner.enabled);
+		Vector3 at = animal.transform.position;
+		Host.Run(1.5f);
+		Assert.Equal(at, animal.transform.position);
+		Assert.True(Find("ScoreCurrent").guiText.enabled);
+		Host.Run(1.6f);
+		Assert.True(storm == null);
+		Assert.True(GameObject.FindGameObjectsWithTag("HorsEnclos").Length > loose);
+		AssertNoScriptError();
+	}
+
+	/// <summary>An event as the spawners count it: tagged Events, with a small box.</summary>
+	static GameObject Event(string name, Vector3 at, bool prefab = false)
+	{
+		GameObject go = prefab ? Level.Prefab(name) : Level.Make(name, at);
+		go.tag = "Events";
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		return go;
+	}
+
+	static int Count(string name) { return Array.FindAll(GameObject.FindGameObjectsWithTag("Events"), go => go.name == name).Length; }
+
+	[Fact]
+	public void BonusSpawnerPutsItsPrefabInItsBoxClearOfOtherEventsUntilThreeAreOut()
+	{
+		LoadLevel();
+		GameObject other = Event("TNT(Clone)", new Vector3(0, 0, 0));
+		GameObject gift = Event("CadeauxBronze", Vector3.zero, true);
+		Manager<ManagerBonusPiegesEvents>("ManagerBonus", Vector3.zero, new Vector3(3, 3, 1), m => { m.Prefab_ = gift; m.RandomTimerEntre = 2f; m.Et = 3f; });
+		while (Count("CadeauxBronze(Clone)") == 0) Host.Step();
+		Assert.InRange(Time.time, 2f, 3.1f);
+		Vector3 at = Find("CadeauxBronze(Clone)").transform.position;
+		Assert.True(Mathf.Abs(at.x) <= 1.5f && Mathf.Abs(at.y) <= 1.5f);
+		Assert.True(Vector3.Distance(at, other.transform.position) >= 1f && !Find("CadeauxBronze(Clone)").collider.bounds.Intersects(other.collider.bounds));
+		Host.Run(3f);
+		Assert.Equal(2, Count("CadeauxBronze(Clone)"));
+		Host.Run(9f);
+		Assert.Equal(2, Count("CadeauxBronze(Clone)"));
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void EffectsWaitTheirDelayThenPlayStartMoveAndEndAnimationsAndGo()
+	{
+		LoadLevel();
+		GameObject prefab = Level.Prefab("Eclair", typeof(Delay), typeof(MultiAnim), typeof(Duree));
+		prefab.GetComponent<Delay>().TimeDelay = 1f;
+		prefab.GetComponent<Duree>().Duration = 3f;
+		MultiAnim anims = prefab.GetComponent<MultiAnim>();
+		anims.PrefabAnimStart = Level.Prefab("EclairStart", typeof(AnimeStartFin));
+		anims.PrefabAnimMove = Level.Prefab("EclairMove");
+		anims.PrefabAnimEnd = Level.Prefab("EclairEnd", typeof(DestroyFinAnime));
+		GameObject fx = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(2, 1, 0), Quaternion.identity);
+		Host.Run(0.9f);
+		Assert.Null(Under(fx, "EclairStart(Clone)"));
+		Host.Run(0.2f);
+		GameObject start = Under(fx, "EclairStart(Clone)");
+		Assert.Equal(fx.transform.position, start.transform.position);
+		start.SendMessage("StartEnd");
+		Host.Step();
+		Assert.True(start == null);
+		Assert.NotNull(Under(fx, "EclairMove(Clone)"));
+		Host.Run(2f);
+		Assert.Null(Under(fx, "EclairMove(Clone)"));
+		GameObject end = Under(fx, "EclairEnd(Clone)");
+		end.SendMessage("DestroyAnime");
+		Host.Step();
+		Assert.True(end == null && fx != null);
+		Host.Run(3f);
+		Assert.True(fx == null);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void PensOscillateWithTheirLaunchAnimationUntilTheLevelEnds()
+	{
+		LoadLevel();
+		GameObject pen = null;
+		Host.Build(() =>
+		{
+			pen = Level.Make("EnclosDroitMobile", new Vector3(6.4f, 0, 0), typeof(Animator));
+			Child(pen, "Bulles", typeof(ParticleSystem));
+			pen.AddComponent<OscilleVertical>().bEnclosDroit = true;
+			pen.AddComponent<LauchAnimation>();
+		});
+		ParticleSystem bubbles = pen.GetComponentInChildren<ParticleSystem>();
+		float low = 0, high = -9;
+		for (int i = 0; i < 600; i++)
+		{
+			Host.Step();
+			float y = pen.transform.position.y;
+			low = Mathf.Min(low, y); high = Mathf.Max(high, y);
+			Assert.Equal(y > -3.5f ? 1 : -1, Anim(pen).GetInteger("Speed"));
+			Assert.Equal(y > -3.5f, bubbles.enableEmission);
+		}
+		Assert.InRange(low, -4.6f, -4.4f);
+		Assert.InRange(high, -0.1f, 0.1f);
+		GameObject animal = Loose("AnimalGauche");
+		Level.Drag(animal.transform.position, Find("DropEnclosDroit").transform.position);
+		Assert.True(AnimeFinMonde.instance.flagFail);
+		Vector3 at = pen.transform.position;
+		Host.Run(1f);
+		Assert.Equal(at, pen.transform.position);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void TurningPlatformsCarryTheAnimalsOnThem()
+	{
+		LoadLevel();
+		GameObject platform = Level.Wall("Plateforme", 0, 0, 3, 3);
+		platform.AddComponent<Platform>();
+		GameObject animal = Loose();
+		animal.transform.position = new Vector3(0, -2.5f, 0);
+		animal.transform.eulerAngles = new Vector3(0, 0, 180);
+		for (int i = 0; i < 60 && animal.transform.parent == null; i++) Host.Step();
+		Assert.Equal(platform.transform, animal.transform.parent);
+		float local = animal.transform.localEulerAngles.z, world = animal.transform.eulerAngles.z;
+		Host.Run(0.2f);
+		Assert.Equal(local, animal.transform.localEulerAngles.z, 1);
+		Assert.Equal((world + 24f) % 360f, animal.transform.eulerAngles.z, 1);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void CloudsChangeTheirSpeedNowAndThen()
+	{
+		LoadLevel();
+		Animator clouds = Level.Make("Nuages", Vector3.zero, typeof(Animator), typeof(NuagesWarrior), typeof(AnimationNuages)).GetComponent<Animator>();
+		Host.Run(4.4f);
+		Assert.Equal(1f, clouds.speed);
+		Host.Run(9f);
+		Assert.True(Mathf.Abs(clouds.speed - 1f) > 0.15f && Mathf.Abs(clouds.speed) > 0.6f);
+		AnimationNuages events = clouds.GetComponent<AnimationNuages>();
+		clouds.SendMessage("HalfPast");
+		clouds.SendMessage("StartAnimTrue");
+		Assert.True(events.isStartAnim && !events.isHalfPast);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void OverlaysOfAHeldAnimalSwapItsSpriteAndShowItsTail()
+	{
+		LoadLevel();
+		foreach (GameObject prefab in new[] { Level.AnimalDroit, Level.AnimalGauche })
+		{
+			Child(prefab, "PoissonTenu", typeof(SpriteRenderer), typeof(Animator), typeof(MultiAnimPoisson));
+			Child(prefab, "Queue", typeof(SpriteRenderer), typeof(Animator), typeof(GereTransparence)).GetComponent<GereTransparence>().alpha = 0.3f;
+		}
+		GameObject animal = Loose();
+		SpriteRenderer body = animal.GetComponent<SpriteRenderer>();
+		SpriteRenderer held = Under(animal, "PoissonTenu").GetComponent<SpriteRenderer>(), tail = Under(animal, "Queue").GetComponent<SpriteRenderer>();
+		Host.Step();
+		Assert.True(body.enabled && !held.enabled && tail.enabled);
+		Assert.Equal(0.3f, tail.color.a);
+		Input.mousePosition = Level.Screen(animal.transform.position);
+		Input.SetMouseButton(true);
+		Host.Run(0.1f);
+		Assert.True(animal.GetComponent<ControlAnimal>().Picked);
+		Assert.True(!body.enabled && held.enabled && !tail.enabled);
+		Assert.Equal(1f, tail.color.a);
+		Input.SetMouseButton(false);
+		Host.Run(0.1f);
+		Assert.True(body.enabled && !held.enabled && tail.enabled);
+		AssertNoScriptError();
+	}
 }
