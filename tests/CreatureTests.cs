@@ -1,13 +1,13 @@
 // Jobs 22 to 30: the creatures, the storm, the spawners of bonuses, traps and events, and the moving
 // scenery, each built inside a level as the level holds it and driven through the engine.
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class CreatureTests : GameTest
 {
-	/// <summary>A creature as its prefab holds it: a trigger sphere on a kinematic body, a sprite, an
-	/// animator, a sound, and its scripts.</summary>
+	// A creature's prefab: a trigger sphere on a kinematic body, a sprite, an animator, a sound, its scripts.
 	static GameObject Creature(string name, float radius, params Type[] scripts)
 	{
 		GameObject go = Level.Prefab(name, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody));
@@ -27,9 +27,18 @@ public class CreatureTests : GameTest
 		return go;
 	}
 
-	static GameObject Spawn(GameObject prefab) { return (GameObject)UnityEngine.Object.Instantiate(prefab); }
+	static GameObject Under(GameObject parent, string name)
+	{
+		foreach (Transform t in parent.transform) if (t.name == name) return t.gameObject;
+		return null;
+	}
 
-	/// <summary>Frames until the spawner has an animal of that side out on the field.</summary>
+	static GameObject Spawn(GameObject prefab) { return (GameObject)UnityEngine.Object.Instantiate(prefab); }
+	static Animator Anim(GameObject go) { return go.GetComponent<Animator>(); }
+	static ControlAnimal Control(GameObject go) { return go.GetComponent<ControlAnimal>(); }
+	static string Score() { return Find("ScoreCurrent").guiText.text; }
+
+	// Frames until the spawner has an animal of that side out on the field.
 	static GameObject Loose(string side = "Animal")
 	{
 		for (int i = 0; i < 1200; i++, Host.Step())
@@ -38,7 +47,7 @@ public class CreatureTests : GameTest
 		throw new Exception("no loose " + side);
 	}
 
-	/// <summary>Puts the animal on the creature's way, a little ahead, walking toward it.</summary>
+	// Puts the animal on the creature's way, a little ahead, walking toward it.
 	static GameObject Meet(GameObject animal, GameObject creature, float ahead = 1.6f)
 	{
 		Transform c = creature.transform;
@@ -47,8 +56,6 @@ public class CreatureTests : GameTest
 		return animal;
 	}
 
-	static string Score() { return Find("ScoreCurrent").guiText.text; }
-
 	static GameObject Ball()
 	{
 		GameObject ball = Creature("Boule", 0.8f, typeof(Boule));
@@ -56,7 +63,7 @@ public class CreatureTests : GameTest
 		return ball;
 	}
 
-	/// <summary>The plane and the six start points the level holds for it, around the field.</summary>
+	// The plane and its six start points around the field.
 	static GameObject Plane()
 	{
 		float[,] points = { { -9, 3, 90 }, { -9, -3, 90 }, { 9, 3, 270 }, { 9, -3, 270 }, { -3, 6, 0 }, { 3, -6, 180 } };
@@ -65,7 +72,7 @@ public class CreatureTests : GameTest
 		return Creature("Avion", 0.8f, typeof(Avion));
 	}
 
-	/// <summary>The eagle and the sky's moving clouds: the green one is the left pen, the blue one the right.</summary>
+	// The eagle and the sky's moving clouds: the green one is the left pen, the blue one the right.
 	static GameObject Eagle()
 	{
 		GameObject clouds = Level.Make("Nuages", Vector3.zero, typeof(Animator));
@@ -74,6 +81,8 @@ public class CreatureTests : GameTest
 		return Creature("Aigle", 1f, typeof(Aigle));
 	}
 
+	static GameObject Fox() { return Creature("Renard", 0.8f, typeof(Renard)); }
+
 	static GameObject Fish(float spikesAfter)
 	{
 		GameObject fish = Creature("PoissonPik", 0.8f, typeof(PoissonPik));
@@ -81,8 +90,48 @@ public class CreatureTests : GameTest
 		return fish;
 	}
 
-	static Animator Anim(GameObject go) { return go.GetComponent<Animator>(); }
-	static bool State(GameObject go, string state) { return Anim(go).GetCurrentAnimatorStateInfo(0).IsName(state); }
+	// The shark, its start, move and end animations, and the level's prowling shark.
+	static GameObject Shark()
+	{
+		Level.Make("RequinRode", new Vector3(3, -3, 0), typeof(SpriteRenderer));
+		GameObject shark = Creature("Requin", 0.8f, typeof(Requin), typeof(AnimRequin), typeof(RequinRode));
+		AnimRequin anim = shark.GetComponent<AnimRequin>();
+		anim.PrefabAnimStart = Level.Prefab("RequinStart", typeof(AnimeStartFinRequin));
+		anim.PrefabAnimMove = Level.Prefab("RequinMove", typeof(AnimeStartFinRequin));
+		anim.PrefabAnimEnd = Level.Prefab("RequinEnd", typeof(DestroyFinAnime));
+		return shark;
+	}
+
+	// The storm, and the ice block the level's animals hold for it.
+	static GameObject Storm()
+	{
+		Control(Level.AnimalDroit).PrefabGlacon = Control(Level.AnimalGauche).PrefabGlacon = Level.Prefab("Glacon");
+		GameObject storm = Level.Prefab("Tempete", typeof(SpriteRenderer), typeof(ParticleSystem), typeof(Fondu), typeof(Tempete));
+		storm.GetComponent<Fondu>().enabled = false;
+		storm.GetComponent<Fondu>().duree = 2f;
+		return storm;
+	}
+
+	// A manager with its box, its script set up before it wakes.
+	static void Manager<T>(string name, Vector3 at, Vector3 size, Action<T> setup) where T : Component
+	{
+		Host.Build(() =>
+		{
+			GameObject go = Level.Wall(name, at.x, at.y, size.x, size.y);
+			setup(go.AddComponent<T>());
+		});
+	}
+
+	// An event as the spawners count it: tagged Events, with a small box.
+	static GameObject Event(string name, Vector3 at, bool prefab = false)
+	{
+		GameObject go = prefab ? Level.Prefab(name) : Level.Make(name, at);
+		go.tag = "Events";
+		go.AddComponent<BoxCollider>().isTrigger = true;
+		return go;
+	}
+
+	static int Count(string name) { return GameObject.FindGameObjectsWithTag("Events").Count(go => go.name == name); }
 
 	[Fact]
 	public void RollingBallRollsInFromAGateCrushesLooseAnimalsAndBreaksAfterTwoTaps()
@@ -95,7 +144,7 @@ public class CreatureTests : GameTest
 		GameObject animal = Meet(Loose(), ball);
 		Host.Run(0.5f);
 		Assert.Equal("-10", Score());
-		Assert.True(State(animal, "Explose"));
+		Assert.True(Anim(animal).GetCurrentAnimatorStateInfo(0).IsName("Explose"));
 		Host.Run(2f);
 		Assert.True(animal == null);
 		Tap(ball);
@@ -103,8 +152,10 @@ public class CreatureTests : GameTest
 		Tap(ball);
 		Assert.True(Anim(ball).GetBool("Casse"));
 		Vector3 at = ball.transform.position;
+		animal = Meet(Loose(), ball);
 		Host.Run(1f);
 		Assert.Equal(at, ball.transform.position);
+		Assert.False(Control(animal).flagAdetruire);
 		AssertNoScriptError();
 	}
 
@@ -114,7 +165,7 @@ public class CreatureTests : GameTest
 		LoadLevel();
 		GameObject plane = Spawn(Plane());
 		Host.Step();
-		Assert.Contains(GameObject.FindObjectsOfType(typeof(Transform)), t => ((Transform)t).name.StartsWith("Point") && Vector3.Distance(((Transform)t).position, plane.transform.position) < 0.2f);
+		Assert.Contains(Enumerable.Range(1, 6), i => Vector3.Distance(Find("Point" + i).transform.position, plane.transform.position) < 0.2f);
 		Host.Run(0.5f);
 		GameObject animal = Meet(Loose(), plane);
 		Host.Run(0.3f);
@@ -135,8 +186,7 @@ public class CreatureTests : GameTest
 	{
 		LoadLevel("World8Ciel");
 		Find("ScoreCurrent").guiText.text = "30";	// the points the level has made so far
-		GameObject animal = Loose("AnimalGauche");
-		GameObject eagle = Spawn(Eagle());
+		GameObject animal = Loose("AnimalGauche"), eagle = Spawn(Eagle());
 		Host.Run(1.5f);
 		Meet(animal, eagle);
 		Host.Run(0.5f);
@@ -145,8 +195,8 @@ public class CreatureTests : GameTest
 		for (int i = 0; i < 300 && !AnimeFinMonde.instance.flagstop; i++) Host.Step();
 		Assert.True(AnimeFinMonde.instance.flagFail);
 		Assert.True(Vector3.Distance(eagle.transform.position, Find("NuageBleu").transform.position) < 1f);
-		Assert.All(GameObject.FindGameObjectsWithTag("EnclosDroit"), go => Assert.True(State(go, "Explose")));
-		Assert.All(GameObject.FindGameObjectsWithTag("EnclosGauche"), go => Assert.False(State(go, "Explose")));
+		Assert.All(GameObject.FindGameObjectsWithTag("EnclosDroit"), go => Assert.True(Anim(go).GetCurrentAnimatorStateInfo(0).IsName("Explose")));
+		Assert.All(GameObject.FindGameObjectsWithTag("EnclosGauche"), go => Assert.False(Anim(go).GetCurrentAnimatorStateInfo(0).IsName("Explose")));
 		Host.Run(2.1f);
 		MenuScore menu = Find("MenuScore(Clone)").GetComponent<MenuScore>();
 		for (int i = 0; i < 900 && !menu.bScoreFini; i++) Host.Step();
@@ -159,8 +209,7 @@ public class CreatureTests : GameTest
 	public void FoxEatsALooseAnimalStopsToEatAndSleepsAfterATap()
 	{
 		LoadLevel();
-		GameObject animal = Loose();
-		GameObject fox = Spawn(Creature("Renard", 0.8f, typeof(Renard)));
+		GameObject animal = Loose(), fox = Spawn(Fox());
 		Host.Run(1.5f);
 		Meet(animal, fox);
 		Host.Run(0.3f);
@@ -168,16 +217,18 @@ public class CreatureTests : GameTest
 		Vector3 at = fox.transform.position;
 		Host.Run(0.6f);
 		Assert.Equal(at, fox.transform.position);
-		Assert.True(animal != null && !animal.GetComponent<ControlAnimal>().CanPick);
+		Assert.True(animal != null && !Control(animal).CanPick);
 		Host.Run(0.5f);
 		Assert.True(animal == null);
 		Assert.NotEqual(at, fox.transform.position);
 		Tap(fox);
 		at = fox.transform.position;
 		Assert.True(Anim(fox).GetBool("Dors"));
-		Host.Run(4.8f);
+		animal = Meet(Loose(), fox);
+		Host.Run(4.5f);
 		Assert.Equal(at, fox.transform.position);
-		Host.Run(0.5f);
+		Assert.False(Control(animal).flagAdetruire);
+		Host.Run(0.7f);
 		Assert.False(Anim(fox).GetBool("Dors"));
 		Assert.NotEqual(at, fox.transform.position);
 		AssertNoScriptError();
@@ -187,11 +238,14 @@ public class CreatureTests : GameTest
 	public void SpikyFishBurstsLooseAnimalsOnceItsSpikesAreOutAndLeavesAfterThreeTaps()
 	{
 		LoadLevel();
-		GameObject animal = Loose();
-		GameObject fish = Spawn(Fish(1.5f));
-		Host.Run(1.6f);
-		Assert.True(Anim(fish).GetBool("Pik"));
+		GameObject animal = Loose(), fish = Spawn(Fish(3f));
+		Host.Run(1.2f);
 		Meet(animal, fish);
+		Host.Run(1f);
+		Assert.False(Anim(animal).GetBool("Eclate"));
+		Host.Run(1f);
+		Assert.True(Anim(fish).GetBool("Pik"));
+		animal = Meet(Loose(), fish);
 		Host.Run(0.3f);
 		Assert.True(Anim(animal).GetBool("Eclate"));
 		Assert.Equal("-10", Score());
@@ -207,42 +261,12 @@ public class CreatureTests : GameTest
 		AssertNoScriptError();
 	}
 
-	/// <summary>A manager as the level holds it: its box, its script set up before it wakes.</summary>
-	static T Manager<T>(string name, Vector3 at, Vector3 size, Action<T> setup) where T : Component
-	{
-		T manager = null;
-		Host.Build(() =>
-		{
-			GameObject go = Level.Make(name, at);
-			go.AddComponent<BoxCollider>().size = size;
-			go.collider.isTrigger = true;
-			setup(manager = go.AddComponent<T>());
-		});
-		return manager;
-	}
-
-	static GameObject Shark()
-	{
-		GameObject shark = Creature("Requin", 0.8f, typeof(Requin), typeof(AnimRequin), typeof(RequinRode));
-		AnimRequin anim = shark.GetComponent<AnimRequin>();
-		anim.PrefabAnimStart = Level.Prefab("RequinStart", typeof(AnimeStartFinRequin));
-		anim.PrefabAnimMove = Level.Prefab("RequinMove", typeof(AnimeStartFinRequin));
-		anim.PrefabAnimEnd = Level.Prefab("RequinEnd", typeof(DestroyFinAnime));
-		return shark;
-	}
-
-	static GameObject Under(GameObject parent, string name)
-	{
-		foreach (Transform t in parent.transform) if (t.name == name) return t.gameObject;
-		return null;
-	}
-
 	[Fact]
 	public void SharkAppearsInItsManagersBoxCatchesAnimalsAtOnceThenPlaysItsAnimationsWhileTheProwlerFades()
 	{
 		LoadLevel();
-		SpriteRenderer prowler = Level.Make("RequinRode", new Vector3(3, -3, 0), typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		GameObject prefab = Shark();
+		SpriteRenderer prowler = Find("RequinRode").GetComponent<SpriteRenderer>();
 		Manager<ManagerEvent>("ManagerRequin", Vector3.zero, new Vector3(6, 6, 1), m => { m.Prefab_Event = prefab; m.RandomTimerEntre = m.Et = 12f; });
 		GameObject animal = Loose();
 		while (Find("Requin(Clone)") == null) Host.Step();
@@ -251,7 +275,7 @@ public class CreatureTests : GameTest
 		Assert.True(Mathf.Abs(shark.transform.position.x) <= 3f && Mathf.Abs(shark.transform.position.y) <= 3f);
 		Meet(animal, shark, 1.55f);
 		Host.Run(0.1f);
-		GameObject[] caught = Array.FindAll(GameObject.FindGameObjectsWithTag("HorsEnclos"), go => go.GetComponent<ControlAnimal>().flagAdetruire);
+		GameObject[] caught = GameObject.FindGameObjectsWithTag("HorsEnclos").Where(go => Control(go).flagAdetruire).ToArray();
 		Assert.Contains(animal, caught);
 		Assert.All(caught, go => Assert.Equal(shark.transform.position + new Vector3(-0.15f, 3.3f, 0), go.transform.position));
 		Assert.Equal((-10 * caught.Length).ToString(), Score());
@@ -283,23 +307,15 @@ public class CreatureTests : GameTest
 	public void StormPausesTheSpawnerHidesTheScoreAndCoversLooseAnimalsWithIce()
 	{
 		LoadLevel();
-		GameObject ice = Level.Prefab("Glacon");
-		Level.AnimalDroit.GetComponent<ControlAnimal>().PrefabGlacon = Level.AnimalGauche.GetComponent<ControlAnimal>().PrefabGlacon = ice;
-		GameObject animal = Loose();
-		GameObject prefab = Level.Prefab("Tempete", typeof(SpriteRenderer), typeof(ParticleSystem), typeof(Fondu), typeof(Tempete));
-		prefab.GetComponent<Fondu>().enabled = false;
-		prefab.GetComponent<Fondu>().duree = 2f;
-		GameObject storm = Spawn(prefab);
+		GameObject prefab = Storm(), animal = Loose(), storm = Spawn(prefab);
 		SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>();
 		Host.Step();
-		Assert.False(Find("ScoreCurrent").guiText.enabled);
-		Assert.False(spawner.enabled);
+		Assert.False(Find("ScoreCurrent").guiText.enabled || spawner.enabled);
 		int loose = GameObject.FindGameObjectsWithTag("HorsEnclos").Length;
 		Host.Run(2f);
 		Assert.Equal(loose, GameObject.FindGameObjectsWithTag("HorsEnclos").Length);
 		Assert.NotNull(Under(animal, "Glacon(Clone)"));
-		Assert.False(animal.GetComponent<ControlAnimal>().CanPick);
-		Assert.True(spawner.enabled);
+		Assert.True(!Control(animal).CanPick && spawner.enabled);
 		Vector3 at = animal.transform.position;
 		Host.Run(1.5f);
 		Assert.Equal(at, animal.transform.position);
@@ -310,29 +326,17 @@ public class CreatureTests : GameTest
 		AssertNoScriptError();
 	}
 
-	/// <summary>An event as the spawners count it: tagged Events, with a small box.</summary>
-	static GameObject Event(string name, Vector3 at, bool prefab = false)
-	{
-		GameObject go = prefab ? Level.Prefab(name) : Level.Make(name, at);
-		go.tag = "Events";
-		go.AddComponent<BoxCollider>().isTrigger = true;
-		return go;
-	}
-
-	static int Count(string name) { return Array.FindAll(GameObject.FindGameObjectsWithTag("Events"), go => go.name == name).Length; }
-
 	[Fact]
-	public void BonusSpawnerPutsItsPrefabInItsBoxClearOfOtherEventsUntilThreeAreOut()
+	public void BonusSpawnerPutsItsPrefabInItsBoxClearOfOtherEventsWhileFewerThanThreeAreOut()
 	{
 		LoadLevel();
-		GameObject other = Event("TNT(Clone)", new Vector3(0, 0, 0));
 		GameObject gift = Event("CadeauxBronze", Vector3.zero, true);
-		Manager<ManagerBonusPiegesEvents>("ManagerBonus", Vector3.zero, new Vector3(3, 3, 1), m => { m.Prefab_ = gift; m.RandomTimerEntre = 2f; m.Et = 3f; });
+		Event("TNT(Clone)", new Vector3(-0.5f, 0, 0)).GetComponent<BoxCollider>().size = new Vector3(3, 4, 1);
+		Manager<ManagerBonusPiegesEvents>("ManagerBonus", Vector3.zero, new Vector3(4, 4, 1), m => { m.Prefab_ = gift; m.RandomTimerEntre = 2f; m.Et = 3f; });
 		while (Count("CadeauxBronze(Clone)") == 0) Host.Step();
 		Assert.InRange(Time.time, 2f, 3.1f);
 		Vector3 at = Find("CadeauxBronze(Clone)").transform.position;
-		Assert.True(Mathf.Abs(at.x) <= 1.5f && Mathf.Abs(at.y) <= 1.5f);
-		Assert.True(Vector3.Distance(at, other.transform.position) >= 1f && !Find("CadeauxBronze(Clone)").collider.bounds.Intersects(other.collider.bounds));
+		Assert.True(at.x >= 1.5f && at.x <= 2f && Mathf.Abs(at.y) <= 2f);
 		Host.Run(3f);
 		Assert.Equal(2, Count("CadeauxBronze(Clone)"));
 		Host.Run(9f);
@@ -359,8 +363,7 @@ public class CreatureTests : GameTest
 		Assert.Equal(fx.transform.position, start.transform.position);
 		start.SendMessage("StartEnd");
 		Host.Step();
-		Assert.True(start == null);
-		Assert.NotNull(Under(fx, "EclairMove(Clone)"));
+		Assert.True(start == null && Under(fx, "EclairMove(Clone)") != null);
 		Host.Run(2f);
 		Assert.Null(Under(fx, "EclairMove(Clone)"));
 		GameObject end = Under(fx, "EclairEnd(Clone)");
@@ -396,8 +399,7 @@ public class CreatureTests : GameTest
 		}
 		Assert.InRange(low, -4.6f, -4.4f);
 		Assert.InRange(high, -0.1f, 0.1f);
-		GameObject animal = Loose("AnimalGauche");
-		Level.Drag(animal.transform.position, Find("DropEnclosDroit").transform.position);
+		Level.Drag(Loose("AnimalGauche").transform.position, Find("DropEnclosDroit").transform.position);
 		Assert.True(AnimeFinMonde.instance.flagFail);
 		Vector3 at = pen.transform.position;
 		Host.Run(1f);
@@ -427,15 +429,14 @@ public class CreatureTests : GameTest
 	public void CloudsChangeTheirSpeedNowAndThen()
 	{
 		LoadLevel();
-		Animator clouds = Level.Make("Nuages", Vector3.zero, typeof(Animator), typeof(NuagesWarrior), typeof(AnimationNuages)).GetComponent<Animator>();
+		GameObject clouds = Level.Make("Nuages", Vector3.zero, typeof(Animator), typeof(NuagesWarrior), typeof(AnimationNuages));
 		Host.Run(4.4f);
-		Assert.Equal(1f, clouds.speed);
+		Assert.Equal(1f, Anim(clouds).speed);
 		Host.Run(9f);
-		Assert.True(Mathf.Abs(clouds.speed - 1f) > 0.15f && Mathf.Abs(clouds.speed) > 0.6f);
-		AnimationNuages events = clouds.GetComponent<AnimationNuages>();
+		Assert.True(Mathf.Abs(Anim(clouds).speed - 1f) > 0.15f && Mathf.Abs(Anim(clouds).speed) > 0.6f);
 		clouds.SendMessage("HalfPast");
 		clouds.SendMessage("StartAnimTrue");
-		Assert.True(events.isStartAnim && !events.isHalfPast);
+		Assert.True(clouds.GetComponent<AnimationNuages>().isStartAnim && !clouds.GetComponent<AnimationNuages>().isHalfPast);
 		AssertNoScriptError();
 	}
 
@@ -452,17 +453,133 @@ public class CreatureTests : GameTest
 		SpriteRenderer body = animal.GetComponent<SpriteRenderer>();
 		SpriteRenderer held = Under(animal, "PoissonTenu").GetComponent<SpriteRenderer>(), tail = Under(animal, "Queue").GetComponent<SpriteRenderer>();
 		Host.Step();
-		Assert.True(body.enabled && !held.enabled && tail.enabled);
-		Assert.Equal(0.3f, tail.color.a);
+		Assert.True(body.enabled && !held.enabled && tail.enabled && tail.color.a == 0.3f);
 		Input.mousePosition = Level.Screen(animal.transform.position);
 		Input.SetMouseButton(true);
 		Host.Run(0.1f);
-		Assert.True(animal.GetComponent<ControlAnimal>().Picked);
-		Assert.True(!body.enabled && held.enabled && !tail.enabled);
-		Assert.Equal(1f, tail.color.a);
+		Assert.True(Control(animal).Picked && !body.enabled && held.enabled && !tail.enabled && tail.color.a == 1f);
 		Input.SetMouseButton(false);
 		Host.Run(0.1f);
 		Assert.True(body.enabled && !held.enabled && tail.enabled);
+		AssertNoScriptError();
+	}
+
+	[Theory]
+	[InlineData("Boule", 1.5f)]
+	[InlineData("Avion", 0.3f)]
+	[InlineData("Aigle", 1.5f)]
+	[InlineData("Renard", 1.5f)]
+	[InlineData("PoissonPik", 0.5f)]
+	[InlineData("Requin", 0f)]
+	[InlineData("Plateforme", 0f)]
+	[InlineData("Tempete", 0f)]
+	public void AnAnimalHeldOverACreatureIsSpared(string creature, float lead)
+	{
+		LoadLevel();
+		GameObject prefab = creature == "Boule" ? Ball() : creature == "Avion" ? Plane() : creature == "Aigle" ? Eagle()
+			: creature == "Renard" ? Fox() : creature == "PoissonPik" ? Fish(0f) : creature == "Requin" ? Shark()
+			: creature == "Tempete" ? Storm() : Creature(creature, 1.5f, typeof(Platform));
+		GameObject animal = Loose(), it = Spawn(prefab);
+		Host.Run(lead);
+		Input.mousePosition = Level.Screen(animal.transform.position);
+		Input.SetMouseButton(true);
+		bool touched = creature == "Tempete";
+		for (int i = 0; i < 150 && it != null; i++)
+		{
+			Host.Step();
+			touched |= it.collider != null && animal.collider.bounds.Intersects(it.collider.bounds);
+			Input.mousePosition = Level.Screen(it.transform.position);
+		}
+		ControlAnimal control = Control(animal);
+		Assert.True(touched && control.Picked);
+		Assert.True(!control.flagAdetruire && control.CanPick && animal.transform.parent == null);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void BonusSpawnersHoldOffWhileATrapOrWhirlpoolIsOutAndKeepASecondApart()
+	{
+		LoadLevel();
+		GameObject gift = Event("CadeauxOr", Vector3.zero, true), tnt = Event("TNT", Vector3.zero, true);
+		Manager<ManagerBonusPiegesEvents>("ManagerCadeaux", new Vector3(-2, 0, 0), new Vector3(2, 2, 1), m => { m.Prefab_ = gift; m.RandomTimerEntre = m.Et = 2f; });
+		Manager<ManagerBonusPiegesEvents>("ManagerTNT", new Vector3(2, 0, 0), new Vector3(2, 2, 1), m => { m.Prefab_ = tnt; m.RandomTimerEntre = m.Et = 2f; });
+		foreach (string blocker in new[] { "PiegeALoup(Clone)", "FlaqueEau(Clone)1", "Tourbillon(Clone)" })
+		{
+			GameObject trap = Event(blocker, new Vector3(0, 3, 0));
+			Host.Run(2.5f);
+			Assert.Equal(0, Count("CadeauxOr(Clone)") + Count("TNT(Clone)"));
+			UnityEngine.Object.Destroy(trap);
+		}
+		Host.Run(2f);
+		Assert.Equal(1, Count("CadeauxOr(Clone)") + Count("TNT(Clone)"));
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void CareCrateSpawnerWaitsForASickAnimalAndSendsOneCrateAtATime()
+	{
+		PlayerPrefs.SetString("Mode", "Warrior");
+		Level.Register("World1Vache");
+		Host.LoadScene("World1Vache");
+		SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>();
+		spawner.randSeekentreUnEt = 2;
+		Control(Level.AnimalDroit).PrefabDisparitionMalade = Control(Level.AnimalGauche).PrefabDisparitionMalade = Level.Prefab("DisparitionMalade");
+		GameObject crate = Event("CaisseSoins", Vector3.zero, true);
+		Manager<ManagerBonusPiegesEvents>("ManagerCaisseSoins", Vector3.zero, new Vector3(4, 4, 1), m => { m.Prefab_ = crate; m.RandomTimerEntre = m.Et = 0.5f; });
+		Func<bool> sick = () => GameObject.FindGameObjectsWithTag("HorsEnclos").Any(go => go.GetComponent<Seek>() != null);
+		for (; !sick(); Host.Step()) Assert.Equal(0, Count("CaisseSoins(Clone)"));
+		spawner.randSeekentreUnEt = 0;
+		Host.Step();
+		Assert.Equal(1, Count("CaisseSoins(Clone)"));
+		Host.Run(2f);
+		Assert.Equal(1, Count("CaisseSoins(Clone)"));
+		UnityEngine.Object.Destroy(Find("CaisseSoins(Clone)"));
+		Host.Run(1f);
+		Assert.Equal(1, Count("CaisseSoins(Clone)"));
+		while (sick()) Host.Step();
+		UnityEngine.Object.Destroy(Find("CaisseSoins(Clone)"));
+		Host.Run(2f);
+		Assert.Equal(0, Count("CaisseSoins(Clone)"));
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void ATapMakesTheEagleLetGoAndTheAnimalOutlivesIt()
+	{
+		LoadLevel("World8Ciel");
+		GameObject animal = Loose("AnimalDroit"), eagle = Spawn(Eagle());
+		Host.Run(1.5f);
+		Meet(animal, eagle);
+		Host.Run(0.3f);
+		Assert.Equal(eagle.transform, animal.transform.parent);
+		Vector3 heading = eagle.transform.up;
+		Tap(eagle);
+		Assert.True(animal.transform.parent == null && Control(animal).IsMoving && Control(animal).CanPick);
+		Assert.Equal(1f, Anim(Find("Nuages")).speed);
+		Assert.True(Vector3.Dot(heading, eagle.transform.up) < -0.9f);
+		Host.Run(5f);
+		Assert.True(eagle == null && animal != null && !AnimeFinMonde.instance.flagFail);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void BallBreaksOnAWallOnceItsTimeIsUpAndFishLeaveAfterTheirTime()
+	{
+		LoadLevel();
+		GameObject ballPrefab = Ball(), fishPrefab = Fish(0.5f);
+		ballPrefab.GetComponent<Boule>().Duration = 3f;
+		fishPrefab.GetComponent<PoissonPik>().TempEnJeu = 3f;
+		GameObject ball = Spawn(ballPrefab), fish = Spawn(fishPrefab);
+		Host.Run(2.95f);
+		Assert.True(fish.collider.enabled && Anim(fish).GetBool("Pik") && !Anim(ball).GetBool("Casse"));
+		Host.Run(0.1f);
+		Assert.True(!fish.collider.enabled && !Anim(fish).GetBool("Pik"));
+		Host.Run(1.8f);
+		Assert.True(Anim(ball).GetBool("Casse"));
+		Host.Run(0.2f);
+		Assert.True(ball == null);
+		Host.Run(3f);
+		Assert.True(fish == null);
 		AssertNoScriptError();
 	}
 }
