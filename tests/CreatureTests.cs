@@ -522,13 +522,13 @@ public class CreatureTests : GameTest
 		Level.Register("World1Vache");
 		Host.LoadScene("World1Vache");
 		SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>();
-		spawner.randSeekentreUnEt = 2;
+		spawner.randSeekentreUnEt = 2;	// as a Warrior level's spawner holds it: one spawn in two may be sick
 		Control(Level.AnimalDroit).PrefabDisparitionMalade = Control(Level.AnimalGauche).PrefabDisparitionMalade = Level.Prefab("DisparitionMalade");
 		GameObject crate = Event("CaisseSoins", Vector3.zero, true);
 		Manager<ManagerBonusPiegesEvents>("ManagerCaisseSoins", Vector3.zero, new Vector3(4, 4, 1), m => { m.Prefab_ = crate; m.RandomTimerEntre = m.Et = 0.5f; });
 		Func<bool> sick = () => GameObject.FindGameObjectsWithTag("HorsEnclos").Any(go => go.GetComponent<Seek>() != null);
 		for (; !sick(); Host.Step()) Assert.Equal(0, Count("CaisseSoins(Clone)"));
-		spawner.randSeekentreUnEt = 0;
+		spawner.randSeekentreUnEt = 0;	// no further sick animal
 		Host.Step();
 		Assert.Equal(1, Count("CaisseSoins(Clone)"));
 		Host.Run(2f);
