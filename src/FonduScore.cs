@@ -26,9 +26,9 @@ public class FonduScore : MonoBehaviour {
 	void Start () 
 	{
 		Mode = PlayerPrefs.GetString ("Mode");
-		// The key joins level name and mode; for example, scene "Level2" in "Classic" mode reads
-		// "ScoreLevel2Classic".
-		iScoreTotal = PlayerPrefs.GetInt ("Score" + Application.loadedLevelName + Mode);
+		// The key joins level name, mode and speed, as the score screen saves it; for example, scene
+		// "Level2" in "Classic" mode at speed 1 reads "ScoreLevel2Classic1".
+		iScoreTotal = PlayerPrefs.GetInt ("Score" + Application.loadedLevelName + Mode + PlayerPrefs.GetInt("Speed"));
 		ValueSpeed = PlayerPrefs.GetInt("Speed");
 		
 		sprite = gameObject.GetComponent<SpriteRenderer> ();
