@@ -43,8 +43,8 @@ public class Music : MonoBehaviour {
 			music_2.GetComponent<AudioSource>().playOnAwake = false;
 		}
 
-		// Reassigned on every Awake, so instance refers to the latest Music to wake.
-		instance = this;
+		// Set by the first Music only, the one kept across loads; later copies are destroyed.
+		if (!dejaCharger) instance = this;
 
 		if (!dejaCharger)
 		{

@@ -48,6 +48,7 @@ namespace UnityEngine
 			Time.LevelLoaded();
 			Action builder;
 			if (builders.TryGetValue(name, out builder)) Build(builder);
+			RunDestroys(); // what the scene's Awakes destroyed is gone before its first Start
 		}
 
 		/// <summary>Runs a builder as a scene load does: every object exists before any Awake.</summary>
@@ -137,7 +138,7 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && !mb.awoken) { mb.awoken = true; Call(mb, "Awake", null); }
 			AudioSource source = c as AudioSource;
-			if (source != null && source.enabled && source.playOnAwake) source.Play();
+			if (source != null && source.enabled && source.playOnAwake && source.clip != null) source.Play();
 		}
 
 		internal static void Activated(GameObject go)

@@ -378,4 +378,250 @@ public class MenuTests : GameTest
 			Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
 		}
 	}
+	// ---- 35. Music; 36. Sound button; 37. Sound effects and ambience ----
+
+	/// <summary>The music set each scene holds: three tracks under the manager.</summary>
+	static void Musics()
+	{
+		GameObject musics = Level.Make("Musics", Vector3.zero);
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject track = Child(musics, "Tidy up " + i, typeof(AudioSource));
+			track.tag = "Musique";
+			track.audio.clip = new AudioClip("Track" + i, i == 1 ? 3f : 60f);
+		}
+		musics.AddComponent<Music>();
+	}
+
+	static AudioSource Track(int i) { return Find("Tidy up " + i + " Global").audio; }
+
+	static GameObject Ambience(params string[] clips)
+	{
+		GameObject go = Level.Make("Ambiance", Vector3.zero, typeof(AudioSource));
+		go.tag = "Ambiance";
+		go.audio.loop = true;
+		go.audio.playOnAwake = false;
+		go.audio.clip = new AudioClip(clips[0], 60);
+		go.AddComponent<Ambiance>().ListClip = Array.ConvertAll(clips, c => new AudioClip(c, 60));
+		return go;
+	}
+
+	[Fact]
+	public void OneMusicManagerPlaysMenuTracksThenTheGameTrackAndRestartsOnReturn()
+	{
+		Scene("World1Vache", () =>
+		{
+			MakeCamera();
+			Musics();
+			Level.Make("ManagerAnimation", Vector3.zero).AddComponent<AnimeFinMonde>().enabled = false;
+			Button("BoutonFindePartie_0", 0, typeof(StartScene)).GetComponent<StartScene>().NomScene = "Accueil";
+		});
+		Open("Accueil", () => { MakeCamera(); Musics(); });
+		Assert.Equal(2, PlayerPrefs.GetInt("BoutonSons"));
+		Assert.NotNull(Find("MusicGlobal"));
+		Assert.True(Track(1).isPlaying);
+		Assert.False(Track(2).isPlaying || Track(3).isPlaying);
+		Host.Run(3.5f);
+		Assert.False(Track(1).isPlaying);
+		Assert.True(Track(2).isPlaying);
+
+		Host.LoadScene("World1Vache");
+		Host.Step();
+		Assert.True(Track(3).isPlaying);
+		Assert.Equal(1f, Track(3).pitch);
+		Assert.False(Track(1).isPlaying || Track(2).isPlaying);
+		Assert.Null(Find("Musics"));
+		Assert.Null(Find("Tidy up 1"));
+
+		Tap(Find("BoutonFindePartie_0"));
+		Host.Step();
+		Assert.Equal("Accueil", Loaded);
+		Assert.True(Track(1).isPlaying);
+		Assert.False(Track(3).isPlaying);
+		Assert.Single(GameObject.FindGameObjectsWithTag("Musique"), t => t.name == "Tidy up 1 Global");
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void SavedSoundStateIsAppliedAtEachWake()
+	{
+		Prefs("Save", 1, "BoutonSons", 1);
+		Scene("Accueil", () => { Musics(); Ambience("Accueil"); });
+		Host.LoadScene("Accueil");
+		Host.Step();
+		Assert.True(Find("Ambiance").audio.isPlaying);
+		Assert.False(Track(1).enabled || Track(2).enabled || Track(3).enabled);
+		Assert.Equal(1f, AudioListener.volume);
+
+		PlayerPrefs.SetInt("BoutonSons", 0);
+		Host.LoadScene("Accueil");
+		Host.Step();
+		Assert.False(Find("Ambiance").audio.enabled || Track(1).enabled || Track(2).enabled);
+		Assert.Equal(0f, AudioListener.volume);
+	}
+
+	[Fact]
+	public void InWarriorTheGameTrackPlaysFasterAndTheMusicButtonPausesIt()
+	{
+		Scene("World1Vache", () =>
+		{
+			MakeCamera();
+			Musics();
+			Level.Make("ManagerAnimation", Vector3.zero).AddComponent<AnimeFinMonde>().enabled = false;
+			Button("BoutonSon", -3, typeof(BoutonSon));
+			Button("BoutonsPause_3", 3, typeof(PauseMusic));
+		});
+		Open("Accueil", Musics);
+		PlayerPrefs.SetString("Mode", "Warrior");
+		Host.LoadScene("World1Vache");
+		Host.Step();
+		for (int i = 0; i < 3; i++) Click(Find("BoutonSon"));
+		Host.Step();
+		Assert.True(Track(3).isPlaying);
+		Assert.Equal(1.2f, Track(3).pitch);
+		Tap(Find("BoutonsPause_3"));
+		Assert.False(Track(1).enabled || Track(2).enabled || Track(3).enabled);
+		Tap(Find("BoutonsPause_3"));
+		Assert.True(Track(3).isPlaying);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void SoundButtonStepsFromMusicToAmbienceToSilenceAndBack()
+	{
+		Open("Accueil", () =>
+		{
+			MakeCamera();
+			Musics();
+			Ambience("Accueil");
+			GameObject button = Level.Make("BoutonSon", Vector3.zero, typeof(BoxCollider), typeof(BoutonSon));
+			Child(button, "Sprite", typeof(SpriteRenderer));
+			BoutonSon son = button.GetComponent<BoutonSon>();
+			son.sprite0 = new Sprite("Muet"); son.sprite1 = new Sprite("Ambiance"); son.sprite2 = new Sprite("Musique");
+		});
+		Func<string> shown = () => Sprite("Sprite").sprite.name;
+		AudioSource ambience = Find("Ambiance").audio;
+		Assert.Equal("Musique", shown());
+
+		Tap(Find("BoutonSon"));
+		Assert.Equal(1, PlayerPrefs.GetInt("BoutonSons"));
+		Assert.Equal("Ambiance", shown());
+		Assert.False(Track(1).enabled || Track(2).enabled);
+		Assert.True(ambience.enabled);
+		Assert.Equal(1f, AudioListener.volume);
+
+		Click(Find("BoutonSon"));
+		Assert.Equal(0, PlayerPrefs.GetInt("BoutonSons"));
+		Assert.Equal("Muet", shown());
+		Assert.False(ambience.enabled);
+		Assert.Equal(0f, AudioListener.volume);
+
+		Tap(Find("BoutonSon"));
+		Assert.Equal(2, PlayerPrefs.GetInt("BoutonSons"));
+		Assert.Equal("Musique", shown());
+		Assert.False(ambience.enabled);
+		Assert.True(Track(1).isPlaying);
+		Assert.False(Track(3).enabled);
+		Assert.Equal(1f, AudioListener.volume);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void SoundButtonShowsAndAppliesEachSavedStateAtStart()
+	{
+		Scene("Accueil", () =>
+		{
+			Level.Make("Musique", Vector3.zero, typeof(AudioSource)).tag = "Musique";
+			Ambience("Accueil");
+			BoutonSon son = Level.Make("BoutonSonAccueil", Vector3.zero, typeof(SpriteRenderer), typeof(BoutonSon)).GetComponent<BoutonSon>();
+			son.sprite0 = new Sprite("0"); son.sprite1 = new Sprite("1"); son.sprite2 = new Sprite("2");
+		});
+		for (int state = 0; state <= 2; state++)
+		{
+			PlayerPrefs.SetInt("BoutonSons", state);
+			Host.LoadScene("Accueil");
+			Host.Step();
+			Assert.Equal(state.ToString(), Sprite("BoutonSonAccueil").sprite.name);
+			Assert.Equal(state == 2, Find("Musique").audio.enabled);
+			Assert.Equal(state == 1, Find("Ambiance").audio.enabled);
+			Assert.Equal(state == 0 ? 0f : 1f, AudioListener.volume);
+		}
+	}
+
+	static void SoundScenes()
+	{
+		Scene("SceneChoixLevel", () => Ambience("Accueil"));
+		Scene("World1Vache", () =>
+		{
+			GameObject go = Level.Make("Go", Vector3.zero, typeof(AudioSource), typeof(SoundGo));
+			go.audio.playOnAwake = false;
+			go.audio.clip = new AudioClip("Go", 2);
+			Level.Make("AnimalDroit", Vector3.zero).AddComponent<BruitageAnimal>().ListAudio = new[] { new AudioClip("Meuh", 1), new AudioClip("Bee", 1) };
+		});
+		Open("Accueil", () =>
+		{
+			MakeCamera();
+			Ambience("Accueil", "SceneChoixLevelFun");
+			Button("Credits", 0, typeof(BruitageBouton)).GetComponent<BruitageBouton>().AudioClip = new AudioClip("Clic", 0.5f);
+			foreach (string mode in new[] { "Fun", "Warrior" })
+			{
+				StartScene start = Button(mode, mode == "Fun" ? -3 : 3, typeof(StartScene)).GetComponent<StartScene>();
+				start.ChoixMode = true;
+				start.NomScene = "SceneChoixLevel";
+			}
+		});
+	}
+
+	[Fact]
+	public void ClicksSoundTheAmbienceFollowsTheSceneAndAWorldStartsWithItsGoSound()
+	{
+		PlayerPrefs.SetInt("BoutonSons", 1);
+		SoundScenes();
+		GameObject ambience = Find("Ambiance");
+		Tap(Find("Credits"));
+		Assert.True(Find("Credits").audio.isPlaying);
+		Tap(Find("Fun"));
+		Assert.Equal("SceneChoixLevel", Loaded);
+		Assert.Equal("SceneChoixLevelFun", ambience.audio.clip.name);
+		Assert.True(ambience.audio.isPlaying);
+		Host.Step();
+		Assert.Single(GameObject.FindGameObjectsWithTag("Ambiance"));
+		Assert.True(ambience);
+
+		UnityEngine.Random.seed = 3;
+		Host.LoadScene("World1Vache");
+		Host.Step();
+		Assert.True(Find("Go").audio.isPlaying);
+		AudioSource cry = Find("AnimalDroit").audio;
+		Assert.Contains(cry.clip.name, new[] { "Meuh", "Bee" });
+		Assert.False(cry.isPlaying);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void SilenceMutesClicksAndGoAndTheAmbiencePlaysOnlyInItsOwnState()
+	{
+		SoundScenes();
+		AudioSource ambience = Find("Ambiance").audio;
+		foreach (int state in new[] { 0, 2 })
+		{
+			PlayerPrefs.SetInt("BoutonSons", state);
+			Host.LoadScene("Accueil");
+			Host.Step();
+			Click(Find("Credits"));
+			Assert.Equal(state != 0, Find("Credits").audio.isPlaying);
+			Tap(Find("Fun"));
+		}
+		Assert.Equal("SceneChoixLevelFun", ambience.clip.name);
+		Assert.False(ambience.isPlaying);
+		Host.LoadScene("Accueil");
+		Host.Step();
+		Tap(Find("Warrior"));
+		Assert.Equal("SceneChoixLevelFun", ambience.clip.name);
+
+		PlayerPrefs.SetInt("BoutonSons", 0);
+		Host.LoadScene("World1Vache");
+		Host.Step();
+		Assert.False(Find("Go").audio.isPlaying);
+	}
 }
