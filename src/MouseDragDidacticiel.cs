@@ -37,6 +37,7 @@ public class MouseDragDidacticiel : MonoBehaviour
 		ControlAnimalScript = gameObject.GetComponent<ControlAnimalDidacticiel>();
 		Anim = gameObject.GetComponent<Animator> ();
 		indexDidact = 1;
+		NbrAnimauxRange = 0;
 		
         Physics.IgnoreLayerCollision(13, 14);
         Physics.IgnoreLayerCollision(13, 9);

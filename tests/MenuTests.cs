@@ -624,4 +624,130 @@ public class MenuTests : GameTest
 		Host.Step();
 		Assert.False(Find("Go").audio.isPlaying);
 	}
+	// ---- 38. Tutorial ----
+
+	static GameObject TutoAnimal(string name, GameObject step, float x, float y)
+	{
+		GameObject go = Level.Make(name, new Vector3(x, y, 0), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody));
+		go.transform.parent = step.transform;
+		go.tag = "HorsEnclos";
+		go.AddComponent<SphereCollider>().radius = 0.7f;
+		go.collider.isTrigger = true;
+		go.AddComponent<ControlAnimalDidacticiel>().PrefabScoreAnimalMoinDix = Level.Prefab("-10");
+		MouseDragDidacticiel drag = go.AddComponent<MouseDragDidacticiel>();
+		drag.BoundsEnclosGauche = Find("DropEnclosGauche");
+		drag.BoundsEnclosDroit = Find("DropEnclosDroit");
+		return go;
+	}
+
+	/// <summary>The tutorial scene: two pens, the drag step, the gift step and the buttons.</summary>
+	static void Tutorial()
+	{
+		MakeCamera();
+		Level.Wall("DropEnclosGauche", -6.4f, 0, 3.6f, 3.6f);
+		Level.Wall("DropEnclosDroit", 6.4f, 0, 3.6f, 3.6f);
+		GameObject drag = Level.Make("Etape1", Vector3.zero), gift = Level.Make("Etape2", Vector3.zero);
+		TutoAnimal("AnimalGaucheVache", drag, -1, 2);
+		TutoAnimal("AnimalDroitVache", drag, 1, 2);
+		TutoAnimal("AnimalGaucheMouton", gift, -1, -3);
+		GameObject cadeau = Level.Make("Cadeau", new Vector3(2, -3, 0), typeof(SpriteRenderer), typeof(AudioSource), typeof(SphereCollider), typeof(CadeauxDidacticiel));
+		cadeau.transform.parent = gift.transform;
+		cadeau.collider.isTrigger = true;
+		cadeau.GetComponent<CadeauxDidacticiel>().PrefabFumeeApparition = Level.Prefab("Fumee");
+		Didacticiel tuto = Level.Make("Didacticiel", Vector3.zero).AddComponent<Didacticiel>();
+		tuto.TabDidacticiels = new[] { drag, gift };
+		tuto.SpriteDoigt1 = Level.Make("Doigt1", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		tuto.SpriteDoigt2 = Level.Make("Doigt2", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		tuto.SpriteDoigt3 = Level.Make("Doigt3", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		Level.Make("Suivant", new Vector3(7, -4, 0), typeof(BoxCollider), typeof(BoutonSuivant));
+		Level.Make("Fin", new Vector3(7, 4, 0), typeof(BoxCollider), typeof(BoutonEnd));
+	}
+
+	static readonly Vector3 PenLeft = new Vector3(-6.4f, 0.5f, 0), PenRight = new Vector3(6.4f, 0.5f, 0);
+
+	[Fact]
+	public void TutorialMovesOnOnceBothAnimalsArePennedThenTheGiftPensTheLeftAnimalAndEnds()
+	{
+		Scene("SceneHistoire");
+		Open("Didacticiel", Tutorial);
+		Assert.Null(Find("Etape2"));
+		Level.Drag(Find("AnimalGaucheVache").transform.position, PenLeft);
+		Assert.NotNull(Find("Etape1"));
+		Level.Drag(Find("AnimalDroitVache").transform.position, PenRight);
+		Assert.Null(Find("Etape1"));
+		Assert.NotNull(Find("Etape2"));
+
+		GameObject animal = Find("AnimalGaucheMouton");
+		Level.Drag(animal.transform.position, Find("Cadeau").transform.position);
+		Host.Step();
+		Assert.Equal("EnclosGauche", animal.tag);
+		Assert.True(Find("DropEnclosGauche").collider.bounds.Contains(animal.transform.position));
+		Assert.False(Find("Cadeau").renderer.enabled);
+		Host.Run(0.2f);
+		Assert.Equal("SceneHistoire", Loaded);
+		Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
+		Assert.Equal("Fun", PlayerPrefs.GetString("Mode"));
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void AWrongPenExplodesTheAnimalAndRestartsTheStepFromNothing()
+	{
+		Open("Didacticiel", Tutorial);
+		Vector3 start = Find("AnimalDroitVache").transform.position;
+		Level.Drag(start, new Vector3(3, 3, 0));
+		Assert.Equal(start, Find("AnimalDroitVache").transform.position);
+		Level.Drag(start, PenRight);
+		GameObject wrong = Find("AnimalGaucheVache");
+		Level.Drag(wrong.transform.position, PenRight);
+		Assert.True(wrong.GetComponent<Animator>().GetBool("Explose"));
+		Host.Run(2.1f);
+		Assert.False(wrong);
+		Assert.Equal("Didacticiel", Loaded);
+		Level.Drag(Find("AnimalGaucheVache").transform.position, PenLeft);
+		Assert.NotNull(Find("Etape1"));
+	}
+
+	[Fact]
+	public void TutorialButtonsShowTheNextStepOrEndIt()
+	{
+		Scene("SceneHistoire");
+		Open("Didacticiel", Tutorial);
+		Tap(Find("Suivant"));
+		Assert.NotNull(Find("Etape2"));
+		Assert.Null(Find("Etape1"));
+		Tap(Find("Fin"));
+		Assert.Equal("SceneHistoire", Loaded);
+		Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
+	}
+
+	[Fact]
+	public void TntExplodesTheAnimalsItTouchesAndRestartsItsStep()
+	{
+		Open("Didacticiel", () =>
+		{
+			GameObject step = Level.Make("3", Vector3.zero);
+			GameObject tnt = Level.Make("TNT", Vector3.zero, typeof(Animator), typeof(AudioSource), typeof(SphereCollider), typeof(TNTDidacticiel));
+			tnt.transform.parent = step.transform;
+			tnt.transform.localScale = new Vector3(2, 2, 2);
+			tnt.collider.isTrigger = true;
+			tnt.GetComponent<TNTDidacticiel>().PrefabDidacticiel3 = Level.Prefab("Etape3");
+			GameObject animal = Level.Make("AnimalDroitVache", new Vector3(0.8f, 0, 0), typeof(SpriteRenderer), typeof(SphereCollider), typeof(ControlAnimalDidacticiel));
+			animal.tag = "HorsEnclos";
+			animal.GetComponent<ControlAnimalDidacticiel>().PrefabScoreAnimalMoinDix = Level.Prefab("-10");
+		});
+		GameObject old = Find("3"), animal = Find("AnimalDroitVache");
+		Host.Step();
+		Assert.True(Find("TNT").GetComponent<Animator>().GetBool("Explosion"));
+		Assert.Equal(Vector3.one, Find("TNT").transform.localScale);
+		ControlAnimalDidacticiel control = animal.GetComponent<ControlAnimalDidacticiel>();
+		Assert.True(control.flagAdetruire && !control.CanPick && !animal.collider.enabled);
+		Assert.Equal("DessusEnclos", animal.renderer.sortingLayerName);
+		Assert.NotNull(Find("-10(Clone)"));
+		Host.Run(1);
+		Assert.False(old);
+		Assert.NotNull(Find("3"));
+		Assert.Null(Find("-10(Clone)"));
+		AssertNoScriptError();
+	}
 }
