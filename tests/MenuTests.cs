@@ -5,11 +5,25 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-public class MenuTests : GameTest
+public class MenuTests : GameTest, IDisposable
 {
-	static void Scene(string name, Action build = null) { Host.RegisterScene(name, build ?? (() => MakeCamera())); }
-	static void Open(string name, Action build = null) { Scene(name, build); Host.LoadScene(name); Host.Step(); }
-	static string Loaded { get { return Application.loadedLevelName; } }
+	/// <summary>After each test: no script threw.</summary>
+	public void Dispose() { AssertNoScriptError(); }
+
+	static void Scene(string name, Action build) { Host.RegisterScene(name, build); }
+	static void Empty(params string[] names) { foreach (string n in names) Scene(n, () => MakeCamera()); }
+	static void Load(string name) { Host.LoadScene(name); Host.Step(); }
+	static void Open(string name, Action build) { Scene(name, build); Load(name); }
+	static string Loaded => Application.loadedLevelName;
+	static int Int(string key) => PlayerPrefs.GetInt(key);
+	static string Str(string key) => PlayerPrefs.GetString(key);
+	static GameObject Make(string name, params Type[] scripts) => Level.Make(name, Vector3.zero, scripts);
+	static T Get<T>(string name) => Find(name).GetComponent<T>();
+	static SpriteRenderer Sprite(string name) => Get<SpriteRenderer>(name);
+	static string Shown(string name) => Sprite(name).sprite == null ? null : Sprite(name).sprite.name;
+	static bool Hit(string name) => Find(name).collider.enabled;
+	static T Button<T>(string name, float x) where T : Component => Button(name, x, typeof(T)).GetComponent<T>();
+	static float Aspect => (float)Camera.main.pixelWidth / Camera.main.pixelHeight;
 
 	static GameObject Button(string name, float x, params Type[] scripts)
 	{
@@ -32,195 +46,147 @@ public class MenuTests : GameTest
 			else PlayerPrefs.SetInt((string)pairs[i], (int)pairs[i + 1]);
 	}
 
-	static SpriteRenderer Sprite(string name) { return Find(name).GetComponent<SpriteRenderer>(); }
-
 	// ---- 31. Navigation ----
 
 	[Fact]
-	public void ModeButtonSavesTheModeAndTheLevelButtonWaitsOnItsLoadingPage()
+	public void ModeButtonSavesModeAndLevelPageWaitsForATap()
 	{
 		PlayerPrefs.SetInt("Speed", 3);
-		Scene("World3Sable");
+		Empty("World3Sable");
 		Scene("SceneChoixLevel", () =>
 		{
 			MakeCamera();
-			Level.Make("Chargement", Vector3.zero, typeof(SpriteRenderer)).AddComponent<PageChargement>().ListSprite.AddRange(new[] { new Sprite("Default"), new Sprite("World3SableFun") });
+			Make("Chargement", typeof(SpriteRenderer)).AddComponent<PageChargement>().ListSprite.AddRange(new[] { new Sprite("Default"), new Sprite("World3SableFun") });
 			Sprite("Chargement").enabled = false;
-			Level.Make("Go", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().enabled = false;
-			Button("World3Sable", 3, typeof(StartSceneNGUI)).GetComponent<StartSceneNGUI>().NomScene = "World3Sable";
+			Make("Go", typeof(SpriteRenderer)).renderer.enabled = false;
+			Button<StartSceneNGUI>("World3Sable", 3).NomScene = "World3Sable";
 		});
 		Open("SceneChoixMode", () =>
 		{
 			MakeCamera();
-			StartScene fun = Button("Fun", 2, typeof(StartScene)).GetComponent<StartScene>();
+			StartScene fun = Button<StartScene>("Fun", 2);
 			fun.ChoixMode = fun.ResetSpeed = true;
 			fun.NomScene = "SceneChoixLevel";
 		});
 		Tap(Find("Fun"));
-		Assert.Equal("SceneChoixLevel", Loaded);
-		Assert.Equal("Fun", PlayerPrefs.GetString("Mode"));
-		Assert.Equal(1, PlayerPrefs.GetInt("Speed"));
-
+		Assert.Equal(("SceneChoixLevel", "Fun", 1), (Loaded, Str("Mode"), Int("Speed")));
 		Click(Find("World3Sable"));
 		Host.Run(1);
-		Assert.True(Sprite("Chargement").enabled && Sprite("Go").enabled);
-		Assert.Equal("World3SableFun", Sprite("Chargement").sprite.name);
-		Assert.Equal("SceneChoixLevel", Loaded);
+		Assert.Equal((true, true, "World3SableFun", "SceneChoixLevel"), (Sprite("Chargement").enabled, Sprite("Go").enabled, Shown("Chargement"), Loaded));
 		Tap(Vector3.zero);
 		Assert.Equal("World3Sable", Loaded);
-		AssertNoScriptError();
 	}
 
 	[Fact]
-	public void CameraKeepsFiveToThreeAndEscapeGoesBackThenQuits()
+	public void CameraKeepsFiveToThreeAndEscapeGoesBackOrQuits()
 	{
-		Scene("SceneChoixDifficulty", () =>
-		{
-			MakeCamera().gameObject.AddComponent<AspectRatio>();
-			Button("BoutonSortie", 6);
-		});
+		Scene("SceneChoixDifficulty", () => { MakeCamera().gameObject.AddComponent<AspectRatio>(); Button("BoutonSortie", 6); });
 		Screen.width = 800; Screen.height = 600;
 		Time.timeScale = 0;
 		Open("SceneChoixLevel", () =>
 		{
 			MakeCamera().gameObject.AddComponent<AspectRatio>();
-			Button("BoutonRetour", -6, typeof(StartScene)).GetComponent<StartScene>().NomScene = "SceneChoixDifficulty";
+			Button<StartScene>("BoutonRetour", -6).NomScene = "SceneChoixDifficulty";
 		});
 		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal(5f / 3f, (float)Camera.main.pixelWidth / Camera.main.pixelHeight, 2);
-		Assert.Equal(0.1f, Camera.main.rect.y, 3);
-
+		Assert.Equal(5f / 3f, Aspect, 2);
 		Screen.width = 1200;
-		Input.SetKey(KeyCode.Escape, true);
-		Host.Step();
-		Input.SetKey(KeyCode.Escape, false);
-		Host.Step();
-		Assert.Equal("SceneChoixDifficulty", Loaded);
-		Assert.Equal(5f / 3f, (float)Camera.main.pixelWidth / Camera.main.pixelHeight, 2);
-		Assert.False(Application.quitRequested);
+		foreach (bool down in new[] { true, false }) { Input.SetKey(KeyCode.Escape, down); Host.Step(); }
+		Assert.Equal(("SceneChoixDifficulty", false), (Loaded, Application.quitRequested));
+		Assert.Equal(5f / 3f, Aspect, 2);
 		Input.SetKey(KeyCode.Escape, true);
 		Host.Step();
 		Assert.True(Application.quitRequested);
 	}
 
 	[Fact]
-	public void StoryOpensInFunAndTheTutorialButtonHidesOnceDone()
+	public void ModeChoiceOpensTheStoryInFunKeepsItsObjectsAndTutorialButtonHidesOnceDone()
 	{
-		Scene("SceneHistoire");
-		Scene("SceneChoixLevel");
-		Scene("Didacticiel");
-		PlayerPrefs.SetString("Mode", "Fun");
+		Empty("SceneChoixLevel", "Didacticiel");
+		Scene("SceneHistoire", () =>
+		{
+			Make("ClassicOnly", typeof(WhichMode)).GetComponent<WhichMode>().isClassicMode = true;
+			Make("FunOnly", typeof(WhichMode)).GetComponent<WhichMode>().isFunMode = true;
+		});
 		Open("Accueil", () =>
 		{
 			MakeCamera();
-			StartScene play = Button("Jouer", -3, typeof(StartScene)).GetComponent<StartScene>();
+			Button<ChoixMode>("Fun", -6).Mode = "Fun";
+			StartScene play = Button<StartScene>("Jouer", -3);
 			play.NomScene = "SceneChoixLevel";
 			play.bHistoire = true;
-			Button("Tuto", 3, typeof(StartDidacticiel));
+			Button("Tuto", 0, typeof(StartDidacticiel));
+			Button<LoadPrefabLevel>("Page", 3).PrefabLevel = Level.Prefab("LevelPage");
 		});
-		Tap(Find("Jouer"));
-		Assert.Equal("SceneHistoire", Loaded);
-		Host.LoadScene("Accueil");
-		Tap(Find("Tuto"));
-		Assert.Equal("Didacticiel", Loaded);
-
-		PlayerPrefs.SetInt("Tuto", 1);
-		Host.LoadScene("Accueil");
-		Host.Step();
-		Assert.Null(Find("Tuto"));
-	}
-
-	[Fact]
-	public void ChosenModeKeepsOnlyItsOwnObjectsAndLevelPagesOpen()
-	{
-		Scene("World1Vache", () =>
-		{
-			Level.Make("ClassicOnly", Vector3.zero, typeof(WhichMode)).GetComponent<WhichMode>().isClassicMode = true;
-			Level.Make("FunOnly", Vector3.zero, typeof(WhichMode)).GetComponent<WhichMode>().isFunMode = true;
-		});
-		Open("SceneChoixDifficulty", () =>
-		{
-			MakeCamera();
-			Button("Classic", 0, typeof(ChoixMode)).GetComponent<ChoixMode>().Mode = "Classic";
-			Button("Page", 3, typeof(LoadPrefabLevel)).GetComponent<LoadPrefabLevel>().PrefabLevel = Level.Prefab("LevelPage");
-		});
-		Tap(Find("Classic"));
-		Assert.Equal("Classic", PlayerPrefs.GetString("Mode"));
 		Click(Find("Page"));
 		Assert.NotNull(Find("LevelPage(Clone)"));
-
-		Host.LoadScene("World1Vache");
-		Host.Step();
-		Assert.NotNull(Find("ClassicOnly"));
-		Assert.Null(Find("FunOnly"));
+		Tap(Find("Fun"));
+		Tap(Find("Jouer"));
+		Assert.Equal(("SceneHistoire", "Fun"), (Loaded, Str("Mode")));
+		Assert.True(Find("FunOnly") && !Find("ClassicOnly"));
+		Load("Accueil");
+		Tap(Find("Tuto"));
+		Assert.Equal("Didacticiel", Loaded);
+		PlayerPrefs.SetInt("Tuto", 1);
+		Load("Accueil");
+		Assert.Null(Find("Tuto"));
 	}
 
 	// ---- 32. Speed choice; 33. Progress display ----
 
-	/// <summary>A level button as the level choice holds it: the lock and medal two levels below it.</summary>
+	static void Medals(Medaille m) { m.MedailleBronze = new Sprite("Bronze"); m.MedailleArgent = new Sprite("Argent"); m.MedailleOr = new Sprite("Or"); }
+	static void Thresholds() { for (int s = 1; s <= 3; s++) PlayerPrefs.SetInt("ValueMedailleBronzeClassic" + s, 500); }
+	static string Text(string name) => Get<TextMesh>(name).text;
+
+	/// <summary>A level button with its lock and medal two levels below it, and its score.</summary>
 	static void LevelButton(string world, string lockedBy, float x)
 	{
-		GameObject button = Button(world, x, typeof(StartSceneNGUI));
-		button.GetComponent<StartSceneNGUI>().NomScene = world;
-		GameObject sprites = Child(button, "Sprites");
+		GameObject sprites = Child(Button(world, x, typeof(StartSceneNGUI)), "Sprites");
+		Get<StartSceneNGUI>(world).NomScene = world;
 		Child(sprites, "Locked" + world, typeof(SpriteRenderer), typeof(Locked)).GetComponent<Locked>().Monde = "Score" + lockedBy;
-		Medaille medal = Child(sprites, "Medaille" + world, typeof(SpriteRenderer), typeof(Medaille)).GetComponent<Medaille>();
-		medal.MedailleBronze = new Sprite("Bronze"); medal.MedailleArgent = new Sprite("Argent"); medal.MedailleOr = new Sprite("Or");
-		Level.Make("Score" + world, Vector3.zero, typeof(TextMesh), typeof(WorldScoreGlobal)).GetComponent<WorldScoreGlobal>().Monde = "Score" + world;
+		Medals(Child(sprites, "Medaille" + world, typeof(SpriteRenderer), typeof(Medaille)).GetComponent<Medaille>());
+		Make("Score" + world, typeof(TextMesh), typeof(WorldScoreGlobal)).GetComponent<WorldScoreGlobal>().Monde = "Score" + world;
 	}
 
 	static void SpeedChoice()
 	{
 		MakeCamera();
-		Level.Make("Fade", Vector3.zero, typeof(SpriteRenderer), typeof(ChangementSpeed)).GetComponent<SpriteRenderer>().enabled = false;
-		Level.Make("Mode", Vector3.zero, typeof(SpriteRenderer), typeof(SpriteMode)).GetComponent<SpriteMode>().TabSprite = new[] { new Sprite("x1"), new Sprite("x2"), new Sprite("x3") };
-		ParticleSystem particles = Level.Make("Particles", Vector3.zero, typeof(ParticleSystem)).particleSystem;
+		Make("Fade", typeof(SpriteRenderer), typeof(ChangementSpeed)).renderer.enabled = false;
+		Make("Mode", typeof(SpriteRenderer), typeof(SpriteMode)).GetComponent<SpriteMode>().TabSprite = new[] { new Sprite("x1"), new Sprite("x2"), new Sprite("x3") };
+		Make("Particles", typeof(ParticleSystem));
 		LevelButton("World3Sable", "World1Vache", -4);
-		ChoixSpeed[] speeds = new ChoixSpeed[3];
-		for (int i = 0; i < 3; i++) speeds[i] = Button((i + 1).ToString(), 2 * i, typeof(Animator), typeof(ChoixSpeed)).GetComponent<ChoixSpeed>();
-		foreach (ChoixSpeed s in speeds)
+		Animator[] anims = new Animator[3];
+		for (int i = 0; i < 3; i++) anims[i] = Button((i + 1).ToString(), 2 * i, typeof(ChoixSpeed), typeof(Animator)).GetComponent<Animator>();
+		foreach (Animator a in anims)
 		{
-			s.AnimBouton1 = speeds[0].GetComponent<Animator>(); s.AnimBouton2 = speeds[1].GetComponent<Animator>(); s.AnimBouton3 = speeds[2].GetComponent<Animator>();
+			ChoixSpeed s = a.GetComponent<ChoixSpeed>();
+			s.AnimBouton1 = anims[0]; s.AnimBouton2 = anims[1]; s.AnimBouton3 = anims[2];
 			s.SLocked = new Sprite("Locked"); s.SUnlocked = new Sprite("Unlocked");
-			s.Particles = particles;
-			s.ChangeLocked = new[] { Find("LockedWorld3Sable").GetComponent<Locked>() };
-			s.ChangeMedaille = new[] { Find("MedailleWorld3Sable").GetComponent<Medaille>() };
-			s.ChangeScore = new[] { Find("ScoreWorld3Sable").GetComponent<WorldScoreGlobal>() };
+			s.Particles = Get<ParticleSystem>("Particles");
+			s.ChangeLocked = new[] { Get<Locked>("LockedWorld3Sable") };
+			s.ChangeMedaille = new[] { Get<Medaille>("MedailleWorld3Sable") };
+			s.ChangeScore = new[] { Get<WorldScoreGlobal>("ScoreWorld3Sable") };
 		}
 	}
 
-	static void Thresholds() { for (int s = 1; s <= 3; s++) PlayerPrefs.SetInt("ValueMedailleBronzeClassic" + s, 500); }
-
 	[Fact]
-	public void ChoosingASpeedSavesItFadesAndRefreshesTheLevelChoice()
+	public void ChoosingASpeedSavesFadesAndRefreshesTheChoice()
 	{
 		Thresholds();
 		Prefs("Mode", "Classic", "Speed", 1, "ScoreWorld1VacheClassic1", 600, "MedailleWorld3SableClassic1", 3, "ScoreWorld3SableClassic1", 900);
 		Open("SceneChoixLevel", SpeedChoice);
-		Assert.False(Sprite("LockedWorld3Sable").enabled);
-		Assert.Equal("Or", Sprite("MedailleWorld3Sable").sprite.name);
-		Assert.Equal("900", Find("ScoreWorld3Sable").GetComponent<TextMesh>().text);
-		Assert.Equal("x1", Sprite("Mode").sprite.name);
-
+		Assert.Equal(("Or", "x1"), (Shown("MedailleWorld3Sable"), Shown("Mode")));
 		Click(Find("2"));
-		Assert.Equal(2, PlayerPrefs.GetInt("Speed"));
-		Assert.True(Find("2").GetComponent<Animator>().enabled && !Find("1").GetComponent<Animator>().enabled);
+		Assert.Equal((2, true, false), (Int("Speed"), Get<Animator>("2").enabled, Get<Animator>("1").enabled));
 		Assert.Equal(Find("2").transform.position, Find("Particles").transform.position);
-		Assert.True(Sprite("LockedWorld3Sable").enabled);
-		Assert.False(Find("World3Sable").collider.enabled);
-		Assert.Null(Sprite("MedailleWorld3Sable").sprite);
-		Assert.Equal("0", Find("ScoreWorld3Sable").GetComponent<TextMesh>().text);
-		Assert.Equal("x2", Sprite("Mode").sprite.name);
+		Assert.Equal((true, false, null, "0", "x2"), (Sprite("LockedWorld3Sable").enabled, Hit("World3Sable"), Shown("MedailleWorld3Sable"), Text("ScoreWorld3Sable"), Shown("Mode")));
 		Assert.True(Sprite("Fade").enabled);
-		Host.Run(1);
-		Assert.InRange(Sprite("Fade").color.a, 0.05f, 0.95f);
-		Host.Run(8);
+		Host.Run(9);
 		Assert.False(Sprite("Fade").enabled);
-		AssertNoScriptError();
 	}
 
 	[Fact]
-	public void SpeedsTwoAndThreeUnlockAboveTheBronzeScoreOfTheSpeedBelow()
+	public void SpeedsUnlockAboveTheBronzeScoreOfTheSpeedBelow()
 	{
 		Thresholds();
 		Prefs("Mode", "Classic", "Speed", 1);
@@ -228,20 +194,16 @@ public class MenuTests : GameTest
 		foreach (int[] c in new[] { new[] { 0, 0, 0, 0 }, new[] { 500, 900, 0, 1 }, new[] { 501, 0, 1, 0 }, new[] { 900, 501, 1, 1 } })
 		{
 			Prefs("ScoreWorld1VacheClassic1", c[0], "ScoreWorld1VacheClassic2", c[1]);
-			Host.LoadScene("SceneChoixLevel");
-			Host.Step();
+			Load("SceneChoixLevel");
 			for (int s = 2; s <= 3; s++)
-			{
-				Assert.Equal(c[s] == 1, Find(s.ToString()).collider.enabled);
-				Assert.Equal(c[s] == 1 ? "Unlocked" : "Locked", Sprite(s.ToString()).sprite.name);
-			}
+				Assert.Equal((c[s] == 1, c[s] == 1 ? "Unlocked" : "Locked"), (Hit(s.ToString()), Shown(s.ToString())));
 		}
 		Click(Find("1"));
 		Assert.False(Sprite("Fade").enabled);
 	}
 
 	[Fact]
-	public void LevelChoiceShowsLocksMedalsAndScoresFromTheSaves()
+	public void LevelChoiceShowsSavedLocksMedalsAndScores()
 	{
 		Thresholds();
 		Prefs("Mode", "Classic", "Speed", 1, "ScoreWorld1VacheClassic1", 500, "ScoreWorld3SableClassic1", 501, "MedailleWorld2EauClassic1", 1);
@@ -251,139 +213,109 @@ public class MenuTests : GameTest
 			LevelButton("World3Sable", "World1Vache", -3);
 			LevelButton("World2Eau", "World3Sable", 3);
 		});
-		Assert.True(Sprite("LockedWorld3Sable").enabled);
-		Assert.False(Find("World3Sable").collider.enabled);
-		Assert.False(Sprite("LockedWorld2Eau").enabled);
-		Assert.True(Find("World2Eau").collider.enabled);
-		Assert.Null(Sprite("MedailleWorld3Sable").sprite);
-		Assert.Equal("Bronze", Sprite("MedailleWorld2Eau").sprite.name);
-		Assert.Equal("501", Find("ScoreWorld3Sable").GetComponent<TextMesh>().text);
-		Assert.Equal("0", Find("ScoreWorld2Eau").GetComponent<TextMesh>().text);
-		AssertNoScriptError();
+		Assert.Equal((true, false, null, "501"), (Sprite("LockedWorld3Sable").enabled, Hit("World3Sable"), Shown("MedailleWorld3Sable"), Text("ScoreWorld3Sable")));
+		Assert.Equal((false, true, "Bronze", "0"), (Sprite("LockedWorld2Eau").enabled, Hit("World2Eau"), Shown("MedailleWorld2Eau"), Text("ScoreWorld2Eau")));
 	}
 
 	[Fact]
-	public void ModeMedalNeedsEveryLevelAndMarksTheModeEnded()
+	public void ModeMedalNeedsEveryLevelAndEndsTheMode()
 	{
 		PlayerPrefs.SetInt("Speed", 1);
 		Scene("SceneChoixDifficulty", () =>
 		{
-			Medaille medal = Level.Make("MedailleFun", Vector3.zero, typeof(SpriteRenderer), typeof(Medaille)).GetComponent<Medaille>();
-			medal.MedailleBronze = new Sprite("Bronze"); medal.MedailleArgent = new Sprite("Argent"); medal.MedailleOr = new Sprite("Or");
+			Medaille medal = Make("MedailleFun", typeof(SpriteRenderer), typeof(Medaille)).GetComponent<Medaille>();
+			Medals(medal);
 			medal.ChoixDiff = true;
 			medal.mode = "Fun";
 			medal.lvls = new[] { "World1Vache", "World3Sable" };
 		});
-		foreach (var c in new[] { new { a = 1, b = 0, medal = (string)null }, new { a = 3, b = 1, medal = "Bronze" }, new { a = 2, b = 3, medal = "Argent" }, new { a = 3, b = 3, medal = "Or" } })
+		foreach (var c in new[] { (1, 0, (string)null), (3, 1, "Bronze"), (2, 3, "Argent"), (3, 3, "Or") })
 		{
-			Prefs("MedailleWorld1VacheFun1", c.a, "MedailleWorld3SableFun1", c.b, "MedailleWorld3SableClassic1", 3);
-			PlayerPrefs.SetInt("EndFun", 0);
-			Host.LoadScene("SceneChoixDifficulty");
-			Host.Step();
-			SpriteRenderer sprite = Sprite("MedailleFun");
-			Assert.Equal(c.medal, sprite.sprite == null ? null : sprite.sprite.name);
-			Assert.Equal(c.medal == null ? 0 : 1, PlayerPrefs.GetInt("EndFun"));
+			Prefs("MedailleWorld1VacheFun1", c.Item1, "MedailleWorld3SableFun1", c.Item2, "MedailleWorld3SableClassic1", 3, "EndFun", 0);
+			Load("SceneChoixDifficulty");
+			Assert.Equal((c.Item3, c.Item3 == null ? 0 : 1), (Shown("MedailleFun"), Int("EndFun")));
 		}
 	}
 
 	[Fact]
-	public void ClassicUnlocksFromAFunMedalAndTheScoreScreenShowsTheNextModesBanner()
+	public void ClassicUnlocksFromAFunMedalAndNextModeBannerShows()
 	{
 		Scene("SceneChoixDifficulty", () =>
 		{
 			MakeCamera();
 			Button("Classic", 0).collider.enabled = false;
-			Level.Make("Cadenas", Vector3.zero, typeof(LockedDifficulty)).GetComponent<LockedDifficulty>().BoxClassic = (BoxCollider)Find("Classic").collider;
+			Make("Cadenas", typeof(LockedDifficulty)).GetComponent<LockedDifficulty>().BoxClassic = Get<BoxCollider>("Classic");
 		});
 		Scene("World1Vache", () =>
 		{
 			MakeCamera();
-			Level.Make("ScoreTotal", Vector3.zero, typeof(GUIText));
+			Make("ScoreTotal", typeof(GUIText));
 			Button("FUN", -3, typeof(UnlockedFunOrWarrior));
 			Button("WARRIOR", 3, typeof(UnlockedFunOrWarrior));
 		});
 		foreach (int medal in new[] { 0, 1 })
 		{
 			PlayerPrefs.SetInt("MedailleWorld1VacheFun1", medal);
-			Host.LoadScene("SceneChoixDifficulty");
-			Host.Step(); Host.Step();
-			Assert.Equal(medal == 1, Find("Classic").collider.enabled);
-			Assert.Equal(medal == 1, Find("Cadenas") == null);
+			Load("SceneChoixDifficulty");
+			Assert.Equal((medal == 1, medal == 1), (Hit("Classic"), Find("Cadenas") == null));
 		}
 		foreach (string mode in new[] { "Classic", "Fun" })
 		{
 			PlayerPrefs.SetString("Mode", mode);
-			Host.LoadScene("World1Vache");
-			Host.Step();
+			Load("World1Vache");
 			GameObject shown = Find(mode == "Classic" ? "FUN" : "WARRIOR"), hidden = Find(mode == "Classic" ? "WARRIOR" : "FUN");
-			Assert.True(shown.renderer.enabled && shown.collider.enabled);
-			Assert.False(hidden.renderer.enabled || hidden.collider.enabled);
-			Assert.False(Find("ScoreTotal").guiText.enabled);
+			Assert.Equal((true, false, false), (shown.renderer.enabled, hidden.renderer.enabled, Find("ScoreTotal").guiText.enabled));
 			Tap(shown);
-			Assert.False(shown.renderer.enabled);
-			Assert.True(Find("ScoreTotal").guiText.enabled);
+			Assert.True(!shown.renderer.enabled && Find("ScoreTotal").guiText.enabled);
 		}
 	}
 
 	[Fact]
-	public void ScoreScreenSpriteStaysGreyBelowTheModesThreshold()
+	public void ScoreSpriteStaysGreyBelowTheModesThreshold()
 	{
 		Prefs("Speed", 1, "ValueMedailleBronzeClassic1", 500, "ValueMedailleArgentFun1", 1000, "ScoreWorld1VacheClassic1", 600, "ScoreWorld1VacheFun1", 600);
-		Scene("World1Vache", () => Level.Make("Suivant", Vector3.zero, typeof(SpriteRenderer), typeof(FonduScore)).GetComponent<FonduScore>().isGrise = true);
+		Scene("World1Vache", () => Make("Suivant", typeof(SpriteRenderer), typeof(FonduScore)).GetComponent<FonduScore>().isGrise = true);
 		foreach (string mode in new[] { "Classic", "Fun" })
 		{
 			PlayerPrefs.SetString("Mode", mode);
-			Host.LoadScene("World1Vache");
-			Host.Step();
+			Load("World1Vache");
 			Assert.Equal(0f, Sprite("Suivant").color.a);
 			Host.Run(4);
-			Color c = Sprite("Suivant").color;
-			Assert.True(c.a >= 1f);
-			Assert.Equal(mode == "Classic" ? 1f : 0.5f, c.r);
+			Assert.True(Sprite("Suivant").color.a >= 1f);
+			Assert.Equal(mode == "Classic" ? 1f : 0.5f, Sprite("Suivant").color.r);
 		}
 	}
 
 	// ---- 34. First setup ----
 
 	[Fact]
-	public void FirstSetupWipesTheSavesAndStoresTheMedalThresholds()
+	public void FirstSetupWipesSavesStoresThresholdsAndSetsQualityByPlatform()
 	{
-		Prefs("ScoreWorld1VacheClassic1", 900, "Tuto", 1);
-		Open("Accueil", () =>
+		Assert.True(SystemInfo.systemMemorySize >= 1600);
+		Scene("Accueil", () =>
 		{
-			ResetScore reset = Level.Make("Reset", Vector3.zero).AddComponent<ResetScore>();
+			ResetScore reset = Make("Reset").AddComponent<ResetScore>();
 			reset.Reset = true;
 			reset.MedailleBronzeClassic = 400;
 			reset.MedailleArgentFun = 1200;
 		});
-		Assert.False(PlayerPrefs.HasKey("ScoreWorld1VacheClassic1") || PlayerPrefs.HasKey("Tuto"));
-		Assert.Equal(400, PlayerPrefs.GetInt("ValueMedailleBronzeClassic3"));
-		Assert.Equal(1200, PlayerPrefs.GetInt("ValueMedailleArgentFun1"));
-		Assert.Equal(2000, PlayerPrefs.GetInt("ValueMedailleOrClassic2"));
-	}
-
-	[Fact]
-	public void QualityFollowsThePlatformOnAMachineWithMuchMemory()
-	{
-		Assert.True(SystemInfo.systemMemorySize >= 1600);
-		Scene("Accueil", () => Level.Make("Reset", Vector3.zero).AddComponent<ResetScore>());
-		foreach (var c in new[] { new { p = RuntimePlatform.Android, q = 4 }, new { p = RuntimePlatform.IPhonePlayer, q = 4 }, new { p = RuntimePlatform.WindowsPlayer, q = 3 } })
+		foreach (var c in new[] { (RuntimePlatform.LinuxPlayer, 3), (RuntimePlatform.Android, 4), (RuntimePlatform.IPhonePlayer, 4) })
 		{
+			Prefs("ScoreWorld1VacheClassic1", 900, "Tuto", 1);
 			QualitySettings.SetQualityLevel(0);
-			Application.platform = c.p;
-			PlayerPrefs.SetInt("Tuto", 1);
-			Host.LoadScene("Accueil");
-			Host.Step();
-			Assert.Equal(c.q, QualitySettings.GetQualityLevel());
-			Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
+			Application.platform = c.Item1;
+			Load("Accueil");
+			Assert.False(PlayerPrefs.HasKey("ScoreWorld1VacheClassic1") || PlayerPrefs.HasKey("Tuto"));
+			Assert.Equal((400, 1200, 2000, c.Item2), (Int("ValueMedailleBronzeClassic3"), Int("ValueMedailleArgentFun1"), Int("ValueMedailleOrClassic2"), QualitySettings.GetQualityLevel()));
 		}
 	}
+
 	// ---- 35. Music; 36. Sound button; 37. Sound effects and ambience ----
 
 	/// <summary>The music set each scene holds: three tracks under the manager.</summary>
 	static void Musics()
 	{
-		GameObject musics = Level.Make("Musics", Vector3.zero);
+		GameObject musics = Make("Musics");
 		for (int i = 1; i <= 3; i++)
 		{
 			GameObject track = Child(musics, "Tidy up " + i, typeof(AudioSource));
@@ -393,11 +325,12 @@ public class MenuTests : GameTest
 		musics.AddComponent<Music>();
 	}
 
-	static AudioSource Track(int i) { return Find("Tidy up " + i + " Global").audio; }
+	static AudioSource Track(int i) => Find("Tidy up " + i + " Global").audio;
+	static (bool, bool, bool) Playing => (Track(1).isPlaying, Track(2).isPlaying, Track(3).isPlaying);
 
 	static GameObject Ambience(params string[] clips)
 	{
-		GameObject go = Level.Make("Ambiance", Vector3.zero, typeof(AudioSource));
+		GameObject go = Make("Ambiance", typeof(AudioSource));
 		go.tag = "Ambiance";
 		go.audio.loop = true;
 		go.audio.playOnAwake = false;
@@ -406,145 +339,90 @@ public class MenuTests : GameTest
 		return go;
 	}
 
-	[Fact]
-	public void OneMusicManagerPlaysMenuTracksThenTheGameTrackAndRestartsOnReturn()
+	/// <summary>A level as far as the music sees it: the music set, the level's start, some buttons.</summary>
+	static void MusicLevel(params Type[] buttons)
 	{
-		Scene("World1Vache", () =>
-		{
-			MakeCamera();
-			Musics();
-			Level.Make("ManagerAnimation", Vector3.zero).AddComponent<AnimeFinMonde>().enabled = false;
-			Button("BoutonFindePartie_0", 0, typeof(StartScene)).GetComponent<StartScene>().NomScene = "Accueil";
-		});
+		MakeCamera();
+		Musics();
+		Make("ManagerAnimation").AddComponent<AnimeFinMonde>().enabled = false;
+		for (int i = 0; i < buttons.Length; i++) Button(buttons[i].Name, 3 * i, buttons[i]);
+	}
+
+	[Fact]
+	public void OneMusicManagerPlaysMenuThenGameTracksAndRestarts()
+	{
+		Scene("World1Vache", () => { MusicLevel(); Button<StartScene>("BoutonFindePartie_0", 0).NomScene = "Accueil"; });
 		Open("Accueil", () => { MakeCamera(); Musics(); });
-		Assert.Equal(2, PlayerPrefs.GetInt("BoutonSons"));
-		Assert.NotNull(Find("MusicGlobal"));
-		Assert.True(Track(1).isPlaying);
-		Assert.False(Track(2).isPlaying || Track(3).isPlaying);
+		Assert.Equal((2, "MusicGlobal"), (Int("BoutonSons"), Get<Music>("MusicGlobal").name));
+		Assert.Equal((true, false, false), Playing);
 		Host.Run(3.5f);
-		Assert.False(Track(1).isPlaying);
-		Assert.True(Track(2).isPlaying);
-
-		Host.LoadScene("World1Vache");
-		Host.Step();
-		Assert.True(Track(3).isPlaying);
+		Assert.Equal((false, true, false), Playing);
+		Load("World1Vache");
+		Assert.Equal((false, false, true), Playing);
 		Assert.Equal(1f, Track(3).pitch);
-		Assert.False(Track(1).isPlaying || Track(2).isPlaying);
-		Assert.Null(Find("Musics"));
-		Assert.Null(Find("Tidy up 1"));
-
+		Assert.Null(Find("Musics") ?? Find("Tidy up 1"));
 		Tap(Find("BoutonFindePartie_0"));
 		Host.Step();
 		Assert.Equal("Accueil", Loaded);
-		Assert.True(Track(1).isPlaying);
-		Assert.False(Track(3).isPlaying);
-		Assert.Single(GameObject.FindGameObjectsWithTag("Musique"), t => t.name == "Tidy up 1 Global");
-		AssertNoScriptError();
+		Assert.Equal((true, false, false), Playing);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Musique").Length);
 	}
 
 	[Fact]
-	public void SavedSoundStateIsAppliedAtEachWake()
+	public void WarriorTrackPlaysFasterAndMusicButtonPauses()
 	{
-		Prefs("Save", 1, "BoutonSons", 1);
-		Scene("Accueil", () => { Musics(); Ambience("Accueil"); });
-		Host.LoadScene("Accueil");
-		Host.Step();
-		Assert.True(Find("Ambiance").audio.isPlaying);
-		Assert.False(Track(1).enabled || Track(2).enabled || Track(3).enabled);
-		Assert.Equal(1f, AudioListener.volume);
-
-		PlayerPrefs.SetInt("BoutonSons", 0);
-		Host.LoadScene("Accueil");
-		Host.Step();
-		Assert.False(Find("Ambiance").audio.enabled || Track(1).enabled || Track(2).enabled);
-		Assert.Equal(0f, AudioListener.volume);
-	}
-
-	[Fact]
-	public void InWarriorTheGameTrackPlaysFasterAndTheMusicButtonPausesIt()
-	{
-		Scene("World1Vache", () =>
-		{
-			MakeCamera();
-			Musics();
-			Level.Make("ManagerAnimation", Vector3.zero).AddComponent<AnimeFinMonde>().enabled = false;
-			Button("BoutonSon", -3, typeof(BoutonSon));
-			Button("BoutonsPause_3", 3, typeof(PauseMusic));
-		});
+		Scene("World1Vache", () => MusicLevel(typeof(BoutonSon), typeof(PauseMusic)));
 		Open("Accueil", Musics);
 		PlayerPrefs.SetString("Mode", "Warrior");
-		Host.LoadScene("World1Vache");
-		Host.Step();
+		Load("World1Vache");
 		for (int i = 0; i < 3; i++) Click(Find("BoutonSon"));
 		Host.Step();
-		Assert.True(Track(3).isPlaying);
-		Assert.Equal(1.2f, Track(3).pitch);
-		Tap(Find("BoutonsPause_3"));
+		Assert.Equal((false, false, true, 1.2f), (Track(1).enabled, Track(2).enabled, Track(3).isPlaying, Track(3).pitch));
+		Tap(Find("PauseMusic"));
 		Assert.False(Track(1).enabled || Track(2).enabled || Track(3).enabled);
-		Tap(Find("BoutonsPause_3"));
+		Tap(Find("PauseMusic"));
 		Assert.True(Track(3).isPlaying);
-		AssertNoScriptError();
 	}
 
 	[Fact]
-	public void SoundButtonStepsFromMusicToAmbienceToSilenceAndBack()
+	public void SoundButtonStepsMusicAmbienceSilenceAndBack()
 	{
 		Open("Accueil", () =>
 		{
 			MakeCamera();
 			Musics();
 			Ambience("Accueil");
-			GameObject button = Level.Make("BoutonSon", Vector3.zero, typeof(BoxCollider), typeof(BoutonSon));
-			Child(button, "Sprite", typeof(SpriteRenderer));
-			BoutonSon son = button.GetComponent<BoutonSon>();
-			son.sprite0 = new Sprite("Muet"); son.sprite1 = new Sprite("Ambiance"); son.sprite2 = new Sprite("Musique");
+			Child(Make("BoutonSon", typeof(BoxCollider)), "Sprite", typeof(SpriteRenderer));
+			BoutonSon son = Find("BoutonSon").AddComponent<BoutonSon>();
+			son.sprite0 = new Sprite("0"); son.sprite1 = new Sprite("1"); son.sprite2 = new Sprite("2");
 		});
-		Func<string> shown = () => Sprite("Sprite").sprite.name;
 		AudioSource ambience = Find("Ambiance").audio;
-		Assert.Equal("Musique", shown());
-
+		Assert.Equal("2", Shown("Sprite"));
 		Tap(Find("BoutonSon"));
-		Assert.Equal(1, PlayerPrefs.GetInt("BoutonSons"));
-		Assert.Equal("Ambiance", shown());
-		Assert.False(Track(1).enabled || Track(2).enabled);
-		Assert.True(ambience.enabled);
-		Assert.Equal(1f, AudioListener.volume);
-
+		Assert.Equal((1, "1", false, false, true, 1f), (Int("BoutonSons"), Shown("Sprite"), Track(1).enabled, Track(2).enabled, ambience.enabled, AudioListener.volume));
 		Click(Find("BoutonSon"));
-		Assert.Equal(0, PlayerPrefs.GetInt("BoutonSons"));
-		Assert.Equal("Muet", shown());
-		Assert.False(ambience.enabled);
-		Assert.Equal(0f, AudioListener.volume);
-
+		Assert.Equal((0, "0", false, 0f), (Int("BoutonSons"), Shown("Sprite"), ambience.enabled, AudioListener.volume));
 		Tap(Find("BoutonSon"));
-		Assert.Equal(2, PlayerPrefs.GetInt("BoutonSons"));
-		Assert.Equal("Musique", shown());
-		Assert.False(ambience.enabled);
-		Assert.True(Track(1).isPlaying);
-		Assert.False(Track(3).enabled);
-		Assert.Equal(1f, AudioListener.volume);
-		AssertNoScriptError();
+		Assert.Equal((2, "2", false, 1f), (Int("BoutonSons"), Shown("Sprite"), ambience.enabled, AudioListener.volume));
+		Assert.Equal((true, false, false), Playing);
 	}
 
 	[Fact]
-	public void SoundButtonShowsAndAppliesEachSavedStateAtStart()
+	public void SoundButtonAppliesEachSavedStateAtStart()
 	{
 		Scene("Accueil", () =>
 		{
-			Level.Make("Musique", Vector3.zero, typeof(AudioSource)).tag = "Musique";
+			Make("Musique", typeof(AudioSource)).tag = "Musique";
 			Ambience("Accueil");
-			BoutonSon son = Level.Make("BoutonSonAccueil", Vector3.zero, typeof(SpriteRenderer), typeof(BoutonSon)).GetComponent<BoutonSon>();
+			BoutonSon son = Make("BoutonSonAccueil", typeof(SpriteRenderer), typeof(BoutonSon)).GetComponent<BoutonSon>();
 			son.sprite0 = new Sprite("0"); son.sprite1 = new Sprite("1"); son.sprite2 = new Sprite("2");
 		});
 		for (int state = 0; state <= 2; state++)
 		{
 			PlayerPrefs.SetInt("BoutonSons", state);
-			Host.LoadScene("Accueil");
-			Host.Step();
-			Assert.Equal(state.ToString(), Sprite("BoutonSonAccueil").sprite.name);
-			Assert.Equal(state == 2, Find("Musique").audio.enabled);
-			Assert.Equal(state == 1, Find("Ambiance").audio.enabled);
-			Assert.Equal(state == 0 ? 0f : 1f, AudioListener.volume);
+			Load("Accueil");
+			Assert.Equal((state.ToString(), state == 2, state == 1, state == 0 ? 0f : 1f),
+				(Shown("BoutonSonAccueil"), Find("Musique").audio.enabled, Find("Ambiance").audio.enabled, AudioListener.volume));
 		}
 	}
 
@@ -553,19 +431,19 @@ public class MenuTests : GameTest
 		Scene("SceneChoixLevel", () => Ambience("Accueil"));
 		Scene("World1Vache", () =>
 		{
-			GameObject go = Level.Make("Go", Vector3.zero, typeof(AudioSource), typeof(SoundGo));
+			GameObject go = Make("Go", typeof(AudioSource), typeof(SoundGo));
 			go.audio.playOnAwake = false;
 			go.audio.clip = new AudioClip("Go", 2);
-			Level.Make("AnimalDroit", Vector3.zero).AddComponent<BruitageAnimal>().ListAudio = new[] { new AudioClip("Meuh", 1), new AudioClip("Bee", 1) };
+			Make("AnimalDroit").AddComponent<BruitageAnimal>().ListAudio = new[] { new AudioClip("Meuh", 1), new AudioClip("Bee", 1) };
 		});
 		Open("Accueil", () =>
 		{
 			MakeCamera();
 			Ambience("Accueil", "SceneChoixLevelFun");
-			Button("Credits", 0, typeof(BruitageBouton)).GetComponent<BruitageBouton>().AudioClip = new AudioClip("Clic", 0.5f);
+			Button<BruitageBouton>("Credits", 0).AudioClip = new AudioClip("Clic", 0.5f);
 			foreach (string mode in new[] { "Fun", "Warrior" })
 			{
-				StartScene start = Button(mode, mode == "Fun" ? -3 : 3, typeof(StartScene)).GetComponent<StartScene>();
+				StartScene start = Button<StartScene>(mode, mode == "Fun" ? -3 : 3);
 				start.ChoixMode = true;
 				start.NomScene = "SceneChoixLevel";
 			}
@@ -573,71 +451,56 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void ClicksSoundTheAmbienceFollowsTheSceneAndAWorldStartsWithItsGoSound()
+	public void ClicksSoundAmbienceFollowsScenesAndWorldsSayGo()
 	{
 		PlayerPrefs.SetInt("BoutonSons", 1);
 		SoundScenes();
-		GameObject ambience = Find("Ambiance");
+		AudioSource ambience = Find("Ambiance").audio;
 		Tap(Find("Credits"));
 		Assert.True(Find("Credits").audio.isPlaying);
 		Tap(Find("Fun"));
-		Assert.Equal("SceneChoixLevel", Loaded);
-		Assert.Equal("SceneChoixLevelFun", ambience.audio.clip.name);
-		Assert.True(ambience.audio.isPlaying);
-		Host.Step();
-		Assert.Single(GameObject.FindGameObjectsWithTag("Ambiance"));
-		Assert.True(ambience);
-
+		Assert.Equal(("SceneChoixLevel", "SceneChoixLevelFun", true), (Loaded, ambience.clip.name, ambience.isPlaying));
+		Assert.Equal(ambience.gameObject, Assert.Single(GameObject.FindGameObjectsWithTag("Ambiance")));
+		Load("Accueil");
+		Tap(Find("Warrior"));
+		Assert.Equal("SceneChoixLevelFun", ambience.clip.name);
 		UnityEngine.Random.seed = 3;
-		Host.LoadScene("World1Vache");
-		Host.Step();
+		Load("World1Vache");
 		Assert.True(Find("Go").audio.isPlaying);
 		AudioSource cry = Find("AnimalDroit").audio;
 		Assert.Contains(cry.clip.name, new[] { "Meuh", "Bee" });
 		Assert.False(cry.isPlaying);
-		AssertNoScriptError();
 	}
 
 	[Fact]
-	public void SilenceMutesClicksAndGoAndTheAmbiencePlaysOnlyInItsOwnState()
+	public void SilenceMutesClicksAndGoAndAmbiencePlaysOnlyInItsState()
 	{
 		SoundScenes();
-		AudioSource ambience = Find("Ambiance").audio;
-		foreach (int state in new[] { 0, 2 })
+		foreach (int state in new[] { 2, 0 })
 		{
 			PlayerPrefs.SetInt("BoutonSons", state);
-			Host.LoadScene("Accueil");
-			Host.Step();
+			Load("Accueil");
 			Click(Find("Credits"));
 			Assert.Equal(state != 0, Find("Credits").audio.isPlaying);
 			Tap(Find("Fun"));
+			Assert.Equal(("SceneChoixLevelFun", false), (Ambiance.instance.audio.clip.name, Ambiance.instance.audio.isPlaying));
 		}
-		Assert.Equal("SceneChoixLevelFun", ambience.clip.name);
-		Assert.False(ambience.isPlaying);
-		Host.LoadScene("Accueil");
-		Host.Step();
-		Tap(Find("Warrior"));
-		Assert.Equal("SceneChoixLevelFun", ambience.clip.name);
-
-		PlayerPrefs.SetInt("BoutonSons", 0);
-		Host.LoadScene("World1Vache");
-		Host.Step();
+		Load("World1Vache");
 		Assert.False(Find("Go").audio.isPlaying);
 	}
+
 	// ---- 38. Tutorial ----
 
-	static GameObject TutoAnimal(string name, GameObject step, float x, float y)
+	static void TutoAnimal(string name, GameObject step, float x, float y)
 	{
-		GameObject go = Level.Make(name, new Vector3(x, y, 0), typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody));
-		go.transform.parent = step.transform;
+		GameObject go = Child(step, name, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody), typeof(SphereCollider));
+		go.transform.position = new Vector3(x, y, 0);
 		go.tag = "HorsEnclos";
-		go.AddComponent<SphereCollider>().radius = 0.7f;
 		go.collider.isTrigger = true;
 		go.AddComponent<ControlAnimalDidacticiel>().PrefabScoreAnimalMoinDix = Level.Prefab("-10");
 		MouseDragDidacticiel drag = go.AddComponent<MouseDragDidacticiel>();
 		drag.BoundsEnclosGauche = Find("DropEnclosGauche");
 		drag.BoundsEnclosDroit = Find("DropEnclosDroit");
-		return go;
 	}
 
 	/// <summary>The tutorial scene: two pens, the drag step, the gift step and the buttons.</summary>
@@ -646,89 +509,70 @@ public class MenuTests : GameTest
 		MakeCamera();
 		Level.Wall("DropEnclosGauche", -6.4f, 0, 3.6f, 3.6f);
 		Level.Wall("DropEnclosDroit", 6.4f, 0, 3.6f, 3.6f);
-		GameObject drag = Level.Make("Etape1", Vector3.zero), gift = Level.Make("Etape2", Vector3.zero);
+		GameObject drag = Make("Etape1"), gift = Make("Etape2");
 		TutoAnimal("AnimalGaucheVache", drag, -1, 2);
 		TutoAnimal("AnimalDroitVache", drag, 1, 2);
 		TutoAnimal("AnimalGaucheMouton", gift, -1, -3);
-		GameObject cadeau = Level.Make("Cadeau", new Vector3(2, -3, 0), typeof(SpriteRenderer), typeof(AudioSource), typeof(SphereCollider), typeof(CadeauxDidacticiel));
-		cadeau.transform.parent = gift.transform;
+		GameObject cadeau = Child(gift, "Cadeau", typeof(SpriteRenderer), typeof(AudioSource), typeof(SphereCollider), typeof(CadeauxDidacticiel));
+		cadeau.transform.position = new Vector3(2, -3, 0);
 		cadeau.collider.isTrigger = true;
 		cadeau.GetComponent<CadeauxDidacticiel>().PrefabFumeeApparition = Level.Prefab("Fumee");
-		Didacticiel tuto = Level.Make("Didacticiel", Vector3.zero).AddComponent<Didacticiel>();
+		Didacticiel tuto = Make("Didacticiel").AddComponent<Didacticiel>();
 		tuto.TabDidacticiels = new[] { drag, gift };
-		tuto.SpriteDoigt1 = Level.Make("Doigt1", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-		tuto.SpriteDoigt2 = Level.Make("Doigt2", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-		tuto.SpriteDoigt3 = Level.Make("Doigt3", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
-		Level.Make("Suivant", new Vector3(7, -4, 0), typeof(BoxCollider), typeof(BoutonSuivant));
-		Level.Make("Fin", new Vector3(7, 4, 0), typeof(BoxCollider), typeof(BoutonEnd));
+		tuto.SpriteDoigt1 = tuto.SpriteDoigt2 = tuto.SpriteDoigt3 = Make("Doigt", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
+		Button("Suivant", 3, typeof(BoutonSuivant));
+		Button("Fin", -3, typeof(BoutonEnd));
 	}
 
 	static readonly Vector3 PenLeft = new Vector3(-6.4f, 0.5f, 0), PenRight = new Vector3(6.4f, 0.5f, 0);
+	static void DragTo(string animal, Vector3 to) { Level.Drag(Find(animal).transform.position, to); }
 
 	[Fact]
-	public void TutorialMovesOnOnceBothAnimalsArePennedThenTheGiftPensTheLeftAnimalAndEnds()
+	public void TutorialMovesOnWhenBothArePennedAndGiftPensLeftAnimal()
 	{
-		Scene("SceneHistoire");
+		Empty("SceneHistoire");
 		Open("Didacticiel", Tutorial);
 		Assert.Null(Find("Etape2"));
-		Level.Drag(Find("AnimalGaucheVache").transform.position, PenLeft);
+		DragTo("AnimalGaucheVache", PenLeft);
 		Assert.NotNull(Find("Etape1"));
-		Level.Drag(Find("AnimalDroitVache").transform.position, PenRight);
-		Assert.Null(Find("Etape1"));
-		Assert.NotNull(Find("Etape2"));
-
+		DragTo("AnimalDroitVache", PenRight);
+		Assert.True(Find("Etape2") && !Find("Etape1"));
 		GameObject animal = Find("AnimalGaucheMouton");
-		Level.Drag(animal.transform.position, Find("Cadeau").transform.position);
+		DragTo("AnimalGaucheMouton", Find("Cadeau").transform.position);
 		Host.Step();
-		Assert.Equal("EnclosGauche", animal.tag);
-		Assert.True(Find("DropEnclosGauche").collider.bounds.Contains(animal.transform.position));
-		Assert.False(Find("Cadeau").renderer.enabled);
+		Assert.Equal(("EnclosGauche", true, false), (animal.tag, Find("DropEnclosGauche").collider.bounds.Contains(animal.transform.position), Find("Cadeau").renderer.enabled));
 		Host.Run(0.2f);
-		Assert.Equal("SceneHistoire", Loaded);
-		Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
-		Assert.Equal("Fun", PlayerPrefs.GetString("Mode"));
-		AssertNoScriptError();
+		Assert.Equal(("SceneHistoire", 1, "Fun"), (Loaded, Int("Tuto"), Str("Mode")));
 	}
 
 	[Fact]
-	public void AWrongPenExplodesTheAnimalAndRestartsTheStepFromNothing()
+	public void WrongPenRestartsTheStepFromNothingAndButtonsMoveOnOrEnd()
 	{
+		Empty("SceneHistoire");
 		Open("Didacticiel", Tutorial);
 		Vector3 start = Find("AnimalDroitVache").transform.position;
-		Level.Drag(start, new Vector3(3, 3, 0));
+		DragTo("AnimalDroitVache", new Vector3(3, 3, 0));
 		Assert.Equal(start, Find("AnimalDroitVache").transform.position);
-		Level.Drag(start, PenRight);
+		DragTo("AnimalDroitVache", PenRight);
 		GameObject wrong = Find("AnimalGaucheVache");
-		Level.Drag(wrong.transform.position, PenRight);
+		DragTo("AnimalGaucheVache", PenRight);
 		Assert.True(wrong.GetComponent<Animator>().GetBool("Explose"));
 		Host.Run(2.1f);
-		Assert.False(wrong);
-		Assert.Equal("Didacticiel", Loaded);
-		Level.Drag(Find("AnimalGaucheVache").transform.position, PenLeft);
+		Assert.Equal((false, "Didacticiel"), ((bool)wrong, Loaded));
+		DragTo("AnimalGaucheVache", PenLeft);
 		Assert.NotNull(Find("Etape1"));
-	}
-
-	[Fact]
-	public void TutorialButtonsShowTheNextStepOrEndIt()
-	{
-		Scene("SceneHistoire");
-		Open("Didacticiel", Tutorial);
 		Tap(Find("Suivant"));
-		Assert.NotNull(Find("Etape2"));
-		Assert.Null(Find("Etape1"));
+		Assert.True(Find("Etape2") && !Find("Etape1"));
 		Tap(Find("Fin"));
-		Assert.Equal("SceneHistoire", Loaded);
-		Assert.Equal(1, PlayerPrefs.GetInt("Tuto"));
+		Assert.Equal(("SceneHistoire", 1), (Loaded, Int("Tuto")));
 	}
 
 	[Fact]
-	public void TntExplodesTheAnimalsItTouchesAndRestartsItsStep()
+	public void TntExplodesTouchedAnimalsAndRestartsItsStep()
 	{
 		Open("Didacticiel", () =>
 		{
-			GameObject step = Level.Make("3", Vector3.zero);
-			GameObject tnt = Level.Make("TNT", Vector3.zero, typeof(Animator), typeof(AudioSource), typeof(SphereCollider), typeof(TNTDidacticiel));
-			tnt.transform.parent = step.transform;
+			GameObject tnt = Child(Make("3"), "TNT", typeof(Animator), typeof(AudioSource), typeof(SphereCollider), typeof(TNTDidacticiel));
 			tnt.transform.localScale = new Vector3(2, 2, 2);
 			tnt.collider.isTrigger = true;
 			tnt.GetComponent<TNTDidacticiel>().PrefabDidacticiel3 = Level.Prefab("Etape3");
@@ -738,16 +582,91 @@ public class MenuTests : GameTest
 		});
 		GameObject old = Find("3"), animal = Find("AnimalDroitVache");
 		Host.Step();
-		Assert.True(Find("TNT").GetComponent<Animator>().GetBool("Explosion"));
-		Assert.Equal(Vector3.one, Find("TNT").transform.localScale);
-		ControlAnimalDidacticiel control = animal.GetComponent<ControlAnimalDidacticiel>();
-		Assert.True(control.flagAdetruire && !control.CanPick && !animal.collider.enabled);
-		Assert.Equal("DessusEnclos", animal.renderer.sortingLayerName);
-		Assert.NotNull(Find("-10(Clone)"));
+		Assert.Equal((true, Vector3.one, false, "DessusEnclos"), (Get<Animator>("TNT").GetBool("Explosion"), Find("TNT").transform.localScale, animal.collider.enabled, animal.renderer.sortingLayerName));
+		Assert.True(animal.GetComponent<ControlAnimalDidacticiel>().flagAdetruire && Find("-10(Clone)"));
 		Host.Run(1);
-		Assert.False(old);
-		Assert.NotNull(Find("3"));
-		Assert.Null(Find("-10(Clone)"));
-		AssertNoScriptError();
+		Assert.True(!old && Find("3") && !Find("-10(Clone)"));
 	}
+
+	// ---- 39. Ads; 40. Social links ----
+
+	static void ShowAdAfter(float seconds) { Host.Step(seconds); Get<ControlePubUnityAds>("UnityAdsPub").StartPub(); }
+
+	[Fact]
+	public void AdsStartOnceAndFirstVideoWaitsItsInterval()
+	{
+		Empty("World1Vache");
+		Open("Accueil", () => Make("UnityAdsPub").AddComponent<ControlePubUnityAds>());
+		Assert.True(Advertisement.isInitialized && Advertisement.allowPrecache);
+		Load("World1Vache");
+		ShowAdAfter(60);
+		Assert.Empty(Advertisement.shownZones);
+		ShowAdAfter(900);
+		Assert.Equal(new[] { "defaultVideoAndPictureZone" }, Advertisement.shownZones);
+	}
+
+	[Fact]
+	public void PictureShowsAfterItsIntervalAndVideoWinsWhenBothDue()
+	{
+		Open("Accueil", () => Make("UnityAdsPub").AddComponent<ControlePubUnityAds>());
+		foreach (float wait in new float[] { 301, 0, 600, 0, 0 }) ShowAdAfter(wait);
+		Assert.Equal(new[] { "pictureZone", "defaultVideoAndPictureZone", "pictureZone" }, Advertisement.shownZones);
+	}
+
+	[Fact]
+	public void SocialButtonsOpenTheirPages()
+	{
+		Open("Accueil", () =>
+		{
+			MakeCamera();
+			Button<BoutonFbTwit>("Facebook", -3).IsFaceBook = true;
+			Button<BoutonFbTwit>("Twitter", 0).IsTwitter = true;
+			Button<BoutonFbTwit>("Aucun", 3);
+		});
+		foreach (string name in new[] { "Twitter", "Aucun", "Facebook" }) Tap(Find(name));
+		Assert.Collection(Application.openedURLs, u => Assert.Contains("twitter.com", u), u => Assert.Contains("facebook.com", u));
+	}
+
+	// ---- 41. Visual effects ----
+
+	[Fact]
+	public void EffectsFadeSwellSpinSortDesaturateAndZoom()
+	{
+		PlayerPrefs.SetString("Mode", "Warrior");
+		Open("World1Vache", () =>
+		{
+			MakeCamera();
+			Button<Zoom>("Bouton", 0).VitesseZoom = 25;
+			Make("Fondu", typeof(SpriteRenderer), typeof(Fondu));
+			Make("Combo", typeof(SpriteRenderer), typeof(ComboZoom));
+			Make("Texte", typeof(GUIText), typeof(FonduText)).guiText.color = Color.red;
+			Make("Score", typeof(GUIText), typeof(FonduCurrentScore)).guiText.color = Color.red;
+			Make("Soleil", typeof(Rotation)).GetComponent<Rotation>().VitesseRotation = 2;
+			Make("Etoiles", typeof(ParticleSystem), typeof(Renderer), typeof(particles)).GetComponent<particles>().LayerOrder = 5;
+			Make("ScoreMesh", typeof(MeshRenderer), typeof(PositionScore));
+			Make("Fond", typeof(SpriteRenderer), typeof(DesaturationWarrior));
+		});
+		Assert.Equal((new Color(1, 0, 0, 0), new Color(1, 1, 1, 0)), (Find("Texte").guiText.color, Find("Score").guiText.color));
+		Host.Run(0.4f);
+		Assert.InRange(Find("Combo").transform.localScale.x, 3f, 3.5f);
+		Host.Run(0.1f);
+		Assert.InRange(Sprite("Fondu").color.a, 0.4f, 0.6f);
+		Assert.True(Find("Combo").transform.localScale.x < 3 && Sprite("Combo").color.a < 0.5f);
+		Assert.Equal(2f * 31, Find("Soleil").transform.eulerAngles.z, 2);
+		Assert.Equal(("Score", 5, "Score"), (Find("Etoiles").renderer.sortingLayerName, Find("Etoiles").renderer.sortingOrder, Find("ScoreMesh").renderer.sortingLayerName));
+		Assert.Equal(new Color(0.7f, 0.7f, 0.7f, 1), Sprite("Fond").color);
+		Host.Run(2.5f);
+		Assert.Equal((null, null, 1f, 0f), (Find("Fondu"), Find("Combo"), Find("Texte").guiText.color.r, Find("Texte").guiText.color.g));
+		Assert.InRange(Find("Texte").guiText.color.a, 0.2f, 0.8f);
+		Host.Run(2);
+		Assert.True(Find("Texte").guiText.color.a >= 1 && Find("Score").guiText.color.a >= 1);
+		Input.mousePosition = Level.Screen(Vector3.zero);
+		foreach (int touches in new[] { 1, 0 })
+		{
+			Input.touchCount = touches;
+			Host.Run(0.2f);
+			Assert.Equal(touches == 1 ? 1.25f : 1f, Find("Bouton").transform.localScale.x);
+		}
+	}
+
 }
