@@ -668,5 +668,4 @@ public class MenuTests : GameTest, IDisposable
 			Assert.Equal(touches == 1 ? 1.25f : 1f, Find("Bouton").transform.localScale.x);
 		}
 	}
-
 }
