@@ -88,9 +88,9 @@ namespace UnityEngine
 			Physics.SendTriggers();
 			Input.SendMouseMessages();
 			foreach (MonoBehaviour mb in Live())
-				if (!mb.started) { mb.started = true; Call(mb, "Start", null); }
+				if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
 			foreach (MonoBehaviour mb in Live())
-				if (mb.started) Call(mb, "Update", null);
+				if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update", null);
 			RunCoroutines();
 			RunDestroys();
 			if (pendingLevel != null)
