@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class PlayTests : GameTest
 {
@@ -11,7 +12,7 @@ public class PlayTests : GameTest
 	static string Score { get { return Find("ScoreCurrent").guiText.text; } }
 	static bool Told(GameObject animal, string trigger) { return animal.GetComponent<Animator>().GetBool(trigger); }
 
-	/// <summary>Builds the level with something more in its scene, and runs its first frame.</summary>
+	// Builds the level with something more in its scene, and runs its first frame.
 	static void Load(string world, Action more)
 	{
 		Host.RegisterScene(world, () => { Level.Build(); more(); });
@@ -19,8 +20,7 @@ public class PlayTests : GameTest
 		Host.Step();
 	}
 
-	/// <summary>World1Vache with its score screen's total in a mode's colour (the combo fades to blue and
-	/// back until the blue is low again), and something more in its scene.</summary>
+	// World1Vache with the score screen's total in a mode's colour, low in blue as the combo's fade needs.
 	static void ScreenLevel(Action more = null)
 	{
 		Load("World1Vache", () =>
@@ -30,7 +30,7 @@ public class PlayTests : GameTest
 		});
 	}
 
-	/// <summary>Steps until a loose animal of that side (and sick, if asked) walks in the middle of the field.</summary>
+	// Steps until a loose animal of that side (and sick, if asked) walks in the middle of the field.
 	static GameObject Loose(string side, bool sick = false)
 	{
 		for (int frame = 0; frame < 6000; frame++)
@@ -54,7 +54,7 @@ public class PlayTests : GameTest
 		PlayerPrefs.SetInt("ValueMedailleOrFun1", gold);
 	}
 
-	/// <summary>Runs the score screen until it has counted and saved, and a frame more.</summary>
+	// Runs the score screen until it has counted and saved, and a frame more.
 	static MenuScore CountedScreen()
 	{
 		for (int frame = 0; frame < 3000 && !(MenuScore.instance && MenuScore.instance.bScoreFini); frame++) Host.Step();
@@ -64,18 +64,23 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job1_SpawningFillsThePensThenSendsAnimalsThroughTheGates()
+	public void Job1_SpawningFillsThePensThenSendsAnimalsThroughTheGatesAtTheTablesRate()
 	{
-		LoadLevel();
+		Load("World1Vache", () => { SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>(); spawner.TempDebit[1] = spawner.TempAvantDelai[1] = 4; });
 		GameObject[] left = Tagged("EnclosGauche"), right = Tagged("EnclosDroit");
 		Assert.InRange(left.Length + right.Length, 4, 5);
 		foreach (GameObject go in left) Assert.True(go.name.StartsWith("AnimalGauche") && go.transform.position.x < -4.5f && go.layer == 9);
 		foreach (GameObject go in right) Assert.True(go.name.StartsWith("AnimalDroit") && go.transform.position.x > 4.5f && go.layer == 9);
-		Host.Run(2.5f);
-		GameObject[] loose = Tagged("HorsEnclos");
-		Assert.Single(loose);
-		Assert.Matches("^Animal(Droit|Gauche)0$", loose[0].name);
-		Assert.True(Mathf.Abs(loose[0].transform.position.y) > 4.5f);
+		Host.Run(2.1f);
+		Assert.Single(Tagged("HorsEnclos"));
+		Assert.True(Mathf.Abs(Tagged("HorsEnclos")[0].transform.position.y) > 5.5f);
+		// One every 2 s until 4 s, then two every 1.5 s: at 2, 4, 5.5, 7 and 8.6 s.
+		foreach (int[] c in new[] { new[] { 5, 2 }, new[] { 6, 4 }, new[] { 9, 8 } })
+		{
+			Host.Run(c[0] - Time.time);
+			Assert.Equal(c[1], Tagged("HorsEnclos").Length);
+		}
+		Assert.All(Tagged("HorsEnclos"), go => Assert.Matches("^Animal(Droit|Gauche)[0-7]$", go.name));
 		AssertNoScriptError();
 	}
 
@@ -94,9 +99,11 @@ public class PlayTests : GameTest
 			Host.Step();
 			foreach (GameObject go in Tagged("HorsEnclos"))
 			{
+				// Out of its gate's box, an animal stays in the field, out of the pens.
 				Vector3 p = go.transform.position;
-				if (Mathf.Abs(p.y) > 5f) continue;
-				Assert.True(Mathf.Abs(p.x) < 8.3f && !(Mathf.Abs(p.x) > 4.5f && Mathf.Abs(p.y) < 2f), go.name + " at " + p);
+				ControlAnimal c = go.GetComponent<ControlAnimal>();
+				bool box = c.DansBoxBas || c.DansBoxHaut;
+				Assert.True(box ? Mathf.Abs(p.y) > 4f : Mathf.Abs(p.x) < 8.3f && Mathf.Abs(p.y) < 5f && !(Mathf.Abs(p.x) > 4.5f && Mathf.Abs(p.y) < 2f));
 			}
 		}
 		AssertNoScriptError();
@@ -107,7 +114,7 @@ public class PlayTests : GameTest
 	{
 		FunThresholds(20, 100, 200);
 		LoadLevel();
-		UnityEngine.Object.Instantiate(Level.PlusCinquante);
+		Object.Instantiate(Level.PlusCinquante);
 		while (Tagged("HorsEnclos").Length == 0) Host.Step();
 		GameObject animal = Tagged("HorsEnclos")[0];
 		Host.Run(14.9f);
@@ -117,17 +124,16 @@ public class PlayTests : GameTest
 		Host.Run(4.8f);
 		Assert.False(End.flagstop);
 		Host.Run(0.2f);
-		Assert.True(End.flagstop && End.flagExploseHorsEnclos);
-		Assert.True(Told(animal, "Explose"));
+		Assert.True(End.flagstop && End.flagExploseHorsEnclos && Told(animal, "Explose"));
 		Assert.Equal("50", CountedScreen().ScoreTotal.guiText.text);
 		Assert.Equal(50, PlayerPrefs.GetInt("ScoreWorld1VacheFun0"));
 		AssertNoScriptError();
 	}
 
-	/// <summary>A loose animal where the spawner would have sent it, named as it names them.</summary>
+	// A loose animal where the spawner would have sent it, named as it names them.
 	static GameObject Put(string side, Vector3 at)
 	{
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(side == "Gauche" ? Level.AnimalGauche : Level.AnimalDroit, at, Quaternion.identity);
+		GameObject go = (GameObject)Object.Instantiate(side == "Gauche" ? Level.AnimalGauche : Level.AnimalDroit, at, Quaternion.identity);
 		go.tag = "HorsEnclos";
 		go.name = "Animal" + side + "99";
 		return go;
@@ -170,7 +176,7 @@ public class PlayTests : GameTest
 		}
 		Host.Step();
 		Assert.Equal("100", Score);
-		Assert.Equal(10, UnityEngine.Object.FindObjectsOfType(typeof(ScoreAnimal)).Length);
+		Assert.Equal(10, Object.FindObjectsOfType(typeof(ScoreAnimal)).Length);
 		Assert.True(Tagged("EnclosGauche").Length == 0 || Tagged("EnclosDroit").Length == 0);
 		AssertNoScriptError();
 	}
@@ -180,7 +186,7 @@ public class PlayTests : GameTest
 	{
 		FunThresholds(20, 100, 200);
 		LoadLevel();
-		UnityEngine.Object.Instantiate(Level.PlusCinquante);
+		Object.Instantiate(Level.PlusCinquante);
 		GameObject[] penned = Tagged("EnclosGauche");
 		DropIn(Loose("Droit"), "Gauche");
 		Assert.True(End.flagFail && End.flagDetruitEnclosGauche && End.flagstop);
@@ -191,19 +197,25 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job7_AnAnimalLetGoOverAHoleShrinksAwayAndCostsTen()
+	public void Job7_AnAnimalLetGoOverAHoleShrinksAwayAndCostsTenWithASplashOnIce()
 	{
-		GameObject hole = null;
-		Load("World1Vache", () => { hole = Level.Make("Trou", new Vector3(-2, -3, 0), typeof(SpriteRenderer)); hole.tag = "Trou"; });
-		GameObject animal = Loose("Gauche");
-		Level.Drag(animal.transform.position, hole.transform.position);
-		Host.Run(1f);
-		Assert.True(animal && animal.transform.localScale.x < 1.5f && !animal.GetComponent<ControlAnimal>().CanPick);
-		Host.Run(1.5f);
-		Assert.False(animal);
-		Assert.True(Find("-10(Clone)"));
-		Assert.Equal("-10", Score);
-		Assert.Equal(Color.red, Find("ScoreCurrent").guiText.color);
+		foreach (string world in new[] { "World1Vache", "World4Glace" })
+		{
+			Load(world, () =>
+			{
+				Level.Make("Trou", new Vector3(-2, -3, 0), typeof(SpriteRenderer)).tag = "Trou";
+				Level.AnimalGauche.GetComponent<MouseDrag>().PrefabPlouf = Level.Prefab("Plouf");
+			});
+			GameObject animal = Loose("Gauche");
+			Level.Drag(animal.transform.position, Find("Trou").transform.position);
+			Host.Run(1f);
+			Assert.True(animal && animal.transform.localScale.x < 1.5f && !animal.GetComponent<ControlAnimal>().CanPick);
+			Host.Run(2f);
+			Assert.False(animal);
+			Assert.True(Find("-10(Clone)"));
+			Assert.Equal(world == "World4Glace", (bool)Find("Plouf(Clone)"));
+			Assert.True(Score == "-10" && Find("ScoreCurrent").guiText.color == Color.red);
+		}
 		AssertNoScriptError();
 	}
 
@@ -212,7 +224,7 @@ public class PlayTests : GameTest
 	{
 		LoadLevel();
 		GUIText text = Find("ScoreCurrent").guiText;
-		GameObject plus = (GameObject)UnityEngine.Object.Instantiate(Level.PlusCinquante);
+		GameObject plus = (GameObject)Object.Instantiate(Level.PlusCinquante);
 		Host.Step();
 		Assert.Equal("50", text.text);
 		Host.Run(0.4f);
@@ -221,13 +233,12 @@ public class PlayTests : GameTest
 		Assert.Equal(Color.white, text.color);
 		Host.Run(2.1f);
 		Assert.False(plus);
-		GameObject minus = (GameObject)UnityEngine.Object.Instantiate(Level.MoinsDix);
-		for (int n = 0; n < 5; n++) UnityEngine.Object.Instantiate(Level.MoinsDix);
+		GameObject minus = (GameObject)Object.Instantiate(Level.MoinsDix);
+		for (int n = 0; n < 5; n++) Object.Instantiate(Level.MoinsDix);
 		Host.Step();
-		Assert.Equal("-10", text.text);
-		Assert.False(minus.GetComponent<SpriteRenderer>().enabled);
+		Assert.True(text.text == "-10" && !minus.renderer.enabled);
 		Host.Run(1f);
-		Assert.True(minus.GetComponent<SpriteRenderer>().enabled);
+		Assert.True(minus.renderer.enabled);
 		Assert.Equal(Color.red, text.color);
 		AssertNoScriptError();
 	}
@@ -249,7 +260,7 @@ public class PlayTests : GameTest
 		Host.Run(0.2f);
 		Assert.True(MenuScore.instance);
 		Host.Run(25f);
-		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(MenuScore)));
+		Assert.Single(Object.FindObjectsOfType(typeof(MenuScore)));
 		Assert.Equal(loose.Length, Tagged("HorsEnclos").Length);
 		for (int n = 0; n < loose.Length; n++)
 		{
@@ -259,19 +270,12 @@ public class PlayTests : GameTest
 		AssertNoScriptError();
 	}
 
-	/// <summary>Three correct drops less than a second apart after a pause: a combo of 40.</summary>
-	static void Combo()
-	{
-		Host.Run(1.1f);
-		for (int n = 0; n < 4; n++) DropIn(Put("Gauche", new Vector3(-3, 0, 0)), "Gauche");
-	}
-
-	/// <summary>The level's score from popups, then the score screen as the level's end brings it.</summary>
+	// The level's score from popups, then the score screen as the level's end brings it.
 	static void EndWith(int fifties)
 	{
-		for (int n = 0; n < fifties; n++) UnityEngine.Object.Instantiate(Level.PlusCinquante);
+		for (int n = 0; n < fifties; n++) Object.Instantiate(Level.PlusCinquante);
 		Host.Step();
-		UnityEngine.Object.Instantiate(Level.ScoreScreen);
+		Object.Instantiate(Level.ScoreScreen);
 	}
 
 	[Fact]
@@ -279,7 +283,8 @@ public class PlayTests : GameTest
 	{
 		FunThresholds(20, 100, 200);
 		ScreenLevel(() => Level.Make("UnityAdsPub", Vector3.zero, typeof(ControlePubUnityAds)).GetComponent<ControlePubUnityAds>().TempsAffichageImage = 0);
-		Combo();
+		Host.Run(1.1f);
+		for (int n = 0; n < 4; n++) DropIn(Put("Gauche", new Vector3(-3, 0, 0)), "Gauche");
 		Assert.Equal(40, PlayerPrefs.GetInt("ScoreCombo"));
 		EndWith(3);
 		MenuScore menu = CountedScreen();
@@ -294,7 +299,7 @@ public class PlayTests : GameTest
 		AssertNoScriptError();
 	}
 
-	/// <summary>A part of the score screen prefab, in front of the field.</summary>
+	// A part of the score screen prefab, in front of the field.
 	static GameObject Part(string name, float x, float y, params Type[] types)
 	{
 		GameObject go = new GameObject(name);
@@ -304,8 +309,8 @@ public class PlayTests : GameTest
 		return go;
 	}
 
-	/// <summary>The score screen's three buttons tagged and set apart, its shop page with the open and
-	/// return buttons, and the remove-ads box.</summary>
+	// The score screen's three buttons tagged and set apart, its shop page with the open and
+	// return buttons, and the remove-ads box.
 	static void ScreenButtons()
 	{
 		MenuScore menu = Level.ScoreScreen.GetComponent<MenuScore>();
@@ -360,7 +365,7 @@ public class PlayTests : GameTest
 	{
 		LoadLevel();
 		GameObject animal = Loose("Gauche");
-		GameObject minus = (GameObject)UnityEngine.Object.Instantiate(Level.MoinsDix);
+		GameObject minus = (GameObject)Object.Instantiate(Level.MoinsDix);
 		Host.Step();
 		Tap(Find("BoutonPause"));
 		AnimationPause pause = Find("BoutonPause").GetComponent<AnimationPause>();
@@ -382,11 +387,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void Job12_TheMusicButtonPausesAndResumesTheGameTrack()
 	{
-		Host.RegisterScene("Accueil", () =>
-		{
-			for (int n = 1; n <= 3; n++) Level.Make("Tidy up " + n, Vector3.zero, typeof(AudioSource)).tag = "Musique";
-			Level.Make("Music", Vector3.zero, typeof(Music));
-		});
+		Host.RegisterScene("Accueil", MakeMusic);
 		Host.LoadScene("Accueil");
 		Host.Step();
 		Load("World1Vache", () => Level.Make("BoutonMusique", new Vector3(-7.5f, 4.3f, -5), typeof(BoxCollider), typeof(PauseMusic)));
@@ -396,6 +397,233 @@ public class PlayTests : GameTest
 		Assert.True(Music.instance.pause && !track.isPlaying);
 		Tap(Find("BoutonMusique"));
 		Assert.True(!Music.instance.pause && track.isPlaying);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void CombosComeFromCorrectDropsLessThanASecondApartOnOneSide()
+	{
+		LoadLevel();
+		Host.Run(1.1f);
+		int[] combo = { 0, 0, 0, 40, 40, 100, 100, 180, 180, 180, 280 };
+		foreach (int expected in combo)
+		{
+			DropIn(Put("Gauche", new Vector3(-3, 0, 0)), "Gauche");
+			Assert.Equal(expected, PlayerPrefs.GetInt("ScoreCombo"));
+		}
+		Assert.True(Find("Combo4(Clone)").GetComponentInChildren<SpriteRenderer>().enabled);
+		// A gap over a second, or a drop on the other side, starts the streak again: none of these reach 3.
+		foreach (string pens in new[] { "GG", "", "GG", "D", "GG", "DD" })
+		{
+			if (pens == "") Host.Run(1.2f);
+			foreach (char pen in pens) DropIn(Put(pen == 'G' ? "Gauche" : "Droit", new Vector3(pen == 'G' ? -3 : 3, 0, 0)), pen == 'G' ? "Gauche" : "Droit");
+		}
+		Assert.Equal(280, PlayerPrefs.GetInt("ScoreCombo"));
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void MedalsFollowTheThresholdsOfTheModeAndEndScoreShowsThemAtOnce()
+	{
+		FunThresholds(100, 160, 200);
+		PlayerPrefs.SetInt("ValueMedailleBronzeClassic1", 50);
+		PlayerPrefs.SetInt("ValueMedailleArgentClassic1", 120);
+		PlayerPrefs.SetInt("ValueMedailleOrClassic1", 140);
+		foreach (string mode in new[] { "Fun", "Classic", "Warrior" })
+			foreach (bool skip in new[] { false, true })
+			{
+				PlayerPrefs.SetString("Mode", mode);
+				ScreenLevel();
+				EndWith(3);
+				Host.Step();
+				if (skip) Click(Find("EndScore"));
+				Assert.Equal(skip ? "150" : "", MenuScore.instance.ScoreTotal.guiText.text);
+				MenuScore menu = CountedScreen();
+				Assert.Equal("150", menu.ScoreTotal.guiText.text);
+				bool[] shown = { menu.MedailleBronze.activeSelf, menu.MedailleArgent.activeSelf, menu.MedailleOr.activeSelf };
+				Assert.Equal(mode == "Fun" ? new[] { true, false, false } : mode == "Classic" ? new[] { true, true, true } : new[] { false, false, false }, shown);
+				Assert.Equal(mode == "Fun" ? 1 : mode == "Classic" ? 3 : 0, PlayerPrefs.GetInt("MedailleWorld1Vache" + mode + "0"));
+			}
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void AScoreOrMedalIsSavedOnlyWhenItReachesTheSavedOne()
+	{
+		foreach (int[] c in new[] { new[] { 150, 2, 0 }, new[] { 150, 3, 1 }, new[] { 100, 3, 1 }, new[] { 0, 0, 0 } })
+		{
+			PlayerPrefs.DeleteAll();
+			FunThresholds(20, 100, 200);
+			if (c[0] > 0) PlayerPrefs.SetInt("ScoreWorld1VacheFun0", c[0]);
+			PlayerPrefs.SetInt("MedailleWorld1VacheFun0", 3);
+			ScreenLevel();
+			EndWith(c[1]);
+			MenuScore menu = CountedScreen();
+			Assert.Equal(Math.Max(c[0], 50 * c[1]), PlayerPrefs.GetInt("ScoreWorld1VacheFun0"));
+			Assert.Equal(c[0] > 0 || c[1] > 0, PlayerPrefs.HasKey("ScoreWorld1VacheFun0"));
+			Assert.Equal(c[2] == 1, menu.HiScore.activeSelf);
+			Assert.Equal(3, PlayerPrefs.GetInt("MedailleWorld1VacheFun0"));
+		}
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void AMedalInAllEightWorldsEndsTheModeAndTheEndOfFunEndsTheGame()
+	{
+		foreach (string mode in new[] { "Classic", "Fun" })
+		{
+			PlayerPrefs.SetString("Mode", mode);
+			PlayerPrefs.SetInt("ValueMedailleBronze" + mode + "1", 20);
+			for (int n = 1; n < 8; n++) PlayerPrefs.SetInt("Medaille" + Order[n] + mode + "0", 1);
+			ScreenLevel();
+			EndWith(1);
+			Host.Run(8f);
+			bool end = mode == "Fun";
+			Assert.Equal(1, PlayerPrefs.GetInt("End" + mode));
+			Assert.Equal(end ? 1 : 0, PlayerPrefs.GetInt("EndGame"));
+			Assert.Equal(end, (bool)Find("PrefabEndGame(Clone)"));
+			Assert.Equal(!end, (bool)MenuScore.instance);
+		}
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void ADraggedAnimalStaysInTheViewAndWaitsOverThePauseZone()
+	{
+		LoadLevel();
+		GameObject animal = Loose("Gauche");
+		Camera cam = Camera.main;
+		Input.mousePosition = Level.Screen(animal.transform.position);
+		Input.SetMouseButton(true);
+		Host.Step();
+		foreach (Vector3 pointer in new[] { new Vector3(-30, 2000, 0), new Vector3(5000, -40, 0), Level.Screen(Find("ColPause").transform.position) })
+		{
+			Input.mousePosition = pointer;
+			Host.Step();
+		}
+		Assert.True(Vector3.Distance(cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, 0, 10)), animal.transform.position) < 0.01f);
+		AssertNoScriptError();
+	}
+
+	// The music manager and its three tracks, as the menus hold them.
+	static void MakeMusic()
+	{
+		for (int n = 1; n <= 3; n++) Level.Make("Tidy up " + n, Vector3.zero, typeof(AudioSource)).tag = "Musique";
+		Level.Make("Music", Vector3.zero, typeof(Music));
+	}
+
+	static readonly string[] Order = { "World1Vache", "World3Sable", "World2Eau", "World4Glace", "World7Ferme", "World5Foret", "World6Jungle", "World8Ciel" };
+
+	// A score screen's next button (NextLevel, and StartScene behind the loading page), the
+	// home button, the loading page and the music that lives on from the menus.
+	static void NextScreen()
+	{
+		MakeCamera();
+		if (!Find("MusicGlobal")) MakeMusic();
+		GameObject screen = Level.Make("MenuScore", Vector3.zero);
+		Level.Make("BoutonFindePartie_2", new Vector3(0, -3, 0), typeof(BoxCollider), typeof(NextLevel), typeof(StartScene)).transform.parent = screen.transform;
+		Find("BoutonFindePartie_2").GetComponent<StartScene>().isNextButton = true;
+		Level.Make("BoutonFindePartie_3", new Vector3(3, -3, 0), typeof(BoxCollider), typeof(EndGame)).transform.parent = screen.transform;
+		PageChargement page = Level.Make("Chargement", Vector3.zero, typeof(SpriteRenderer), typeof(PageChargement)).GetComponent<PageChargement>();
+		page.renderer.enabled = false;
+		page.ListSprite.Add(new Sprite("Default"));
+		foreach (string world in Order) page.ListSprite.Add(new Sprite(world + "Fun"));
+		Level.Make("Go", Vector3.zero, typeof(SpriteRenderer)).renderer.enabled = false;
+	}
+
+	[Fact]
+	public void NextGoesToTheNextWorldInTheGamesOrderBehindItsLoadingPageAndHomeGoesHome()
+	{
+		foreach (string world in Order) Host.RegisterScene(world, NextScreen);
+		PlayerPrefs.SetString("Mode", "Fun");
+		Host.LoadScene(Order[0]);
+		Host.Step();
+		for (int n = 1; n < Order.Length; n++)
+		{
+			Tap(Find("BoutonFindePartie_2"));
+			Host.Run(0.5f);
+			Assert.Equal(Order[n - 1], Application.loadedLevelName);
+			Assert.Equal(Order[n] + "Fun", Find("Chargement").GetComponent<SpriteRenderer>().sprite.name);
+			Assert.True(Find("Chargement").renderer.enabled && Find("Go").renderer.enabled);
+			Input.SetMouseButton(true);
+			Host.Step();
+			Input.SetMouseButton(false);
+			Host.Step();
+			Assert.Equal(Order[n], Application.loadedLevelName);
+		}
+		foreach (string mode in new[] { "Fun", "Warrior" })
+		{
+			PlayerPrefs.SetString("Mode", mode);
+			Host.LoadScene("World8Ciel");
+			Music.instance.pause = true;
+			Tap(Find("BoutonFindePartie_2"));
+			Assert.Equal(mode == "Fun" ? "SceneChoixDifficulty" : "Accueil", Application.loadedLevelName);
+			Assert.Equal(mode == "Fun" ? 0 : 1, PlayerPrefs.GetInt("FinWarrior"));
+			Assert.False(Music.instance.pause || Music.instance.isInGame);
+		}
+		Host.LoadScene("World1Vache");
+		Music.instance.pause = true;
+		Tap(Find("BoutonFindePartie_3"));
+		Assert.Equal("Accueil", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("FinWarrior"));
+		Assert.False(Music.instance.pause);
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void WarriorAnimalsHaveTheirOwnSpeedAndTintAndOneAtATimeFallsSickFailingInItsOwnPen()
+	{
+		foreach (string[] c in new[] { new[] { "Warrior", "World7Ferme" }, new[] { "Warrior", "World1Vache" }, new[] { "Fun", "World1Vache" } })
+		{
+			bool warrior = c[0] == "Warrior";
+			PlayerPrefs.SetString("Mode", c[0]);
+			Load(c[1], () =>
+			{
+				Find("SpawnManager").GetComponent<SpawnManager>().randSeekentreUnEt = 2;
+				foreach (GameObject prefab in new[] { Level.AnimalDroit, Level.AnimalGauche })
+				{
+					prefab.AddComponent<VitesseAnimauxWarrior>();
+					prefab.GetComponent<ControlAnimal>().PrefabDisparitionMalade = Level.Fumee;
+				}
+			});
+			int sick = 0;
+			for (int frame = 0; frame < 720; frame++)
+			{
+				Host.Step();
+				int now = Array.FindAll(Tagged("HorsEnclos"), go => go.GetComponent<Seek>()).Length;
+				Assert.InRange(now, 0, 1);
+				sick += now;
+			}
+			Assert.Equal(warrior, sick > 0);
+			Color tint = !warrior ? Color.white : c[1] == "World7Ferme" ? new Color(0.55f, 0.7f, 0.78f, 1) : new Color(0.7f, 0.7f, 0.7f, 1);
+			foreach (GameObject go in Tagged("HorsEnclos"))
+				Assert.True(go.GetComponent<ControlAnimal>().Speed == (warrior ? 10 : 2) && go.GetComponent<SpriteRenderer>().color == tint);
+			if (!warrior) continue;
+			GameObject ill = Loose("", true);
+			DropIn(ill, ill.name.StartsWith("AnimalGauche") ? "Gauche" : "Droit");
+			Assert.True(End.flagFail && End.flagstop);
+		}
+		AssertNoScriptError();
+	}
+
+	[Fact]
+	public void TheEndScreensRestartShowsTheWholeScoreOnceAndWaitsLongerWhileItCounts()
+	{
+		ScreenLevel(() => Part("Rejouer", 3, 3, typeof(BoxCollider), typeof(Zoom), typeof(RestartLevelEndGame)));
+		EndWith(3);
+		Host.Run(0.5f);
+		Tap(Find("Rejouer"));
+		Tap(Find("Rejouer"));
+		Assert.Equal("150", MenuScore.instance.ScoreTotal.guiText.text);
+		Host.Run(2.3f);
+		Assert.True(MenuScore.instance);
+		Host.Run(0.2f);
+		Assert.False(MenuScore.instance);
+		EndWith(1);
+		CountedScreen();
+		Tap(Find("Rejouer"));
+		Host.Run(0.1f);
+		Assert.False(MenuScore.instance);
 		AssertNoScriptError();
 	}
 }
