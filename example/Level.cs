@@ -56,6 +56,9 @@ public static class Level
 		control.TimeDepartExplosion = 20;
 		control.PrefabScoreAnimalPlusDix = PlusDix;
 		control.PrefabScoreAnimalMoinDix = MoinsDix;
+		control.PrefabGlacon = Prefab("Glacon");
+		control.PrefabDisparitionMalade = Prefab("DisparitionMalade");
+		go.AddComponent<BruitageAnimal>().ListAudio = new[] { new AudioClip("Cri", 1f) };
 		go.AddComponent<MouseDrag>().PrefabFumeeDisparition = Fumee;
 		return go;
 	}
@@ -74,6 +77,7 @@ public static class Level
 		screen.audio.playOnAwake = false;
 		MenuScore menu = screen.AddComponent<MenuScore>();
 		menu.ScoreTotal = Child(screen, "ScoreTotal", typeof(GUIText));
+		menu.ScoreTotal.guiText.color = Color.yellow;
 		menu.SpriteCombo = Child(screen, "SpriteCombo", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>();
 		menu.HiScore = Child(screen, "HiScore", typeof(AudioSource));
 		menu.MedailleBronze = Child(screen, "MedailleBronze");

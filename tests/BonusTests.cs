@@ -57,9 +57,6 @@ public class BonusTests : GameTest
 	/// <summary>The whirlpool: its root pulls, its move animation holds the wide trigger, its end animation frees.</summary>
 	static GameObject Whirlpool(float life)
 	{
-		// The game's animals carry BruitageAnimal, which TourbillonEnd turns back on.
-		foreach (GameObject animal in new[] { Level.AnimalDroit, Level.AnimalGauche })
-			if (!animal.GetComponent<BruitageAnimal>()) animal.AddComponent<BruitageAnimal>().ListAudio = new[] { new AudioClip("Cri", 1f) };
 		GameObject root = Level.Prefab("Tourbillon", typeof(AudioSource), typeof(Rigidbody), typeof(Tourbillon), typeof(MultiAnim), typeof(Duree));
 		root.audio.playOnAwake = false;
 		root.GetComponent<Duree>().Duration = life;
@@ -311,8 +308,6 @@ public class BonusTests : GameTest
 		SpeedModifier pad = Prefab<SpeedModifier>("SpeedModifier");
 		MultiAnim anim = pad.gameObject.AddComponent<MultiAnim>();
 		anim.PrefabAnimStart = anim.PrefabAnimMove = anim.PrefabAnimEnd = smoke;
-		GameObject ice = Level.Prefab("Glacon");
-		Level.AnimalDroit.GetComponent<ControlAnimal>().PrefabGlacon = ice;
 		GameObject tornado = Tornado();
 		return new Func<GameObject>[] {
 			plain(typeof(CadeauxBronze)), plain(typeof(CadeauxArgent)), plain(typeof(CadeauxOr)), plain(typeof(Cristaux)),
@@ -367,8 +362,6 @@ public class BonusTests : GameTest
 	public void SickAnimalDiesAfterFiveSecondsAndTheCrateGoesAtItsTime()
 	{
 		Field();
-		// The sick animal's own vanishing effect, which Seek leaves behind.
-		Level.AnimalDroit.GetComponent<ControlAnimal>().PrefabDisparitionMalade = Level.Prefab("DisparitionMalade");
 		GameObject sick = Loose("AnimalDroit0", -3, 0);
 		sick.AddComponent<Seek>();
 		Loose("AnimalGauche0", 3, 0);

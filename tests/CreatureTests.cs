@@ -105,7 +105,6 @@ public class CreatureTests : GameTest
 	// The storm, and the ice block the level's animals hold for it.
 	static GameObject Storm()
 	{
-		Control(Level.AnimalDroit).PrefabGlacon = Control(Level.AnimalGauche).PrefabGlacon = Level.Prefab("Glacon");
 		GameObject storm = Level.Prefab("Tempete", typeof(SpriteRenderer), typeof(ParticleSystem), typeof(Fondu), typeof(Tempete));
 		storm.GetComponent<Fondu>().enabled = false;
 		storm.GetComponent<Fondu>().duree = 2f;
@@ -237,6 +236,7 @@ public class CreatureTests : GameTest
 	[Fact]
 	public void SpikyFishBurstsLooseAnimalsOnceItsSpikesAreOutAndLeavesAfterThreeTaps()
 	{
+		UnityEngine.Random.seed = 1;
 		LoadLevel();
 		GameObject animal = Loose(), fish = Spawn(Fish(3f));
 		Host.Run(1.2f);
@@ -523,7 +523,6 @@ public class CreatureTests : GameTest
 		Host.LoadScene("World1Vache");
 		SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>();
 		spawner.randSeekentreUnEt = 2;	// as a Warrior level's spawner holds it: one spawn in two may be sick
-		Control(Level.AnimalDroit).PrefabDisparitionMalade = Control(Level.AnimalGauche).PrefabDisparitionMalade = Level.Prefab("DisparitionMalade");
 		GameObject crate = Event("CaisseSoins", Vector3.zero, true);
 		Manager<ManagerBonusPiegesEvents>("ManagerCaisseSoins", Vector3.zero, new Vector3(4, 4, 1), m => { m.Prefab_ = crate; m.RandomTimerEntre = m.Et = 0.5f; });
 		Func<bool> sick = () => GameObject.FindGameObjectsWithTag("HorsEnclos").Any(go => go.GetComponent<Seek>() != null);
@@ -565,6 +564,7 @@ public class CreatureTests : GameTest
 	[Fact]
 	public void BallBreaksOnAWallOnceItsTimeIsUpAndFishLeaveAfterTheirTime()
 	{
+		UnityEngine.Random.seed = 1;
 		LoadLevel();
 		GameObject ballPrefab = Ball(), fishPrefab = Fish(0.5f);
 		ballPrefab.GetComponent<Boule>().Duration = 3f;

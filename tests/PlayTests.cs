@@ -20,15 +20,8 @@ public class PlayTests : GameTest
 		Host.Step();
 	}
 
-	// World1Vache with the score screen's total in a mode's colour, low in blue as the combo's fade needs.
-	static void ScreenLevel(Action more = null)
-	{
-		Load("World1Vache", () =>
-		{
-			Level.ScoreScreen.GetComponent<MenuScore>().ScoreTotal.guiText.color = Color.yellow;
-			if (more != null) more();
-		});
-	}
+	// World1Vache with something more in its scene.
+	static void ScreenLevel(Action more = null) { Load("World1Vache", more ?? (() => { })); }
 
 	// Steps until a loose animal of that side (and sick, if asked) walks in the middle of the field.
 	static GameObject Loose(string side, bool sick = false)
@@ -583,7 +576,6 @@ public class PlayTests : GameTest
 				foreach (GameObject prefab in new[] { Level.AnimalDroit, Level.AnimalGauche })
 				{
 					prefab.AddComponent<VitesseAnimauxWarrior>();
-					prefab.GetComponent<ControlAnimal>().PrefabDisparitionMalade = Level.Fumee;
 				}
 			});
 			int sick = 0;
