@@ -59,9 +59,7 @@ public class AnimeFinMonde : MonoBehaviour {
 		flagstop = true;
 		StopMove();
 
-		SpawnManager SPawnM = GameObject.Find("SpawnManager").GetComponent<SpawnManager>();
-		SPawnM.CancelInvoke("Spawn");
-		SPawnM.enabled = false;
+		GameObject.Find("SpawnManager").GetComponent<SpawnManager>().enabled = false;
 
 		if (flagDetruitEnclosGauche)
 			Explose("EnclosGauche");

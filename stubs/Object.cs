@@ -25,7 +25,7 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && IsNull(this); }
+		public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && IsNull(this)); }
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
