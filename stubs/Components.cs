@@ -12,21 +12,14 @@ namespace UnityEngine
 		public Sprite(string name) { this.name = name; }
 	}
 
-	public class Material : Object
-	{
-		public Color color = Color.white;
-	}
-
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 		public int sortingLayerID;
-		public Material material = new Material();
 		/// <summary>The object's scale around its position.</summary>
 		public Bounds bounds { get { return new Bounds(transform.position, Collider.Abs(transform.lossyScale)); } }
-		internal override void Cloned(Func<object, object> remap) { material = new Material { color = material.color }; }
 	}
 
 	public class SpriteRenderer : Renderer
@@ -41,7 +34,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
 	}
 
 	public class TextMesh : Component
@@ -53,11 +45,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission = true;
-		public bool playOnAwake = true;
-		bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
 	}
 
 	public struct AnimatorStateInfo
@@ -98,7 +87,6 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public float pitch = 1f;
 		public float volume = 1f;
-		public bool mute;
 		bool playing;
 		float startedAt;
 		public bool isPlaying
@@ -131,12 +119,10 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public int cullingMask = -1;
 		public float depth;
-		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		public int pixelWidth { get { return (int)(rect.width * Screen.width); } }
 		public int pixelHeight { get { return (int)(rect.height * Screen.height); } }

@@ -189,12 +189,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true;
-			coroutines.RemoveAll(c => c.done);
-		}
-
 		static void Advance(Coroutine c)
 		{
 			c.frame = Time.frameCount;

@@ -28,13 +28,6 @@ namespace UnityEngine
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-		{
-			Vector3 d = target - current; float m = d.magnitude;
-			return m <= maxDelta || m == 0f ? target : current + d / m * maxDelta;
-		}
-		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
-		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -47,20 +40,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-	}
-
-	public struct Vector2
-	{
-		public float x, y;
-		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Quaternion
@@ -77,7 +56,6 @@ namespace UnityEngine
 		/// <summary>Unity's order: z first, then x, then y.</summary>
 		public static Quaternion Euler(float x, float y, float z) { return Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1); }
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-		public static Quaternion AngleAxis(float angle, Vector3 axis) { Vector3 n = axis.normalized; return Axis(angle, n.x, n.y, n.z); }
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
 		public Vector3 eulerAngles
@@ -117,13 +95,10 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color blue { get { return new Color(0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color(1, 0.9215686f, 0.01568628f, 1); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color grey { get { return gray; } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -208,18 +183,13 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static float PingPong(float t, float length) { t = t % (length * 2f); if (t < 0) t += length * 2f; return length - Math.Abs(t - length); }
 	}
 
 	/// <summary>Seeded from the host (Random.seed) so that runs repeat.</summary>

@@ -14,7 +14,6 @@ namespace UnityEngine
 		static int nextId;
 		int id = ++nextId;
 		internal Object MemberwiseCloneComponent() { Object o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
-		public int GetInstanceID() { return id; }
 		public virtual string name { get; set; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -48,7 +47,6 @@ namespace UnityEngine
 						if (type.IsInstanceOfType(c)) found.Add(c);
 			return found.ToArray();
 		}
-		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 	}
 
 	public sealed class GameObject : Object
@@ -75,7 +73,6 @@ namespace UnityEngine
 		public Transform transform { get { return t; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (t.parent == null || t.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SetActive(bool value)
 		{
@@ -118,12 +115,11 @@ namespace UnityEngine
 				}
 			return default(T);
 		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> all = new List<T>();
 			foreach (GameObject g in Host.Hierarchy(this))
-				if (includeInactive || g.activeInHierarchy) all.AddRange(g.GetComponents<T>());
+				if (g.activeInHierarchy) all.AddRange(g.GetComponents<T>());
 			return all.ToArray();
 		}
 
@@ -154,7 +150,6 @@ namespace UnityEngine
 			foreach (GameObject go in Host.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) found.Add(go);
 			return found.ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
 	}
 
 	public class Component : Object
@@ -170,12 +165,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
@@ -201,10 +192,8 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 		public void CancelInvoke() { }
 		public void CancelInvoke(string methodName) { }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

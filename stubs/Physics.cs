@@ -47,8 +47,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
-		public Vector3 velocity;
 	}
 
 	public struct RaycastHit
@@ -62,20 +60,13 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+		const int DefaultRaycastLayers = ~(1 << 2);
 		static readonly HashSet<int> ignored = new HashSet<int>();
 		static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 
 		internal static void Reset() { ignored.Clear(); touching.Clear(); }
 
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-		{
-			if (ignore) { ignored.Add(layer1 * 32 + layer2); ignored.Add(layer2 * 32 + layer1); }
-			else { ignored.Remove(layer1 * 32 + layer2); ignored.Remove(layer2 * 32 + layer1); }
-		}
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains(layer1 * 32 + layer2); }
+		public static void IgnoreLayerCollision(int layer1, int layer2) { ignored.Add(layer1 * 32 + layer2); ignored.Add(layer2 * 32 + layer1); }
 
 		internal static List<Collider> Active()
 		{
@@ -95,7 +86,7 @@ namespace UnityEngine
 				{
 					Collider a = all[i], b = all[j];
 					if ((a.isTrigger || b.isTrigger) && !ReferenceEquals(a.gameObject, b.gameObject)
-						&& !GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) && a.bounds.Intersects(b.bounds))
+						&& !ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer) && a.bounds.Intersects(b.bounds))
 						now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (KeyValuePair<Collider, Collider> pair in now)

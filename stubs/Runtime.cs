@@ -28,7 +28,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Home = 278 }
+	public enum KeyCode { Escape = 27, Home = 278 }
 
 	/// <summary>The host moves the mouse, presses and releases button 0, holds keys and sets touchCount.</summary>
 	public static class Input
@@ -36,32 +36,26 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; set; }
 		public static int touchCount { get; set; }
 		static bool held, wasHeld;
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static GameObject pressedOn;
 
 		public static void SetMouseButton(bool down) { held = down; }
 		public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
 
-		internal static void Reset() { mousePosition = Vector3.zero; touchCount = 0; held = wasHeld = false; keys.Clear(); keysBefore.Clear(); pressedOn = null; }
+		internal static void Reset() { mousePosition = Vector3.zero; touchCount = 0; held = wasHeld = false; keys.Clear(); pressedOn = null; }
 
 		static bool down, up;
-		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static void BeginFrame()
 		{
 			down = held && !wasHeld;
 			up = !held && wasHeld;
 			wasHeld = held;
-			keysDown.Clear();
-			foreach (KeyCode k in keys) if (!keysBefore.Contains(k)) keysDown.Add(k);
-			keysBefore.Clear();
-			keysBefore.UnionWith(keys);
 		}
 
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
 		/// <summary>Unity's mouse messages to the scripts on the collider under the pointer.</summary>
 		internal static void SendMouseMessages()
@@ -88,12 +82,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-	public sealed class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
-		public bool allowSceneActivation { get; set; }
-	}
+	public sealed class AsyncOperation : YieldInstruction { }
 
 	public static class Application
 	{
@@ -124,14 +113,12 @@ namespace UnityEngine
 		static T Get<T>(string key, T fallback) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : fallback; }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
 		public static string GetString(string key) { return Get(key, ""); }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class QualitySettings
@@ -139,7 +126,6 @@ namespace UnityEngine
 		static int level = 3;
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 	}
 
 	public static class SystemInfo
@@ -162,6 +148,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 	}
 }

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public sealed class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -43,8 +41,6 @@ namespace UnityEngine
 			if (p != null) p.children.Add(this);
 		}
 		public Transform root { get { return p == null ? this : p.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale { get { return p == null ? localScale : Vector3.Scale(p.lossyScale, localScale); } }
@@ -61,8 +57,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 		public Vector3 InverseTransformPoint(Vector3 point)
@@ -70,15 +64,8 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(rotation) * (point - position), s = lossyScale;
 			return new Vector3(v.x / s.x, v.y / s.y, v.z / s.z);
 		}
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		/// <summary>Along the object's own axes.</summary>
+		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 	}
 }
