@@ -11,29 +11,13 @@ public class AnimationPause : MonoBehaviour {
 
 	void OnMouseUpAsButton()
 	{
-		if (paused)
-		{
-			paused = false;
-			Time.timeScale = 1;
-		}
-		else
-		{
-			paused = true;
-			Time.timeScale = 0;
-		}
+		paused = !paused;
+		Time.timeScale = paused ? 0 : 1;
 	}
 
 	void OnClick()
 	{
-		if (paused)
-		{
-			paused = false;
-			Time.timeScale = 1;
-		}
-		else
-		{
-			paused = true;
-			Time.timeScale = 0;
-		}
+		paused = !paused;
+		Time.timeScale = paused ? 0 : 1;
 	}
 }

@@ -33,6 +33,7 @@ namespace UnityEngine
 			Random.seed = 0;
 			Screen.width = 1024; Screen.height = 614;
 			AudioListener.volume = 1f;
+			QualitySettings.SetQualityLevel(3);
 			Advertisements.Advertisement.Reset();
 		}
 

@@ -136,7 +136,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
 		public static int NameToLayer(string layerName) { return Array.IndexOf(builtIn, layerName); }
 	}
 
