@@ -68,7 +68,7 @@ namespace UnityEngine
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public void SetTrigger(string name) { parameters[name] = true; state = name; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state }; }
-		internal override void Cloned(Func<object, object> remap) { parameters = new Dictionary<string, object>(parameters); }
+		internal override void Cloned() { parameters = new Dictionary<string, object>(parameters); }
 	}
 
 	public class AudioClip : Object
@@ -109,7 +109,7 @@ namespace UnityEngine
 			if (!enabled) Stop();
 			else if (playOnAwake && gameObject.activeInHierarchy) Play();
 		}
-		internal override void Cloned(Func<object, object> remap) { playing = false; }
+		internal override void Cloned() { playing = false; }
 	}
 
 	public class AudioListener : Behaviour

@@ -145,7 +145,6 @@ namespace UnityEngine
 		internal static void Activated(GameObject go)
 		{
 			if (go.prefab) return;
-			go.woken = true;
 			foreach (Component c in go.components.ToArray()) if (!c.destroyed) Wake(c);
 		}
 

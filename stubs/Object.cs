@@ -52,21 +52,19 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool active = true, keep, prefab, woken;
+		internal bool active = true, keep, prefab;
 		readonly Transform t;
 		public string tag = "Untagged";
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool register)
+		public GameObject(string name)
 		{
 			this.name = name;
 			t = new Transform();
 			t.go = this;
 			components.Add(t);
-			if (register) Host.Register(this);
-			woken = true;
+			Host.Register(this);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -93,7 +91,6 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
-			c.Added();
 			if (activeInHierarchy && !prefab) Host.Wake(c);
 			return c;
 		}
@@ -159,9 +156,8 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		/// <summary>Called when the component joins its object (and when it is cloned).</summary>
-		internal virtual void Added() { }
-		internal virtual void Cloned(Func<object, object> remap) { }
+		/// <summary>Called on a built-in component's copy, to copy what it holds inside.</summary>
+		internal virtual void Cloned() { }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
@@ -212,10 +208,8 @@ namespace UnityEngine
 		internal Coroutine waitFor;
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-
-	/// <summary>Instantiate: copies a hierarchy, pointing references inside it at the copy.</summary>
+	/// <summary>Instantiate: copies a hierarchy, pointing references inside it at the copy. A script's
+	/// copy gets its public fields, as Unity copies what it serializes.</summary>
 	static class Cloner
 	{
 		public static Object Clone(Object original, Vector3? position, Quaternion? rotation)
@@ -226,10 +220,8 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position ?? source.transform.position;
 			copy.transform.rotation = rotation ?? source.transform.rotation;
-			Func<object, object> remap = null;
-			remap = v => Remap(v, map, remap);
 			foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
-				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, remap);
+				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
 			foreach (GameObject g in Host.Hierarchy(copy))
 				if (g.activeInHierarchy) Host.Activated(g);
 			return (Object)map[original];
@@ -243,7 +235,6 @@ namespace UnityEngine
 			copy.tag = source.tag;
 			copy.layer = source.layer;
 			copy.active = source.active;
-			copy.woken = false;
 			Transform st = source.transform, ct = copy.transform;
 			if (parent != null) ct.SetParentRaw(parent);
 			ct.localPosition = st.localPosition;
@@ -262,24 +253,23 @@ namespace UnityEngine
 			return copy;
 		}
 
-		static void CopyFields(Component from, Component to, Func<object, object> remap)
+		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
 			if (from.GetType().Assembly == typeof(Object).Assembly)
 			{
-				to.Cloned(remap);
+				to.Cloned();
 				return;
 			}
 			((Behaviour)to).enabled = ((Behaviour)from).enabled;
 			for (Type type = from.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
 				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = f.IsPublic ? (f.Attributes & FieldAttributes.NotSerialized) == 0 : f.IsDefined(typeof(SerializeField), false);
-					if (serialized && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
-						f.SetValue(to, remap(f.GetValue(from)));
+					if (f.IsPublic && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+						f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 		}
 
-		static object Remap(object value, Dictionary<object, object> map, Func<object, object> remap)
+		static object Remap(object value, Dictionary<object, object> map)
 		{
 			object mapped;
 			if (value == null) return null;
@@ -287,13 +277,13 @@ namespace UnityEngine
 			if (value is Array)
 			{
 				Array array = (Array)((Array)value).Clone();
-				for (int i = 0; i < array.Length; i++) array.SetValue(remap(array.GetValue(i)), i);
+				for (int i = 0; i < array.Length; i++) array.SetValue(Remap(array.GetValue(i), map), i);
 				return array;
 			}
 			if (value is IList && value.GetType().IsGenericType)
 			{
 				IList list = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object item in (IList)value) list.Add(remap(item));
+				foreach (object item in (IList)value) list.Add(Remap(item, map));
 				return list;
 			}
 			return value;
