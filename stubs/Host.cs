@@ -38,7 +38,7 @@ namespace UnityEngine
 		}
 
 		public static void RegisterScene(string name, Action builder) { builders[name] = builder; }
-		public static bool HasScene(string name) { return builders.ContainsKey(name); }
+		internal static bool HasScene(string name) { return builders.ContainsKey(name); }
 
 		/// <summary>Loads a scene at once, as the player does at launch.</summary>
 		public static void LoadScene(string name)
