@@ -109,6 +109,7 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - frame / 2f; t += frame) Step(frame);
 		}
 
+		/// <summary>The awoken scripts; Step checks each is still enabled and active when its turn comes.</summary>
 		static List<MonoBehaviour> Live()
 		{
 			List<MonoBehaviour> live = new List<MonoBehaviour>();
@@ -116,7 +117,7 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && !mb.destroyed && mb.enabled && go.activeInHierarchy && mb.awoken) live.Add(mb);
+					if (mb != null && !mb.destroyed && mb.awoken) live.Add(mb);
 				}
 			return live;
 		}
@@ -155,7 +156,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a script's own method by name, private ones included.</summary>
-		internal static bool Call(Component target, string name, object arg)
+		internal static void Call(Component target, string name, object arg)
 		{
 			Type type = target.GetType();
 			string key = type.FullName + "." + name;
@@ -167,7 +168,7 @@ namespace UnityEngine
 						if (m.Name == name && m.GetParameters().Length <= 1) { method = m; break; }
 				methods[key] = method;
 			}
-			if (method == null) return false;
+			if (method == null) return;
 			try
 			{
 				object result = method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { arg });
@@ -178,7 +179,6 @@ namespace UnityEngine
 				errors.Add(e.InnerException);
 				Debug.LogError(e.InnerException);
 			}
-			return true;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
