@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop. Unity itself can't run here, so the host (the
 // example, the tests) drives it: it registers scene builders, loads scenes, makes prefabs, moves
-// the mouse, presses keys and steps frames. Each frame runs triggers, mouse messages, Start and
-// Update, coroutines, destroys, then a pending scene load, in Unity's order.
+// the mouse, presses keys and steps frames. Each frame runs, in Unity's order: Start for scripts
+// not yet started, triggers, mouse messages, Start for what those made, Update, coroutines,
+// destroys, then a pending scene load.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,10 +88,10 @@ namespace UnityEngine
 		{
 			Time.Advance(seconds);
 			Input.BeginFrame();
+			Starts();
 			Physics.SendTriggers();
 			Input.SendMouseMessages();
-			foreach (MonoBehaviour mb in Live())
-				if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
+			Starts();
 			foreach (MonoBehaviour mb in Live())
 				if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "Update", null);
 			RunCoroutines();
@@ -101,6 +102,13 @@ namespace UnityEngine
 				pendingLevel = null;
 				LoadScene(level);
 			}
+		}
+
+		/// <summary>Start for each script that has not started, before its first trigger, mouse message or Update.</summary>
+		static void Starts()
+		{
+			foreach (MonoBehaviour mb in Live())
+				if (!mb.started && mb.enabled && mb.gameObject.activeInHierarchy) { mb.started = true; Call(mb, "Start", null); }
 		}
 
 		/// <summary>Steps frames until the given seconds of real time have passed.</summary>

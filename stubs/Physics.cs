@@ -1,6 +1,6 @@
 // Stand-in for Unity 4's physics, reduced to what the game's scripts ask of it: colliders with
-// bounds, triggers between overlapping colliders (enter, stay, exit), layers that ignore each other,
-// and raycasts. Nothing falls or bounces: there is no physics engine here.
+// bounds, triggers between overlapping colliders (enter, stay, exit) by Unity's rules, layers that
+// ignore each other, and raycasts. Nothing falls or bounces: there is no physics engine here.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -76,41 +76,47 @@ namespace UnityEngine
 			return all.FindAll(c => c.enabled);
 		}
 
-		/// <summary>One pass of trigger messages, run at the start of each frame.</summary>
+		/// <summary>
+		/// One pass of trigger messages, run after Start in each frame. As in Unity, a pair needs a trigger
+		/// and a rigidbody (kinematic counts), and two colliders of one rigidbody never pair. Exit comes
+		/// only when the two part: none for a collider destroyed, switched off or joined to the other's body.
+		/// </summary>
 		internal static void SendTriggers()
 		{
 			List<Collider> all = Active();
+			Dictionary<Collider, Rigidbody> bodies = new Dictionary<Collider, Rigidbody>();
+			foreach (Collider c in all) bodies[c] = c.attachedRigidbody;
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			HashSet<KeyValuePair<Collider, Collider>> apart = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && !ReferenceEquals(a.gameObject, b.gameObject)
-						&& !ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer) && a.bounds.Intersects(b.bounds))
-						now.Add(new KeyValuePair<Collider, Collider>(a, b));
+					if ((a.isTrigger || b.isTrigger) && !ReferenceEquals(bodies[a], bodies[b])
+						&& !ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer))
+						(a.bounds.Intersects(b.bounds) ? now : apart).Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (KeyValuePair<Collider, Collider> pair in now)
 			{
 				bool stay = touching.Contains(pair);
-				Send(pair.Key, pair.Value, stay ? "OnTriggerStay" : "OnTriggerEnter");
-				Send(pair.Value, pair.Key, stay ? "OnTriggerStay" : "OnTriggerEnter");
+				Send(pair.Key, bodies[pair.Key], pair.Value, stay ? "OnTriggerStay" : "OnTriggerEnter");
+				Send(pair.Value, bodies[pair.Value], pair.Key, stay ? "OnTriggerStay" : "OnTriggerEnter");
 			}
 			foreach (KeyValuePair<Collider, Collider> pair in touching)
-				if (!now.Contains(pair))
+				if (apart.Contains(pair))
 				{
-					Send(pair.Key, pair.Value, "OnTriggerExit");
-					Send(pair.Value, pair.Key, "OnTriggerExit");
+					Send(pair.Key, bodies[pair.Key], pair.Value, "OnTriggerExit");
+					Send(pair.Value, bodies[pair.Value], pair.Key, "OnTriggerExit");
 				}
 			touching.Clear();
 			touching.UnionWith(now);
 		}
 
-		/// <summary>To the collider's object, and to its rigidbody's object when that is a parent.</summary>
-		static void Send(Collider to, Collider other, string message)
+		/// <summary>To the collider's object, and to the object of its rigidbody at the pass's start when that is another.</summary>
+		static void Send(Collider to, Rigidbody body, Collider other, string message)
 		{
 			if (to.destroyed || !to.gameObject.activeInHierarchy) return;
 			to.gameObject.SendMessage(message, other);
-			Rigidbody body = to.attachedRigidbody;
 			if (body != null && !ReferenceEquals(body.gameObject, to.gameObject)) body.gameObject.SendMessage(message, other);
 		}
 

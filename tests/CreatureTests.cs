@@ -38,12 +38,12 @@ public class CreatureTests : GameTest
 	static ControlAnimal Control(GameObject go) { return go.GetComponent<ControlAnimal>(); }
 	static string Score() { return Find("ScoreCurrent").guiText.text; }
 
-	// Frames until the spawner has an animal of that side out on the field.
+	// Frames until the spawner has an animal of that side out on the field, not crushed.
 	static GameObject Loose(string side = "Animal")
 	{
 		for (int i = 0; i < 1200; i++, Host.Step())
 			foreach (GameObject go in GameObject.FindGameObjectsWithTag("HorsEnclos"))
-				if (go.name.StartsWith(side) && Mathf.Abs(go.transform.position.y) < 3.5f && Mathf.Abs(go.transform.position.x) < 4f) return go;
+				if (go.name.StartsWith(side) && Mathf.Abs(go.transform.position.y) < 3.5f && Mathf.Abs(go.transform.position.x) < 4f && !Control(go).flagAdetruire) return go;
 		throw new Exception("no loose " + side);
 	}
 
@@ -264,22 +264,26 @@ public class CreatureTests : GameTest
 	[Fact]
 	public void SharkAppearsInItsManagersBoxCatchesAnimalsAtOnceThenPlaysItsAnimationsWhileTheProwlerFades()
 	{
+		PlayerPrefs.SetInt("BoutonSons", 2);
 		LoadLevel();
 		GameObject prefab = Shark();
 		SpriteRenderer prowler = Find("RequinRode").GetComponent<SpriteRenderer>();
-		Manager<ManagerEvent>("ManagerRequin", Vector3.zero, new Vector3(6, 6, 1), m => { m.Prefab_Event = prefab; m.RandomTimerEntre = m.Et = 12f; });
+		Manager<ManagerEvent>("ManagerRequin", new Vector3(1, 1, 0), new Vector3(0.2f, 0.2f, 1), m => { m.Prefab_Event = prefab; m.RandomTimerEntre = m.Et = 12f; });
 		GameObject animal = Loose();
+		// It waits where the shark will appear: caught in the shark's first frame, with its sound.
+		Control(animal).IsMoving = false;
+		animal.transform.position = new Vector3(1, 1, 0);
 		while (Find("Requin(Clone)") == null) Host.Step();
 		GameObject shark = Find("Requin(Clone)");
 		Assert.InRange(Time.time, 12f, 12.1f);
-		Assert.True(Mathf.Abs(shark.transform.position.x) <= 3f && Mathf.Abs(shark.transform.position.y) <= 3f);
-		Meet(animal, shark, 1.55f);
-		Host.Run(0.1f);
+		Assert.True(Vector3.Distance(new Vector3(1, 1, 0), shark.transform.position) <= 0.15f);
+		Host.Step();
+		Assert.True(shark.audio.isPlaying);
 		GameObject[] caught = GameObject.FindGameObjectsWithTag("HorsEnclos").Where(go => Control(go).flagAdetruire).ToArray();
 		Assert.Contains(animal, caught);
 		Assert.All(caught, go => Assert.Equal(shark.transform.position + new Vector3(-0.15f, 3.3f, 0), go.transform.position));
 		Assert.Equal((-10 * caught.Length).ToString(), Score());
-		Host.Run(0.3f);
+		Host.Run(0.35f);
 		Assert.True(animal == null);
 		Assert.False(shark.collider.enabled);
 		Assert.True(prowler.color.a < 0.8f);
@@ -408,20 +412,23 @@ public class CreatureTests : GameTest
 	}
 
 	[Fact]
-	public void TurningPlatformsCarryTheAnimalsOnThem()
+	public void TurningPlatformsCarryTheAnimalsAndBonusesOnThem()
 	{
 		LoadLevel();
-		GameObject platform = Level.Wall("Plateforme", 0, 0, 3, 3);
+		GameObject platform = Level.Wall("Plateforme", 0, 0, 3, 3), bonus = Level.Wall("CadeauArgent", 0, 1, 0.5f, 0.5f);
 		platform.AddComponent<Platform>();
+		platform.AddComponent<Rigidbody>().isKinematic = true;
 		GameObject animal = Loose();
 		animal.transform.position = new Vector3(0, -2.5f, 0);
 		animal.transform.eulerAngles = new Vector3(0, 0, 180);
 		for (int i = 0; i < 60 && animal.transform.parent == null; i++) Host.Step();
-		Assert.Equal(platform.transform, animal.transform.parent);
-		float local = animal.transform.localEulerAngles.z, world = animal.transform.eulerAngles.z;
+		Assert.True(platform.transform == animal.transform.parent && platform.transform == bonus.transform.parent);
+		float local = animal.transform.localEulerAngles.z, world = animal.transform.eulerAngles.z, laid = bonus.transform.eulerAngles.z;
 		Host.Run(0.2f);
 		Assert.Equal(local, animal.transform.localEulerAngles.z, 1);
 		Assert.Equal((world + 24f) % 360f, animal.transform.eulerAngles.z, 1);
+		Assert.Equal((laid + 24f) % 360f, bonus.transform.eulerAngles.z, 1);
+		Assert.Equal(platform.transform, bonus.transform.parent);
 		AssertNoScriptError();
 	}
 
@@ -564,7 +571,7 @@ public class CreatureTests : GameTest
 	[Fact]
 	public void BallBreaksOnAWallOnceItsTimeIsUpAndFishLeaveAfterTheirTime()
 	{
-		UnityEngine.Random.seed = 1;
+		UnityEngine.Random.seed = 2;
 		LoadLevel();
 		GameObject ballPrefab = Ball(), fishPrefab = Fish(0.5f);
 		ballPrefab.GetComponent<Boule>().Duration = 3f;

@@ -576,7 +576,7 @@ public class MenuTests : GameTest, IDisposable
 			tnt.transform.localScale = new Vector3(2, 2, 2);
 			tnt.collider.isTrigger = true;
 			tnt.GetComponent<TNTDidacticiel>().PrefabDidacticiel3 = Level.Prefab("Etape3");
-			GameObject animal = Level.Make("AnimalDroitVache", new Vector3(0.8f, 0, 0), typeof(SpriteRenderer), typeof(SphereCollider), typeof(ControlAnimalDidacticiel));
+			GameObject animal = Level.Make("AnimalDroitVache", new Vector3(0.8f, 0, 0), typeof(SpriteRenderer), typeof(Rigidbody), typeof(SphereCollider), typeof(ControlAnimalDidacticiel));
 			animal.tag = "HorsEnclos";
 			animal.GetComponent<ControlAnimalDidacticiel>().PrefabScoreAnimalMoinDix = Level.Prefab("-10");
 		});

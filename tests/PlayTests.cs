@@ -166,8 +166,8 @@ public class PlayTests : GameTest
 		{
 			GameObject animal = Loose("");
 			DropIn(animal, animal.name.StartsWith("AnimalGauche") ? "Gauche" : "Droit");
+			Host.Step();
 		}
-		Host.Step();
 		Assert.Equal("100", Score);
 		Assert.Equal(10, Object.FindObjectsOfType(typeof(ScoreAnimal)).Length);
 		Assert.True(Tagged("EnclosGauche").Length == 0 || Tagged("EnclosDroit").Length == 0);
