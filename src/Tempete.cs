@@ -2,8 +2,9 @@
  * Runs a storm. On start it hides the current-score text, cancels the SpawnManager's Spawn invokes
  * and disables it. After 1.5 seconds for leaves, or 2 seconds otherwise, every HorsEnclos animal
  * that is outside both boxes, not already covered and not held is stopped and gets a child ice,
- * leaf or sand prefab. The spawner is then re-enabled and restarted, and the storm is destroyed
- * three seconds later. The score text returns at 2.9 or 3.5 seconds.
+ * leaf or sand prefab. The spawner is then re-enabled and its clock restarted, the pens keeping
+ * what they hold, and the storm is destroyed three seconds later. The score text returns at 2.9
+ * or 3.5 seconds.
  */
 using UnityEngine;
 using System.Collections;
@@ -92,7 +93,7 @@ public class Tempete : MonoBehaviour {
 		}
 		Destroy (gameObject,3);
 		SPawnM.enabled = true;
-		SPawnM.Start ();
+		SPawnM.RebootTimer ();
 	}
 
 	IEnumerator EnableGUI ()

@@ -313,6 +313,8 @@ public class CreatureTests : GameTest
 		LoadLevel();
 		GameObject prefab = Storm(), animal = Loose(), storm = Spawn(prefab);
 		SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>();
+		Func<string> pens = () => GameObject.FindGameObjectsWithTag("EnclosGauche").Length + "/" + GameObject.FindGameObjectsWithTag("EnclosDroit").Length;
+		string penned = pens();
 		Host.Step();
 		Assert.False(Find("ScoreCurrent").guiText.enabled || spawner.enabled);
 		int loose = GameObject.FindGameObjectsWithTag("HorsEnclos").Length;
@@ -326,6 +328,7 @@ public class CreatureTests : GameTest
 		Assert.True(Find("ScoreCurrent").guiText.enabled);
 		Host.Run(1.6f);
 		Assert.True(storm == null);
+		Assert.Equal(penned, pens());
 		Assert.True(GameObject.FindGameObjectsWithTag("HorsEnclos").Length > loose);
 		AssertNoScriptError();
 	}
