@@ -72,7 +72,8 @@ public class AnimeFinMonde : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every animal, whatever its tag, stops walking and can no longer be picked.
+	/// Every animal, whatever its tag, stops walking and can no longer be picked; a held one is
+	/// no longer held, so letting it go does not set it walking.
 	/// </summary>
 	public void StopMove()
 	{
@@ -85,6 +86,7 @@ public class AnimeFinMonde : MonoBehaviour {
 				ControlAnimal Script = go.GetComponent<ControlAnimal>();
 				Script.IsMoving = false;
 				Script.CanPick = false;
+				Script.Picked = false;
 			}
 		}
 	}

@@ -237,14 +237,18 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job9_AFailStopsTheLevelHoldsTheClocksAndBringsTheScoreScreenOnce()
+	public void Job9_AnEndStopsEveryAnimalEvenAHeldOneHoldsTheClocksAndBringsTheScoreScreenOnce()
 	{
 		LoadLevel();
-		GameObject wrong = Loose("Droit");
-		Host.Run(1f);
+		GameObject neglected = Loose("Droit"), held = Loose("Gauche");
+		Input.mousePosition = Level.Screen(held.transform.position);
+		Input.SetMouseButton(true);
+		Host.Step();
+		Assert.True(held.GetComponent<ControlAnimal>().Picked);
+		neglected.GetComponent<ControlAnimal>().TimeDepartExplosion = 0;
+		Host.Step();
+		Assert.True(End.flagstop && Told(neglected, "Explose"));
 		GameObject[] loose = Tagged("HorsEnclos");
-		DropIn(wrong, "Gauche");
-		Assert.True(End.flagstop);
 		Vector3[] at = Array.ConvertAll(loose, go => go.transform.position);
 		foreach (string tag in new[] { "HorsEnclos", "EnclosGauche", "EnclosDroit" })
 			foreach (GameObject go in Tagged(tag)) Assert.False(go.GetComponent<ControlAnimal>().IsMoving || go.GetComponent<ControlAnimal>().CanPick);
@@ -252,13 +256,20 @@ public class PlayTests : GameTest
 		Assert.False(MenuScore.instance);
 		Host.Run(0.2f);
 		Assert.True(MenuScore.instance);
+		// Let go after the end, then pressed again, the held animal stays put.
+		Input.SetMouseButton(false);
+		Host.Step();
+		Input.SetMouseButton(true);
+		Host.Step();
+		Assert.False(held.GetComponent<ControlAnimal>().Picked);
+		Input.SetMouseButton(false);
 		Host.Run(25f);
 		Assert.Single(Object.FindObjectsOfType(typeof(MenuScore)));
 		Assert.Equal(loose.Length, Tagged("HorsEnclos").Length);
 		for (int n = 0; n < loose.Length; n++)
 		{
 			Assert.Equal(at[n], loose[n].transform.position);
-			Assert.False(Told(loose[n], "Clignote") || loose[n].GetComponent<ControlAnimal>().flagFinNiveau);
+			Assert.False(Told(loose[n], "Clignote") || (loose[n] != neglected && loose[n].GetComponent<ControlAnimal>().flagFinNiveau));
 		}
 		AssertNoScriptError();
 	}
