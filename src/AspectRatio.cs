@@ -71,7 +71,7 @@ public class AspectRatio : MonoBehaviour {
 				
 				if(Ambiance.instance !=null && NomScene == "SceneChoixDifficulty")
 				{
-					Ambiance.instance.ChangeScene("Acceuil");
+					Ambiance.instance.ChangeScene("Accueil");
 				}
 				else if(Ambiance.instance !=null && NomScene == "SceneChoixLevel")
 				{

@@ -55,7 +55,7 @@ public class StartScene : MonoBehaviour
             }
             else if (NomScene == "SceneChoixDifficulty")
             {
-                Ambiance.instance.ChangeScene("Acceuil");
+                Ambiance.instance.ChangeScene("Accueil");
             }
             else if (NomScene == "SceneChoixLevel")
             {

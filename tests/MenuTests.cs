@@ -428,7 +428,13 @@ public class MenuTests : GameTest, IDisposable
 
 	static void SoundScenes()
 	{
-		Scene("SceneChoixLevel", () => Ambience("Accueil"));
+		Empty("SceneChoixDifficulty");
+		Scene("SceneChoixLevel", () =>
+		{
+			Ambience("Accueil");
+			MakeCamera().gameObject.AddComponent<AspectRatio>();
+			Button<StartScene>("BoutonRetour", -6).NomScene = "SceneChoixDifficulty";
+		});
 		Scene("World1Vache", () =>
 		{
 			GameObject go = Make("Go", typeof(AudioSource), typeof(SoundGo));
@@ -464,6 +470,13 @@ public class MenuTests : GameTest, IDisposable
 		Load("Accueil");
 		Tap(Find("Warrior"));
 		Assert.Equal("SceneChoixLevelFun", ambience.clip.name);
+		// Back to the mode choice, by the back button or by Escape: the home ambience.
+		Tap(Find("BoutonRetour"));
+		Assert.Equal(("SceneChoixDifficulty", "Accueil"), (Loaded, ambience.clip.name));
+		Load("Accueil");
+		Tap(Find("Fun"));
+		foreach (bool down in new[] { true, false }) { Input.SetKey(KeyCode.Escape, down); Host.Step(); }
+		Assert.Equal(("SceneChoixDifficulty", "Accueil"), (Loaded, ambience.clip.name));
 		UnityEngine.Random.seed = 3;
 		Load("World1Vache");
 		Assert.True(Find("Go").audio.isPlaying);
