@@ -265,7 +265,7 @@ public class CreatureTests : GameTest
 	public void SharkAppearsInItsManagersBoxCatchesAnimalsAtOnceThenPlaysItsAnimationsWhileTheProwlerFades()
 	{
 		PlayerPrefs.SetInt("BoutonSons", 2);
-		LoadLevel();
+		LoadLevel("World2Eau");
 		GameObject prefab = Shark();
 		SpriteRenderer prowler = Find("RequinRode").GetComponent<SpriteRenderer>();
 		Manager<ManagerEvent>("ManagerRequin", new Vector3(1, 1, 0), new Vector3(0.2f, 0.2f, 1), m => { m.Prefab_Event = prefab; m.RandomTimerEntre = m.Et = 12f; });
@@ -417,7 +417,7 @@ public class CreatureTests : GameTest
 	[Fact]
 	public void TurningPlatformsCarryTheAnimalsAndBonusesOnThem()
 	{
-		LoadLevel();
+		LoadLevel("World6Jungle");
 		GameObject platform = Level.Wall("Plateforme", 0, 0, 3, 3), bonus = Level.Wall("CadeauArgent", 0, 1, 0.5f, 0.5f);
 		platform.AddComponent<Platform>();
 		platform.AddComponent<Rigidbody>().isKinematic = true;
