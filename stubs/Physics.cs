@@ -87,14 +87,11 @@ namespace UnityEngine
 			Dictionary<Collider, Rigidbody> bodies = new Dictionary<Collider, Rigidbody>();
 			foreach (Collider c in all) bodies[c] = c.attachedRigidbody;
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
-			HashSet<KeyValuePair<Collider, Collider>> apart = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && !ReferenceEquals(bodies[a], bodies[b])
-						&& !ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer))
-						(a.bounds.Intersects(b.bounds) ? now : apart).Add(new KeyValuePair<Collider, Collider>(a, b));
+					if (Pairs(a, b, bodies) && a.bounds.Intersects(b.bounds)) now.Add(new KeyValuePair<Collider, Collider>(a, b));
 				}
 			foreach (KeyValuePair<Collider, Collider> pair in now)
 			{
@@ -103,13 +100,19 @@ namespace UnityEngine
 				Send(pair.Value, bodies[pair.Value], pair.Key, stay ? "OnTriggerStay" : "OnTriggerEnter");
 			}
 			foreach (KeyValuePair<Collider, Collider> pair in touching)
-				if (apart.Contains(pair))
+				if (!now.Contains(pair) && bodies.ContainsKey(pair.Key) && bodies.ContainsKey(pair.Value) && Pairs(pair.Key, pair.Value, bodies))
 				{
 					Send(pair.Key, bodies[pair.Key], pair.Value, "OnTriggerExit");
 					Send(pair.Value, bodies[pair.Value], pair.Key, "OnTriggerExit");
 				}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		/// <summary>Whether two active colliders can pair: a trigger, a rigidbody, two bodies, layers that meet.</summary>
+		static bool Pairs(Collider a, Collider b, Dictionary<Collider, Rigidbody> bodies)
+		{
+			return (a.isTrigger || b.isTrigger) && !ReferenceEquals(bodies[a], bodies[b]) && !ignored.Contains(a.gameObject.layer * 32 + b.gameObject.layer);
 		}
 
 		/// <summary>To the collider's object, and to the object of its rigidbody at the pass's start when that is another.</summary>
