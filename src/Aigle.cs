@@ -60,6 +60,7 @@ public class Aigle : MonoBehaviour {
 				    ScriptAnimeFinMonde.flagFail = true;
 				    ScriptAnimeFinMonde.enabled = true;
 				    ScriptAnimeFinMonde.Start();
+				    bAnimalBleu = false;
                 }
 		}
 		else if(bAnimalVert)
@@ -71,6 +72,7 @@ public class Aigle : MonoBehaviour {
 				ScriptAnimeFinMonde.flagFail = true;
 				ScriptAnimeFinMonde.enabled = true;
 				ScriptAnimeFinMonde.Start();
+				bAnimalVert = false;
             }
 
 		}

@@ -49,7 +49,7 @@ public class AspectRatio : MonoBehaviour {
 		{
 			Application.Quit();
 		}
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			if(GameObject.Find("BoutonSortie") != null)
 			{

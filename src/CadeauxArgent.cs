@@ -182,6 +182,7 @@ public class CadeauxArgent : MonoBehaviour {
 		if (Time.fixedTime > TimerFix+Duration)
 		{
 			SRCadeau.enabled = false;
+			gameObject.GetComponent<SphereCollider>().enabled = false;
 			Instantiate(PrefabFumeeApparition, transform.position, Quaternion.identity);	
 			Destroy(gameObject, 0.5f);
 			TimerFix = Time.fixedTime;

@@ -186,6 +186,7 @@ public class CadeauxBronze : MonoBehaviour {
 		if (Time.fixedTime > TimerFix + Duration)
 		{
 			SRCadeau.enabled	= false;
+			gameObject.GetComponent<SphereCollider>().enabled	= false;
 			Instantiate(PrefabFumeeApparition, transform.position, Quaternion.identity);
 			Destroy(gameObject, 0.5f);
 

@@ -121,6 +121,8 @@ public class CaisseSoins : MonoBehaviour {
 		{
 			Instantiate(PrefabFumeeApparition, transform.position, Quaternion.identity);
 			Destroy(gameObject, 0.2f);
+
+			TimerFix			= Time.fixedTime;
 		}
 	}
 
@@ -131,9 +133,9 @@ public class CaisseSoins : MonoBehaviour {
 
 		bool bMalade = true;
 		// Checks once a second. Example: with four loose animals and none carrying Seek, the first
-		// pass clears bMalade and the loop ends after that pass's one-second wait; with one loose
-		// animal or none, the loop never runs.
-		while(GameObject.FindGameObjectsWithTag("HorsEnclos").Length > 1 && bMalade)
+		// pass clears bMalade and the loop ends after that pass's one-second wait; with no loose
+		// animal, the loop never runs.
+		while(GameObject.FindGameObjectsWithTag("HorsEnclos").Length > 0 && bMalade)
 		{
 			GameObject[] goTab = GameObject.FindGameObjectsWithTag("HorsEnclos");
 			bMalade = false;

@@ -83,6 +83,7 @@ public class Cristaux : MonoBehaviour {
 		if (Time.fixedTime > TimerFix + Duration)
 		{
 			SRCristaux.enabled	= false;
+			gameObject.GetComponent<SphereCollider>().enabled	= false;
 			Instantiate(PrefabFumeeApparition, transform.position, Quaternion.identity);
 			Destroy(gameObject, 0.5f);
 			

@@ -53,8 +53,8 @@ public class Didacticiel : MonoBehaviour
     }
     public void Refresh()
     {
-        iIndexDidact -= 2;
-        MouseDragDidacticiel.indexDidact -= 2;
+        iIndexDidact = Mathf.Max(iIndexDidact - 2, 0);
+        MouseDragDidacticiel.indexDidact = Mathf.Max(MouseDragDidacticiel.indexDidact - 2, 1);
         foreach (var item in TabDidacticiels)
         {
             item.SetActive(false);

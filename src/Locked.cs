@@ -20,7 +20,7 @@ public class Locked : MonoBehaviour
 
 	void Start () 
 	{
-		if(PlayerPrefs.GetInt(Monde + Mode + Speed) > PlayerPrefs.GetInt("ValueMedailleBronze" + Mode + Speed))
+		if(PlayerPrefs.GetInt(Monde + Mode + Speed) >= PlayerPrefs.GetInt("ValueMedailleBronze" + Mode + Speed))
 		{
 			this.GetComponent<SpriteRenderer>().enabled = false;
 			this.gameObject.transform.parent.parent.GetComponent<BoxCollider>().enabled = true;
@@ -35,7 +35,7 @@ public class Locked : MonoBehaviour
 	public void Refresh()
 	{
 		Speed = PlayerPrefs.GetInt("Speed");
-		if(PlayerPrefs.GetInt(Monde + Mode + Speed) > PlayerPrefs.GetInt("ValueMedailleBronze" + Mode + Speed))
+		if(PlayerPrefs.GetInt(Monde + Mode + Speed) >= PlayerPrefs.GetInt("ValueMedailleBronze" + Mode + Speed))
 		{
 			this.GetComponent<SpriteRenderer>().enabled = false;
 			this.gameObject.transform.parent.parent.GetComponent<BoxCollider>().enabled = true;

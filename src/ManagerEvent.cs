@@ -53,7 +53,7 @@ public class ManagerEvent : MonoBehaviour {
 			{				
 				Instantiate (Prefab_Event, new Vector3 (posX, posY, 0.0f), Quaternion.identity);
 			} 
-			else if (!GameObject.Find("Requin")) 
+			else if (!GameObject.Find("Requin(Clone)")) 
 			{
 				Instantiate (Prefab_Event);
 			}

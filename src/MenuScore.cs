@@ -168,19 +168,19 @@ public class MenuScore : MonoBehaviour {
 			ScoreTotal.guiText.text = iScoreTotal.ToString();					//On l'affiche dans le score
 			
 			if(Mode == "Classic"){												//Gere l'affichage des medailles en fonction des modes de jeux
-				if(iScoreTotal>ValueMedailleBronzeClassic && bMedailleBronze == false){
+				if(iScoreTotal>=ValueMedailleBronzeClassic && bMedailleBronze == false){
 					ScoreTotal.guiText.text = ValueMedailleBronzeClassic.ToString();	//On affiche le score exacte du moment de la medaille
 					ActiveMedaille(MedailleBronze);									//On affiche la medaille grace à la fonction ActiveMedaille
 					bMedailleBronze = true;
 					yield return new WaitForSeconds(TempMedaille);
 				}
-				if(iScoreTotal>ValueMedailleArgentClassic && bMedailleArgent == false){
+				if(iScoreTotal>=ValueMedailleArgentClassic && bMedailleArgent == false){
 					ScoreTotal.guiText.text = ValueMedailleArgentClassic.ToString();	
 					ActiveMedaille(MedailleArgent);
 					bMedailleArgent = true;
 					yield return new WaitForSeconds(TempMedaille);
 				}
-				if(iScoreTotal>ValueMedailleOrClassic && bMedailleOr == false){		
+				if(iScoreTotal>=ValueMedailleOrClassic && bMedailleOr == false){		
 					ScoreTotal.guiText.text = ValueMedailleOrClassic.ToString();	
 					ActiveMedaille(MedailleOr);
 					bMedailleOr = true;
@@ -188,19 +188,19 @@ public class MenuScore : MonoBehaviour {
 				}
 			}
 			else if(Mode =="Fun"){												//Idem en mode Fun
-				if(iScoreTotal>ValueMedailleBronzeFun && bMedailleBronze == false){
+				if(iScoreTotal>=ValueMedailleBronzeFun && bMedailleBronze == false){
 					ScoreTotal.guiText.text = ValueMedailleBronzeFun.ToString();	
 					ActiveMedaille(MedailleBronze);
 					bMedailleBronze = true;
 					yield return new WaitForSeconds(TempMedaille);
 				}
-				if(iScoreTotal>ValueMedailleArgentFun && bMedailleArgent == false){		
+				if(iScoreTotal>=ValueMedailleArgentFun && bMedailleArgent == false){		
 					ScoreTotal.guiText.text = ValueMedailleArgentFun.ToString();	
 					ActiveMedaille(MedailleArgent);
 					bMedailleArgent = true;
 					yield return new WaitForSeconds(TempMedaille);
 				}
-				if(iScoreTotal>ValueMedailleOrFun && bMedailleOr == false){		
+				if(iScoreTotal>=ValueMedailleOrFun && bMedailleOr == false){		
 					ScoreTotal.guiText.text = ValueMedailleOrFun.ToString();	
 					ActiveMedaille(MedailleOr);
 					bMedailleOr = true;
@@ -254,19 +254,19 @@ public class MenuScore : MonoBehaviour {
 				ScoreTotal.guiText.text = iScoreTotal.ToString();					//on l'affiche
 				
 				if(Mode == "Classic"){												//Gestion de  l'affichage des medailes en fonction des modes de jeux
-					if(iScoreTotal>ValueMedailleBronzeClassic && bMedailleBronze == false){
+					if(iScoreTotal>=ValueMedailleBronzeClassic && bMedailleBronze == false){
 						ScoreTotal.guiText.text = ValueMedailleBronzeClassic.ToString();//On affiche le score exacte du moment de la medaille
 						ActiveMedaille(MedailleBronze);									//On afficvhe la medaille grace à la focntion ActiveMedaille
 						bMedailleBronze = true;
 						yield return new WaitForSeconds(TempMedaille);
 					}
-					if(iScoreTotal>ValueMedailleArgentClassic && bMedailleArgent == false){
+					if(iScoreTotal>=ValueMedailleArgentClassic && bMedailleArgent == false){
 						ScoreTotal.guiText.text = ValueMedailleArgentClassic.ToString();	
 						ActiveMedaille(MedailleArgent);
 						bMedailleArgent = true;
 						yield return new WaitForSeconds(TempMedaille);
 					}
-					if(iScoreTotal>ValueMedailleOrClassic && bMedailleOr == false){		
+					if(iScoreTotal>=ValueMedailleOrClassic && bMedailleOr == false){		
 						ScoreTotal.guiText.text = ValueMedailleOrClassic.ToString();	
 						ActiveMedaille(MedailleOr);
 						bMedailleOr = true;				
@@ -274,19 +274,19 @@ public class MenuScore : MonoBehaviour {
 					}
 				}
 				else if(Mode =="Fun"){												//Idem en mode Fun
-					if(iScoreTotal>ValueMedailleBronzeFun && bMedailleBronze == false){	
+					if(iScoreTotal>=ValueMedailleBronzeFun && bMedailleBronze == false){	
 						ScoreTotal.guiText.text = ValueMedailleBronzeFun.ToString();	
 						ActiveMedaille(MedailleBronze);
 						bMedailleBronze = true;
 						yield return new WaitForSeconds(TempMedaille);
 					}
-					if(iScoreTotal>ValueMedailleArgentFun && bMedailleArgent == false){
+					if(iScoreTotal>=ValueMedailleArgentFun && bMedailleArgent == false){
 						ScoreTotal.guiText.text = ValueMedailleArgentFun.ToString();	
 						ActiveMedaille(MedailleArgent);
 						bMedailleArgent = true;
 						yield return new WaitForSeconds(TempMedaille);
 					}
-					if(iScoreTotal>ValueMedailleOrFun && bMedailleOr == false){		
+					if(iScoreTotal>=ValueMedailleOrFun && bMedailleOr == false){		
 						ScoreTotal.guiText.text = ValueMedailleOrFun.ToString();	
 						ActiveMedaille(MedailleOr);
 						bMedailleOr = true;
@@ -346,24 +346,24 @@ public class MenuScore : MonoBehaviour {
 		}
 		
 		if(Mode == "Classic"){												//enregistrement des medailles en fonction du mode de jeu
-			if(iScoreTotal >= ValueMedailleOrClassic ){
+			if(_iScoreTotal >= ValueMedailleOrClassic ){
 				WorldScoreGlobal.instance.SaveScore(3, "Medaille" + NomScene + Mode + Speed);
 			}
-			else if(iScoreTotal >= ValueMedailleArgentClassic){
+			else if(_iScoreTotal >= ValueMedailleArgentClassic){
 				WorldScoreGlobal.instance.SaveScore(2, "Medaille" + NomScene + Mode + Speed);
 			}
-			else if(iScoreTotal >= ValueMedailleBronzeClassic){
+			else if(_iScoreTotal >= ValueMedailleBronzeClassic){
 				WorldScoreGlobal.instance.SaveScore(1, "Medaille" + NomScene + Mode + Speed);
 			}
 		}
 		else if(Mode == "Fun"){
-			if(iScoreTotal >= ValueMedailleOrFun){
+			if(_iScoreTotal >= ValueMedailleOrFun){
 				WorldScoreGlobal.instance.SaveScore(3, "Medaille" + NomScene + Mode + Speed);
 			}
-			else if(iScoreTotal >= ValueMedailleArgentFun){
+			else if(_iScoreTotal >= ValueMedailleArgentFun){
 				WorldScoreGlobal.instance.SaveScore(2, "Medaille" + NomScene + Mode + Speed);
 			}
-			else if(iScoreTotal >= ValueMedailleBronzeFun){
+			else if(_iScoreTotal >= ValueMedailleBronzeFun){
 				WorldScoreGlobal.instance.SaveScore(1, "Medaille" + NomScene + Mode + Speed);
 			}
 		}

@@ -14,6 +14,7 @@ public class MultiAnim : MonoBehaviour {
 	public bool isRequin = false;
 	public bool AnimFini = false;
 	private static int NbrAnim = 0;
+	private int NumeroFlaque;
 	private AudioSource Bruitage;
 
 	void Start()
@@ -33,6 +34,7 @@ public class MultiAnim : MonoBehaviour {
 		if(this.gameObject.name == "FlaqueEau(Clone)")
 		{
 			NbrAnim +=1;
+			NumeroFlaque = NbrAnim;
 			this.gameObject.name += NbrAnim;
 			Destroy(AnimStart,1);
 
@@ -48,9 +50,9 @@ public class MultiAnim : MonoBehaviour {
 			{
 				AnimeStartFin.instance.AnimStartFini = false;
 				AnimMove = Instantiate(PrefabAnimMove) as GameObject;
-				AnimMove.name += NbrAnim;
-				AnimMove.transform.position = GameObject.Find("FlaqueEau(Clone)" + NbrAnim).transform.position;
-				AnimMove.transform.parent = GameObject.Find("FlaqueEau(Clone)" + NbrAnim).transform;
+				AnimMove.name += NumeroFlaque;
+				AnimMove.transform.position = GameObject.Find("FlaqueEau(Clone)" + NumeroFlaque).transform.position;
+				AnimMove.transform.parent = GameObject.Find("FlaqueEau(Clone)" + NumeroFlaque).transform;
 				if (AnimStart) {
 					Destroy (AnimStart);
 				}
@@ -62,7 +64,7 @@ public class MultiAnim : MonoBehaviour {
 				AnimEnd = Instantiate(PrefabAnimEnd) as GameObject;
 				AnimEnd.transform.position = this.gameObject.transform.position;
 				AnimEnd.transform.parent = this.transform;
-				Destroy(GameObject.Find("FlaqueMove(Clone)" + NbrAnim));
+				Destroy(GameObject.Find("FlaqueMove(Clone)" + NumeroFlaque));
 				AnimMove = null;
 			}
 		}

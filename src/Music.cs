@@ -56,6 +56,9 @@ public class Music : MonoBehaviour {
 			music_2.name = "Tidy up 2 Global";
 			music_3.name = "Tidy up 3 Global";
 			gameObject.name = "MusicGlobal";
+			DontDestroyOnLoad(music_1);
+			DontDestroyOnLoad(music_2);
+			DontDestroyOnLoad(music_3);
 			dejaCharger = true;
 		}
 		else
@@ -80,10 +83,6 @@ public class Music : MonoBehaviour {
 		}
 
 		DontDestroyOnLoad(this.gameObject);
-
-		DontDestroyOnLoad(music_1);
-		DontDestroyOnLoad(music_2);
-		DontDestroyOnLoad(music_3);
 
 		// Uses the same mapping as the sound button, except that state 1 also starts ambiance
 		// playing explicitly.

@@ -38,7 +38,7 @@ public class SpeedModifier : MonoBehaviour {
 		VitesseTemp.Add(CA[NbrToucher-1].Speed);
 		CA[NbrToucher-1].Speed = VitesseModifier;
 
-		StartCoroutine(Wait(NbrToucher-1));
+		CA[NbrToucher-1].StartCoroutine(Wait(NbrToucher-1));
 
 		yield break;
 	}

@@ -74,7 +74,7 @@ public class StartScene : MonoBehaviour
         if (Application.CanStreamedLevelBeLoaded(NomScene))
         {
             if (MainCamera)
-                MainCamera.cullingMask = MainCamera.cullingMask | ~(1 << LayerMask.NameToLayer("TransparentFX"));
+                MainCamera.cullingMask = MainCamera.cullingMask | (1 << LayerMask.NameToLayer("TransparentFX"));
             if (PlayerPrefs.GetString("Mode") == "Fun" && bHistoire == true && NomScene == "SceneChoixLevel")
                 Application.LoadLevel("SceneHistoire");
             else
@@ -119,7 +119,7 @@ public class StartScene : MonoBehaviour
             yield return null;
         }
         if (MainCamera)
-            MainCamera.cullingMask = MainCamera.cullingMask | ~(1 << LayerMask.NameToLayer("TransparentFX"));
+            MainCamera.cullingMask = MainCamera.cullingMask | (1 << LayerMask.NameToLayer("TransparentFX"));
         Application.LoadLevel(NomScene);
     }
 }

@@ -52,7 +52,8 @@ public class StartSceneNGUI : MonoBehaviour
     
     IEnumerator ChargeScene()
     {
-            SpriteGo.enabled = true;
+            if (SpriteGo)
+                SpriteGo.enabled = true;
             if (Ambiance.instance)
             {
                 if (NomScene == "SceneChoixDifficulty")
@@ -79,7 +80,7 @@ public class StartSceneNGUI : MonoBehaviour
                 yield return null;
             }
             if (MainCamera)
-                MainCamera.cullingMask = MainCamera.cullingMask | ~(1 << LayerMask.NameToLayer("TransparentFX"));
+                MainCamera.cullingMask = MainCamera.cullingMask | (1 << LayerMask.NameToLayer("TransparentFX"));
             Application.LoadLevel(NomScene);
     }
 }

@@ -21,7 +21,7 @@ public class Zoom : MonoBehaviour {
 		if (Input.touchCount > 0 )  
 		{
 			//Si la taille de l'objet est inférieur a la taille maximun 
-			if( gameObject.transform.localScale.x < 1.2f){  
+			if( gameObject.transform.localScale.x < ScaleUp){  
 				//L'objet est Zoomer
 				gameObject.transform.localScale = gameObject.transform.localScale + taille;
 			}

@@ -9,8 +9,8 @@ public class particles : MonoBehaviour {
 	public string LayerName = "Score";
 	
 	void Start () {
+		particleSystem.renderer.sortingLayerID = 2;
 		particleSystem.renderer.sortingLayerName = LayerName;
 		particleSystem.renderer.sortingOrder = LayerOrder;
-		particleSystem.renderer.sortingLayerID = 2;
 	}
 }

@@ -34,7 +34,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Host.ScheduleDestroy(obj, t); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
-			if (IsNull(obj)) return;
+			if (IsNull(obj)) throw new NullReferenceException("DontDestroyOnLoad: the object is null");
 			GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
 			go.transform.root.gameObject.keep = true;
 		}

@@ -36,13 +36,13 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; set; }
 		public static int touchCount { get; set; }
 		static bool held, wasHeld;
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		static GameObject pressedOn;
 
 		public static void SetMouseButton(bool down) { held = down; }
 		public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
 
-		internal static void Reset() { mousePosition = Vector3.zero; touchCount = 0; held = wasHeld = false; keys.Clear(); pressedOn = null; }
+		internal static void Reset() { mousePosition = Vector3.zero; touchCount = 0; held = wasHeld = false; keys.Clear(); keysBefore.Clear(); keysDown.Clear(); pressedOn = null; }
 
 		static bool down, up;
 		internal static void BeginFrame()
@@ -50,12 +50,17 @@ namespace UnityEngine
 			down = held && !wasHeld;
 			up = !held && wasHeld;
 			wasHeld = held;
+			keysDown.Clear();
+			foreach (KeyCode key in keys) if (!keysBefore.Contains(key)) keysDown.Add(key);
+			keysBefore.Clear();
+			keysBefore.UnionWith(keys);
 		}
 
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
 		/// <summary>Unity's mouse messages to the scripts on the collider under the pointer.</summary>
 		internal static void SendMouseMessages()

@@ -240,28 +240,28 @@ public class BonusTests : GameTest
 	public void SpeedPadChangesAnAnimalSpeedForAWhileThenEnds()
 	{
 		Field();
-		SpeedModifier prefab = Prefab<SpeedModifier>("SpeedModifier");
+		SpeedModifier prefab = Prefab<SpeedModifier>("FlaqueEau");
 		MultiAnim anim = prefab.gameObject.AddComponent<MultiAnim>();
 		anim.PrefabAnimStart = Level.Prefab("AccelStart", typeof(AnimeStartFin));
-		anim.PrefabAnimMove = Level.Prefab("AccelMove");
+		anim.PrefabAnimMove = Level.Prefab("FlaqueMove");
 		anim.PrefabAnimEnd = Level.Prefab("AccelEnd");
-		// The restore waits on the pad, which lives 2 x Duree: the prefab's time with the new speed
-		// must fit in it (the script's defaults, 4 s against 2 x 2 s, never restore).
-		prefab.TempAvecVitesseModifier = prefab.Duree;
 		GameObject pad = Put(prefab, 0, -1);
 		ControlAnimal a = Loose("AnimalDroit0", 0, 1).GetComponent<ControlAnimal>();
 		Host.Run(0.6f);
 		Assert.Equal(4f, a.Speed);
 		Find("AccelStart(Clone)").SendMessage("StartEnd");
 		Host.Step();
-		Assert.NotNull(Find("AccelMove(Clone)"));
+		Assert.True(Find("FlaqueMove(Clone)1").transform.parent == pad.transform);
+		// A second puddle: the first one's end still takes its own animation away.
+		Put(prefab, 5, -4);
 		Host.Run(1.5f);
-		Assert.True(!pad.collider.enabled && Find("AccelEnd(Clone)") != null && Find("AccelMove(Clone)") == null);
+		Assert.True(!pad.collider.enabled && Find("AccelEnd(Clone)") != null && Find("FlaqueMove(Clone)1") == null);
 		Assert.Equal(4f, a.Speed);
-		Host.Run(0.5f);
+		// With the script's defaults the pad is gone (2 x 2 s) before the animal's 4 s are up.
+		Host.Run(2f);
+		Assert.True(pad == null && a.Speed == 4f);
+		Host.Run(0.6f);
 		Assert.Equal(2f, a.Speed);
-		Host.Run(1.5f);
-		Assert.True(pad == null);
 		AssertNoScriptError();
 	}
 
@@ -344,8 +344,8 @@ public class BonusTests : GameTest
 	{
 		Field();
 		Func<GameObject>[] kinds = Kinds();
-		// Gifts, crystal and crate go (the crate at once with no sick animal); TNT, hole, trap and pad close.
-		float[] life = { 2.5f, 2.5f, 2.5f, 10.5f, 1.2f, 2f, 4f, 4f, 2f };
+		// Gifts, crystal, TNT, hole, trap and pad close at their time; the crate goes (at once with no sick animal).
+		float[] life = { 2f, 2f, 2f, 10f, 1.2f, 2f, 4f, 4f, 2f };
 		for (int i = 0; i < life.Length; i++)
 		{
 			GameObject thing = kinds[i]();

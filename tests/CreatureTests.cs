@@ -191,9 +191,12 @@ public class CreatureTests : GameTest
 		Host.Run(0.5f);
 		Assert.Equal(eagle.transform, animal.transform.parent);
 		Assert.Equal(0f, Anim(Find("Nuages")).speed);
+		Vector3 size = animal.transform.localScale;
 		for (int i = 0; i < 300 && !AnimeFinMonde.instance.flagstop; i++) Host.Step();
 		Assert.True(AnimeFinMonde.instance.flagFail);
 		Assert.True(Vector3.Distance(eagle.transform.position, Find("NuageBleu").transform.position) < 1f);
+		Host.Run(0.2f);
+		Assert.True(animal.transform.localScale == size / 1.5f);	// shrunk once, not every frame over the pen
 		Assert.All(GameObject.FindGameObjectsWithTag("EnclosDroit"), go => Assert.True(Anim(go).GetCurrentAnimatorStateInfo(0).IsName("Explose")));
 		Assert.All(GameObject.FindGameObjectsWithTag("EnclosGauche"), go => Assert.False(Anim(go).GetCurrentAnimatorStateInfo(0).IsName("Explose")));
 		Host.Run(2.1f);

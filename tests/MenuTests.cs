@@ -52,7 +52,7 @@ public class MenuTests : GameTest, IDisposable
 	public void ModeButtonSavesModeAndLevelPageWaitsForATap()
 	{
 		PlayerPrefs.SetInt("Speed", 3);
-		Empty("World3Sable");
+		Scene("World3Sable", () => { MakeCamera(); Button<StartSceneNGUI>("Retour", 3).NomScene = "SceneChoixLevel"; });
 		Scene("SceneChoixLevel", () =>
 		{
 			MakeCamera();
@@ -75,6 +75,11 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal((true, true, "World3SableFun", "SceneChoixLevel"), (Sprite("Chargement").enabled, Sprite("Go").enabled, Shown("Chargement"), Loaded));
 		Tap(Vector3.zero);
 		Assert.Equal("World3Sable", Loaded);
+		// A page without the loading picture waits for a tap all the same.
+		Click(Find("Retour"));
+		Host.Step();
+		Tap(Vector3.zero);
+		Assert.Equal("SceneChoixLevel", Loaded);
 	}
 
 	[Fact]
@@ -91,7 +96,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(5f / 3f, Aspect, 2);
 		Screen.width = 1200;
-		foreach (bool down in new[] { true, false }) { Input.SetKey(KeyCode.Escape, down); Host.Step(); }
+		foreach (bool down in new[] { true, true, false }) { Input.SetKey(KeyCode.Escape, down); Host.Step(); }
 		Assert.Equal(("SceneChoixDifficulty", false), (Loaded, Application.quitRequested));
 		Assert.Equal(5f / 3f, Aspect, 2);
 		Input.SetKey(KeyCode.Escape, true);
@@ -206,14 +211,14 @@ public class MenuTests : GameTest, IDisposable
 	public void LevelChoiceShowsSavedLocksMedalsAndScores()
 	{
 		Thresholds();
-		Prefs("Mode", "Classic", "Speed", 1, "ScoreWorld1VacheClassic1", 500, "ScoreWorld3SableClassic1", 501, "MedailleWorld2EauClassic1", 1);
+		Prefs("Mode", "Classic", "Speed", 1, "ScoreWorld1VacheClassic1", 499, "ScoreWorld3SableClassic1", 500, "MedailleWorld2EauClassic1", 1);
 		Open("SceneChoixLevel", () =>
 		{
 			MakeCamera();
 			LevelButton("World3Sable", "World1Vache", -3);
 			LevelButton("World2Eau", "World3Sable", 3);
 		});
-		Assert.Equal((true, false, null, "501"), (Sprite("LockedWorld3Sable").enabled, Hit("World3Sable"), Shown("MedailleWorld3Sable"), Text("ScoreWorld3Sable")));
+		Assert.Equal((true, false, null, "500"), (Sprite("LockedWorld3Sable").enabled, Hit("World3Sable"), Shown("MedailleWorld3Sable"), Text("ScoreWorld3Sable")));
 		Assert.Equal((false, true, "Bronze", "0"), (Sprite("LockedWorld2Eau").enabled, Hit("World2Eau"), Shown("MedailleWorld2Eau"), Text("ScoreWorld2Eau")));
 	}
 
@@ -351,7 +356,7 @@ public class MenuTests : GameTest, IDisposable
 	[Fact]
 	public void OneMusicManagerPlaysMenuThenGameTracksAndRestarts()
 	{
-		Scene("World1Vache", () => { MusicLevel(); Button<StartScene>("BoutonFindePartie_0", 0).NomScene = "Accueil"; });
+		Scene("World1Vache", () => { MusicLevel(); Button<StartScene>("BoutonFindePartie_0", 0).NomScene = "Accueil"; Make("AmbianceNiveau", typeof(AudioSource)).tag = "Ambiance"; });
 		Open("Accueil", () => { MakeCamera(); Musics(); });
 		Assert.Equal((2, "MusicGlobal"), (Int("BoutonSons"), Get<Music>("MusicGlobal").name));
 		Assert.Equal((true, false, false), Playing);
@@ -361,6 +366,7 @@ public class MenuTests : GameTest, IDisposable
 		Assert.Equal((false, false, true), Playing);
 		Assert.Equal(1f, Track(3).pitch);
 		Assert.Null(Find("Musics") ?? Find("Tidy up 1"));
+		Assert.False(Find("AmbianceNiveau").audio.enabled);
 		Tap(Find("BoutonFindePartie_0"));
 		Host.Step();
 		Assert.Equal("Accueil", Loaded);

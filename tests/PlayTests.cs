@@ -291,6 +291,8 @@ public class PlayTests : GameTest
 		for (int n = 0; n < 4; n++) DropIn(Put("Gauche", new Vector3(-3, 0, 0)), "Gauche");
 		Assert.Equal(40, PlayerPrefs.GetInt("ScoreCombo"));
 		EndWith(3);
+		Host.Step();
+		Assert.Equal(2, PlayerPrefs.GetInt("MedailleWorld1VacheFun0"));
 		MenuScore menu = CountedScreen();
 		Assert.Equal("190", menu.ScoreTotal.guiText.text);
 		Assert.True(menu.MedailleBronze.activeSelf && menu.MedailleArgent.activeSelf && !menu.MedailleOr.activeSelf && menu.HiScore.activeSelf);
