@@ -1,10 +1,6 @@
 using UnityEngine;
 
 public class AspectRatio : MonoBehaviour {
-	public AspectRatio ()
-	{
-	}
-
 	void Start () {
 		//remet le mode par défaut
 		if(Application.loadedLevelName == "SceneChoixLevel"||Application.loadedLevelName == "SceneHistoire")

@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.Advertisements;
-using System;
 
 public class ControlePubUnityAds : MonoBehaviour {
 
@@ -18,9 +17,6 @@ public class ControlePubUnityAds : MonoBehaviour {
 	public float tempsEcouleVideo;
 	public float tempsEcouleImage;
 	public bool TestMode;
-
-	static Action<ShowResult> cb;
-	static Action<ShowResult> cc;
 
 	void Awake(){
 		DontDestroyOnLoad(gameObject);
