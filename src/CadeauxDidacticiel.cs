@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class CadeauxDidacticiel : MonoBehaviour
@@ -66,7 +65,7 @@ public class CadeauxDidacticiel : MonoBehaviour
                 {
                     Instantiate(PrefabFumeeApparition, animal.transform.position, Quaternion.identity);
                 }
-                animal.transform.position = EnclosDroit.center + new Vector3(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(-1.5f, 1.5f), 0);
+                animal.transform.position = EnclosDroit.center + new Vector3(Random.Range(-1.5f, 1.5f), Random.Range(-1.5f, 1.5f), 0);
                 if (!flagFumeeApparition)
                 {
                     Instantiate(PrefabFumeeApparition, animal.transform.position, Quaternion.identity);
@@ -97,7 +96,7 @@ public class CadeauxDidacticiel : MonoBehaviour
                 {
                     Instantiate(PrefabFumeeApparition, animal.transform.position, Quaternion.identity);
                 }
-                animal.transform.position = EnclosGauche.center + new Vector3(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(-1.5f, 1.5f), 0);
+                animal.transform.position = EnclosGauche.center + new Vector3(Random.Range(-1.5f, 1.5f), Random.Range(-1.5f, 1.5f), 0);
                 if (!flagFumeeApparition)
                 {
                     Instantiate(PrefabFumeeApparition, animal.transform.position, Quaternion.identity);

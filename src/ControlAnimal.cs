@@ -114,28 +114,28 @@ public class ControlAnimal : MonoBehaviour {
         {
             if(!bEnclosInv)
             {
-                ControlAnimal.AngleDeltaBas += 10;
-                if (ControlAnimal.AngleDeltaBas >= 40)
+                AngleDeltaBas += 10;
+                if (AngleDeltaBas >= 40)
                 {
-                    ControlAnimal.AngleDeltaBas -=  40;
+                    AngleDeltaBas -=  40;
                 }
             }
             else
             {
-                ControlAnimal.AngleDeltaBas -= 10;
-                if (ControlAnimal.AngleDeltaBas <= -40)
+                AngleDeltaBas -= 10;
+                if (AngleDeltaBas <= -40)
                 {
-                    ControlAnimal.AngleDeltaBas +=  40;
+                    AngleDeltaBas +=  40;
                 }
             }
             if (!bEnclosInv)
             {
                 // Inverted boxes use the fixed base of 210 rather than the spawn point's rotation.
-                myTransform.localEulerAngles = new Vector3(0f, 0f, SpawnGauchePos.localEulerAngles.z + ControlAnimal.AngleDeltaBas);
+                myTransform.localEulerAngles = new Vector3(0f, 0f, SpawnGauchePos.localEulerAngles.z + AngleDeltaBas);
             }
             else
             {
-                myTransform.localEulerAngles = new Vector3(0f, 0f,  210 + ControlAnimal.AngleDeltaBas);
+                myTransform.localEulerAngles = new Vector3(0f, 0f,  210 + AngleDeltaBas);
             }
             
         }
@@ -143,21 +143,21 @@ public class ControlAnimal : MonoBehaviour {
         {
             if (!bEnclosInv)
             {
-                ControlAnimal.AngleDeltaHaut -= 10;
-                if (ControlAnimal.AngleDeltaHaut <= -40)
+                AngleDeltaHaut -= 10;
+                if (AngleDeltaHaut <= -40)
                 {
-                    ControlAnimal.AngleDeltaHaut +=  40;
+                    AngleDeltaHaut +=  40;
                 }
             }
             else
             {
-                ControlAnimal.AngleDeltaHaut += 10;
-                if (ControlAnimal.AngleDeltaHaut >= 40)
+                AngleDeltaHaut += 10;
+                if (AngleDeltaHaut >= 40)
                 {
-                    ControlAnimal.AngleDeltaHaut -=  40;
+                    AngleDeltaHaut -=  40;
                 }
             }
-            myTransform.localEulerAngles = new Vector3(0f, 0f, SpawnDroitPos.localEulerAngles.z + ControlAnimal.AngleDeltaHaut);
+            myTransform.localEulerAngles = new Vector3(0f, 0f, SpawnDroitPos.localEulerAngles.z + AngleDeltaHaut);
         }
 
         

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using System.Collections;
 
@@ -151,20 +150,20 @@ public class ControlAnimalDidacticiel : MonoBehaviour
 
     void ReverseXDroit()//Collision mur de droite
     {
-        myTransform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(30f, 140f));
+        myTransform.localEulerAngles = new Vector3(0, 0, Random.Range(30f, 140f));
     }
     void ReverseXGauche()
     {
-        myTransform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(210f, 340f));
+        myTransform.localEulerAngles = new Vector3(0, 0, Random.Range(210f, 340f));
     }
     void ReverseYHaut()
     {
-        myTransform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(110f, 260f));
+        myTransform.localEulerAngles = new Vector3(0, 0, Random.Range(110f, 260f));
     }
     void ReverseYBas()
     {
 
-        myTransform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-70f, 70f));
+        myTransform.localEulerAngles = new Vector3(0, 0, Random.Range(-70f, 70f));
     }
 
     IEnumerator Attendre(float seconds)
