@@ -4,11 +4,11 @@ using System.Collections;
 public class ChangementSpeed : MonoBehaviour 
 {
 	private SpriteRenderer Fond;
-	private Color transparent;
+	private Color opaque;
 	void Start () 
 	{
 		Fond = this.GetComponent<SpriteRenderer>();
-		transparent = new Color(1,1,1, 1);
+		opaque = new Color(1,1,1, 1);
 	}
 	
 	public void StartFondu()
@@ -22,7 +22,7 @@ public class ChangementSpeed : MonoBehaviour
 	{
 		while(Fond.color.a < 0.95f)
 		{
-			Fond.color = Color.Lerp(Fond.color, transparent, Time.deltaTime);
+			Fond.color = Color.Lerp(Fond.color, opaque, Time.deltaTime);
 			yield return new WaitForSeconds(0.02f);
 		}
 		

@@ -93,11 +93,11 @@ public class ManagerBonusPiegesEvents : MonoBehaviour {
 
 				GameObject go = null;
 				int IntNbPiege = 0;
-				foreach(GameObject GoTabIP in goTab)
+				foreach(GameObject goEvent in goTab)
 				{
-					if(GoTabIP.name.Length > 5)
+					if(goEvent.name.Length > 5)
 					{
-						if(GoTabIP.name.Substring(0, 5) == "Piege" || GoTabIP.name.Substring(0, 6) == "Flaque")
+						if(goEvent.name.Substring(0, 5) == "Piege" || goEvent.name.Substring(0, 6) == "Flaque")
 							IntNbPiege ++;
 					}
 				}
@@ -125,9 +125,8 @@ public class ManagerBonusPiegesEvents : MonoBehaviour {
 			{
 				bool IsPieOntSeek = false;
 				bool IsBoxDropInscene = false;
-				GameObject[] goTab0 = GameObject.FindGameObjectsWithTag("HorsEnclos");
 
-				foreach(GameObject go in goTab0)
+				foreach(GameObject go in GameObject.FindGameObjectsWithTag("HorsEnclos"))
 				{
 					if(go.GetComponent<Seek>())
 						IsPieOntSeek = true;

@@ -89,14 +89,12 @@ public class Music : MonoBehaviour {
 		switch (PlayerPrefs.GetInt("BoutonSons"))
 		{
 		case 0:
-			GameObject[] gListAmbiance2 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance2)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
 			
-			GameObject[] gListMusique2 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique2)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = false;
 			}
@@ -104,29 +102,25 @@ public class Music : MonoBehaviour {
 			AudioListener.volume = 0;
 			break;
 		case 1:
-			GameObject[] gListMusique0 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique0)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = false;
 			}
 			
-			GameObject[] gListAmbiance0 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance0)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = true;
-				Ambiance.GetComponent<AudioSource>().Play();
+				ambiance.GetComponent<AudioSource>().enabled = true;
+				ambiance.GetComponent<AudioSource>().Play();
 			}
 			
 			AudioListener.volume = 1;
 			break;
 		case 2:
-			GameObject[] gListAmbiance = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
-			GameObject[] gListMusique = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				if(!musique.GetComponent<AudioSource>().enabled)
 				{

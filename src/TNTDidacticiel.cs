@@ -74,9 +74,8 @@ public class TNTDidacticiel : MonoBehaviour
 	IEnumerator Refresh()
 	{
 		yield return new WaitForSeconds(0.8f);
-		GameObject prefab = 
-		Instantiate(PrefabDidacticiel3) as GameObject;
-		prefab.name = "3.1";
+		GameObject didacticiel3 = Instantiate(PrefabDidacticiel3) as GameObject;
+		didacticiel3.name = "3.1";
 		
 		GameObject trois =  GameObject.Find("3");
 		Debug.Log(trois);
@@ -85,6 +84,6 @@ public class TNTDidacticiel : MonoBehaviour
 			Destroy(trois);
 		}
 		Destroy(MoinDix);
-		prefab.name = "3";
+		didacticiel3.name = "3";
 	}
 }

@@ -60,8 +60,7 @@ public class Touche : MonoBehaviour {
 								CA.isGeler = false;
 	
 								this.transform.parent = Camera.main.transform;
-								BoxCollider[] g = this.gameObject.GetComponentsInChildren<BoxCollider>();
-								foreach(BoxCollider b in g)
+								foreach(BoxCollider b in this.gameObject.GetComponentsInChildren<BoxCollider>())
 								{
 									b.enabled = false;
 								}
