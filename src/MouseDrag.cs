@@ -139,7 +139,7 @@ public class MouseDrag : MonoBehaviour {
 		{
 			Ray ray = cam.ScreenPointToRay (Input.mousePosition);
 			RaycastHit hit;
-			if (Physics.Raycast (ray, out hit, 1000, -131073))
+			if (Physics.Raycast (ray, out hit, 1000, ~(1<<17)))
 			{
 				// The pick proceeds only when the ray hits the rigidbody of this animal's child
 				// SphereCollider, the animal allows picking, nothing is held yet and the game is
