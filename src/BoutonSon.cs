@@ -46,41 +46,35 @@ public class BoutonSon : MonoBehaviour {
 		switch (ValueBoutonSon)
 		{
 		case 0:
-			GameObject[] gListMusique0 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique0)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = false;
 			}
 			
-			GameObject[] gListAmbiance0 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance0)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
 			AudioListener.volume = 0;
 			break;
 		case 1:
-			GameObject[] gListMusique1 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique1)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = false;
 			}
 			
-			GameObject[] gListAmbiance1 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance1)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = true;
+				ambiance.GetComponent<AudioSource>().enabled = true;
 			}			
 			AudioListener.volume = 1;
 			break;
 		case 2:
-			GameObject[] gListAmbiance2 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance2)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
-			GameObject[] gListMusique2 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique2)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 					musique.GetComponent<AudioSource>().enabled = true;
 			}	
@@ -141,40 +135,35 @@ public class BoutonSon : MonoBehaviour {
 		case 0:
 			SpriteActu.sprite = sprite0;
 
-			GameObject[] gListAmbiance2 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance2)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
 
 			AudioListener.volume = 0;
 			break;
 		case 1:
 			SpriteActu.sprite = sprite1;
-			GameObject[] gListMusique = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = false;
 			}
 
-			GameObject[] gListAmbiance = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = true;
+				ambiance.GetComponent<AudioSource>().enabled = true;
 			}
 
 			AudioListener.volume = 1;
 			break;
 		case 2:
 			SpriteActu.sprite = sprite2;
-			GameObject[] gListAmbiance3 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance3)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
 
-			GameObject[] gListMusique3 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique3)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = true;
 			}
@@ -218,40 +207,35 @@ public class BoutonSon : MonoBehaviour {
 		case 0:
 			SpriteActu.sprite = sprite0;
 
-			GameObject[] gListAmbiance2 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance2)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
 
 			AudioListener.volume = 0;
 			break;
 		case 1:
 			SpriteActu.sprite = sprite1;
-			GameObject[] gListMusique = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = false;
 			}
 			
-			GameObject[] gListAmbiance = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = true;
+				ambiance.GetComponent<AudioSource>().enabled = true;
 			}
 			
 			AudioListener.volume = 1;
 			break;
 		case 2:
 			SpriteActu.sprite = sprite2;
-			GameObject[] gListAmbiance3 = GameObject.FindGameObjectsWithTag("Ambiance");
-			foreach (GameObject Ambiance in gListAmbiance3)
+			foreach (GameObject ambiance in GameObject.FindGameObjectsWithTag("Ambiance"))
 			{
-				Ambiance.GetComponent<AudioSource>().enabled = false;
+				ambiance.GetComponent<AudioSource>().enabled = false;
 			}
 			
-			GameObject[] gListMusique3 = GameObject.FindGameObjectsWithTag("Musique");
-			foreach (GameObject musique in gListMusique3)
+			foreach (GameObject musique in GameObject.FindGameObjectsWithTag("Musique"))
 			{
 				musique.GetComponent<AudioSource>().enabled = true;
 			}

@@ -253,7 +253,6 @@ public class MouseDragDidacticiel : MonoBehaviour
     {
         gameObject.tag = "EnclosGauche";            // attribution du tag Gauche
         ControlAnimalScript.DansEnclosGauche = true;
-        GameObject[] EnclosGauche = GameObject.FindGameObjectsWithTag("EnclosGauche");
         TestEndDidacticielOne();
     }
 
