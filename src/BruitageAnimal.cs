@@ -19,6 +19,6 @@ public class BruitageAnimal : MonoBehaviour {
 		// The integer Random.Range excludes its upper bound, so every index is valid; an empty
 		// ListAudio makes the lookup throw.
 		iBruitage = Random.Range(0, ListAudio.Length);
-		AudioActu.clip = ListAudio[iBruitage]; ;
+		AudioActu.clip = ListAudio[iBruitage];
 	}
 }

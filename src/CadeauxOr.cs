@@ -125,7 +125,7 @@ public class CadeauxOr : MonoBehaviour {
 					if(bIsCielLevel)
 					{
 						Animal.transform.localScale /= 1.5f;
-						Animal.transform.gameObject.GetComponent<SphereCollider>().enabled	= false;
+						Animal.GetComponent<SphereCollider>().enabled	= false;
 						ControlAnimalScript.IsMoving	= false;
 						Animal.transform.parent = GoEnclosDroit.transform;
 					}
@@ -179,7 +179,7 @@ public class CadeauxOr : MonoBehaviour {
 					if(bIsCielLevel)
 					{
 						Animal.transform.localScale /= 1.5f;
-						Animal.transform.gameObject.GetComponent<SphereCollider>().enabled	= false;
+						Animal.GetComponent<SphereCollider>().enabled	= false;
 						ControlAnimalScript.IsMoving	= false;
 						Animal.transform.parent = GoEnclosGauche.transform;
 					}

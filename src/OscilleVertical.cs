@@ -60,9 +60,9 @@ public class OscilleVertical : MonoBehaviour
 
     IEnumerator ChangeSpeed()
     {
-        float fRandTimer = UnityEngine.Random.Range(3, 8);
+        float fRandTimer = Random.Range(3, 8);
         yield return new WaitForSeconds(fRandTimer);
-        speed = UnityEngine.Random.Range(1f, 3f);
+        speed = Random.Range(1f, 3f);
         StartCoroutine(ChangeSpeed());
     }
 }

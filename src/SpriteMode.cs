@@ -18,8 +18,8 @@ public class SpriteMode : MonoBehaviour
 
         gameObject.GetComponent<SpriteRenderer>().sprite = TabSprite[PlayerPrefs.GetInt("Speed") - 1];
     }
-    public void ChangeSprite(int _sprite)
+    public void ChangeSprite(int _speed)
     {
-        gameObject.GetComponent<SpriteRenderer>().sprite = TabSprite[_sprite - 1];
+        gameObject.GetComponent<SpriteRenderer>().sprite = TabSprite[_speed - 1];
     }
 }
