@@ -1,4 +1,4 @@
-// Bonuses and traps (jobs 13 to 21), each placed in a level as a prefab instance where a loose
+// Bonuses and traps, each placed in a level as a prefab instance where a loose
 // animal walks into it (animals walk down at the start), or with a loose animal moved onto it; the
 // engine's triggers, taps and frames do the rest.
 using System;

@@ -1,4 +1,4 @@
-// Jobs 22 to 30: the creatures, the storm, the spawners of bonuses, traps and events, and the moving
+// The creatures, the storm, the spawners of bonuses, traps and events, and the moving
 // scenery, each built inside a level as the level holds it and driven through the engine.
 using System;
 using System.Linq;

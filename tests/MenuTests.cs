@@ -1,4 +1,4 @@
-// Menus, sound, tutorial, ads, links and effects (jobs 31 to 41): small scenes holding the objects
+// Menus, sound, tutorial, ads, links and effects: small scenes holding the objects
 // each script looks up, driven by taps, NGUI clicks, keys, scene loads and frames.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Playing a level (jobs 1 to 12): spawning, wandering, neglect, drag and drop, full pens and
+// Playing a level: spawning, wandering, neglect, drag and drop, full pens and
 // combos, wrong pen, holes, score popups, the level's end, the score screen and its buttons, pause.
 using System;
 using UnityEngine;
@@ -57,7 +57,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job1_SpawningFillsThePensThenSendsAnimalsThroughTheGatesAtTheTablesRate()
+	public void SpawningFillsThePensThenSendsAnimalsThroughTheGatesAtTheTablesRate()
 	{
 		Load("World1Vache", () => { SpawnManager spawner = Find("SpawnManager").GetComponent<SpawnManager>(); spawner.TempDebit[1] = spawner.TempAvantDelai[1] = 4; });
 		GameObject[] left = Tagged("EnclosGauche"), right = Tagged("EnclosDroit");
@@ -78,7 +78,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job2_AnimalsWalkAtTheSavedSpeedAndStayInTheField()
+	public void AnimalsWalkAtTheSavedSpeedAndStayInTheField()
 	{
 		PlayerPrefs.SetInt("Speed", 1);
 		LoadLevel();
@@ -103,7 +103,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job3_ANeglectedAnimalBlinksThenExplodesAndTheScoreScreenCountsTheScore()
+	public void ANeglectedAnimalBlinksThenExplodesAndTheScoreScreenCountsTheScore()
 	{
 		FunThresholds(20, 100, 200);
 		LoadLevel();
@@ -133,7 +133,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job4_APressLiftsAnAnimalThatSettlesInItsPenOrWalksOn()
+	public void APressLiftsAnAnimalThatSettlesInItsPenOrWalksOn()
 	{
 		LoadLevel();
 		GameObject animal = Loose("Gauche");
@@ -159,7 +159,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job5_TheTenthAnimalClearsItsPenForTenPointsEach()
+	public void TheTenthAnimalClearsItsPenForTenPointsEach()
 	{
 		LoadLevel();
 		while (Score == "0")
@@ -175,7 +175,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job6_AnAnimalInTheWrongPenFailsTheLevelAndTheScoreScreenCountsTheScore()
+	public void AnAnimalInTheWrongPenFailsTheLevelAndTheScoreScreenCountsTheScore()
 	{
 		FunThresholds(20, 100, 200);
 		LoadLevel();
@@ -190,7 +190,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job7_AnAnimalLetGoOverAHoleShrinksAwayAndCostsTenWithASplashOnIce()
+	public void AnAnimalLetGoOverAHoleShrinksAwayAndCostsTenWithASplashOnIce()
 	{
 		foreach (string world in new[] { "World1Vache", "World4Glace" })
 		{
@@ -213,7 +213,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job8_ScorePopupsChangeTheScoreAndItsColour()
+	public void ScorePopupsChangeTheScoreAndItsColour()
 	{
 		LoadLevel();
 		GUIText text = Find("ScoreCurrent").guiText;
@@ -237,7 +237,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job9_AnEndStopsEveryAnimalEvenAHeldOneHoldsTheClocksAndBringsTheScoreScreenOnce()
+	public void AnEndStopsEveryAnimalEvenAHeldOneHoldsTheClocksAndBringsTheScoreScreenOnce()
 	{
 		LoadLevel();
 		GameObject neglected = Loose("Droit"), held = Loose("Gauche");
@@ -283,7 +283,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_TheScoreScreenCountsShowsMedalsSavesAndAsksForAnAd()
+	public void TheScoreScreenCountsShowsMedalsSavesAndAsksForAnAd()
 	{
 		FunThresholds(20, 100, 200);
 		ScreenLevel(() => Level.Make("UnityAdsPub", Vector3.zero, typeof(ControlePubUnityAds)).GetComponent<ControlePubUnityAds>().TempsAffichageImage = 0);
@@ -336,7 +336,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_ScoreScreenButtonsTurnOnWhenAllowedOpenAndCloseTheShopHideTheAdsAndRestart()
+	public void ScoreScreenButtonsTurnOnWhenAllowedOpenAndCloseTheShopHideTheAdsAndRestart()
 	{
 		FunThresholds(20, 100, 200);
 		ScreenLevel(ScreenButtons);
@@ -367,7 +367,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_ThePauseButtonStopsTheClocksCoroutinesAndPickingUntilPressedAgain()
+	public void ThePauseButtonStopsTheClocksCoroutinesAndPickingUntilPressedAgain()
 	{
 		LoadLevel();
 		GameObject animal = Loose("Gauche");
@@ -391,7 +391,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_TheMusicButtonPausesAndResumesTheGameTrack()
+	public void TheMusicButtonPausesAndResumesTheGameTrack()
 	{
 		Host.RegisterScene("Accueil", MakeMusic);
 		Host.LoadScene("Accueil");
