@@ -138,56 +138,56 @@ public class Boule : MonoBehaviour
         }
 	}
 	
-    void CheckCollision(Collider Col)
+    void CheckCollision(Collider other)
     {
         if(isInv == true)
         {
-            if(Col.name == "MurEnclosGauche")
+            if(other.name == "MurEnclosGauche")
             {
                 ReverseXDroit();
             }
-            if(Col.name == "MurEnclosDroit")
+            if(other.name == "MurEnclosDroit")
             {
                 ReverseXGauche();
             }
-            if(Col.name == "MurEnclosHaut")
+            if(other.name == "MurEnclosHaut")
             {
                 ReverseYHaut();
             }
-            if(Col.name == "MurEnclosBas")
+            if(other.name == "MurEnclosBas")
             {
                 ReverseYBas();
             }
         }
-        if(Col.name == "MurEnclosGauche")
+        if(other.name == "MurEnclosGauche")
         {
             ReverseXDroit();
         }
-        if(Col.name == "MurEnclosDroit")
+        if(other.name == "MurEnclosDroit")
         {
             ReverseXGauche();
         }
-        if(Col.name == "MurBas")
+        if(other.name == "MurBas")
         {
             ReverseYHaut();
         }
-        if(Col.name == "MurHaut")
+        if(other.name == "MurHaut")
         {
             ReverseYBas();
         }
-        if(Col.name == "MurDroit")
+        if(other.name == "MurDroit")
         {
             ReverseXGauche();
         }				
-        if(Col.name == "MurGauche")
+        if(other.name == "MurGauche")
         {
             ReverseXDroit();
         }
-        if(Col.name == "PorteBas" && DansBoxBas == false && DansBoxHaut == false)		
+        if(other.name == "PorteBas" && DansBoxBas == false && DansBoxHaut == false)		
         {
             ReverseYHaut();
         }
-        if(Col.name == "PorteHaut" && DansBoxBas == false && DansBoxHaut == false)
+        if(other.name == "PorteHaut" && DansBoxBas == false && DansBoxHaut == false)
         {
             ReverseYBas();
         }

@@ -26,8 +26,8 @@ public class Medaille : MonoBehaviour {
 				SpriteActu.sprite = MedailleBronze;
 			}
 		} else {
-			foreach(string i in lvls){
-				if (PlayerPrefs.GetInt ("Medaille" + i + mode+DiffValue) >= 1)
+			foreach(string lvl in lvls){
+				if (PlayerPrefs.GetInt ("Medaille" + lvl + mode+DiffValue) >= 1)
 					nbrMedaille++;
 			}
 			if (nbrMedaille >= lvls.Length){
@@ -36,16 +36,16 @@ public class Medaille : MonoBehaviour {
 			}
 			nbrMedaille = 0;
 
-			foreach(string i in lvls){
-				if (PlayerPrefs.GetInt ("Medaille" + i + mode+DiffValue) >= 2)
+			foreach(string lvl in lvls){
+				if (PlayerPrefs.GetInt ("Medaille" + lvl + mode+DiffValue) >= 2)
 					nbrMedaille++;
 			}
 			if (nbrMedaille >= lvls.Length)
 				SpriteActu.sprite = MedailleArgent;
 			nbrMedaille = 0;
 
-			foreach(string i in lvls){
-				if (PlayerPrefs.GetInt ("Medaille" + i + mode+DiffValue) >= 3)
+			foreach(string lvl in lvls){
+				if (PlayerPrefs.GetInt ("Medaille" + lvl + mode+DiffValue) >= 3)
 					nbrMedaille++;
 			}
 			if (nbrMedaille >= lvls.Length)

@@ -7,8 +7,8 @@ public class SpawnManager : MonoBehaviour {
 	private Vector3 SpawnGauchePos;
 	private GameObject AnimalDroitInstance;
 	private GameObject AnimalGaucheInstance;
-	private int i;
-	private int j;
+	private int NumeroAnimalDroit;
+	private int NumeroAnimalGauche;
 	private int DebitLancement = 1;
 	private float timer;
 	public float[] TempDebit = new float[20];
@@ -70,8 +70,8 @@ public class SpawnManager : MonoBehaviour {
 	
 	void SpawnStart()
 	{
-		int index = Random.Range(3,5)+1;
-		for (int i=0; i<index;++i) {
+		int nbrAnimaux = Random.Range(3,5)+1;
+		for (int i=0; i<nbrAnimaux;++i) {
 			int animalIndex = Random.Range(0,2);
 			GameObject AnimalInstance;
 			if(animalIndex == 0)
@@ -104,7 +104,7 @@ public class SpawnManager : MonoBehaviour {
 		if(bIsCielLevel)
 		{
 			AnimalInstance.transform.localScale /= 1.5f;
-			AnimalInstance.transform.gameObject.GetComponent<SphereCollider>().enabled = false;
+			AnimalInstance.GetComponent<SphereCollider>().enabled = false;
 			ControlAnimalScript.IsMoving = false;
 		}
 		AnimalInstance.layer = 9;
@@ -152,9 +152,9 @@ public class SpawnManager : MonoBehaviour {
 				{
 					bDejaSeek = false;
 					GameObject[] AnimalToutLeJeu = GameObject.FindGameObjectsWithTag("HorsEnclos");
-					foreach (GameObject AnimalDroit in AnimalToutLeJeu)
+					foreach (GameObject animal in AnimalToutLeJeu)
 					{
-						if (AnimalDroit.GetComponent<Seek>() != null) 
+						if (animal.GetComponent<Seek>() != null) 
 						{								
 							bDejaSeek = true;					
 						}
@@ -176,9 +176,9 @@ public class SpawnManager : MonoBehaviour {
 				{
 					bDejaSeek = false;
 					GameObject[] AnimalToutLeJeu = GameObject.FindGameObjectsWithTag("HorsEnclos");
-					foreach (GameObject AnimalDroit in AnimalToutLeJeu)
+					foreach (GameObject animal in AnimalToutLeJeu)
 					{
-						if (AnimalDroit.GetComponent<Seek>() != null) 
+						if (animal.GetComponent<Seek>() != null) 
 						{								
 							bDejaSeek = true;					
 						}
@@ -191,8 +191,8 @@ public class SpawnManager : MonoBehaviour {
 				}
 			}
 			AnimalDroitInstance.tag = "HorsEnclos";
-			AnimalDroitInstance.name = "AnimalDroit" + i;
-			i++;
+			AnimalDroitInstance.name = "AnimalDroit" + NumeroAnimalDroit;
+			NumeroAnimalDroit++;
 		}	
 		else
 		{
@@ -209,9 +209,9 @@ public class SpawnManager : MonoBehaviour {
 				{
 					bDejaSeek = false;
 					GameObject[] AnimalToutLeJeu = GameObject.FindGameObjectsWithTag("HorsEnclos");
-					foreach (GameObject AnimalGauche in AnimalToutLeJeu)
+					foreach (GameObject animal in AnimalToutLeJeu)
 					{
-						if (AnimalGauche.GetComponent<Seek>() != null) 
+						if (animal.GetComponent<Seek>() != null) 
 						{	
 							bDejaSeek = true;					
 						}
@@ -233,9 +233,9 @@ public class SpawnManager : MonoBehaviour {
 				{
 					bDejaSeek = false;
 					GameObject[] AnimalToutLeJeu = GameObject.FindGameObjectsWithTag("HorsEnclos");
-					foreach (GameObject AnimalGauche in AnimalToutLeJeu)
+					foreach (GameObject animal in AnimalToutLeJeu)
 					{
-						if (AnimalGauche.GetComponent<Seek>() != null) 
+						if (animal.GetComponent<Seek>() != null) 
 						{								
 							bDejaSeek = true;					
 						}
@@ -247,8 +247,8 @@ public class SpawnManager : MonoBehaviour {
 				}
 			}	
 			AnimalGaucheInstance.tag = "HorsEnclos";
-			AnimalGaucheInstance.name = "AnimalGauche" + j;	
-			j++;
+			AnimalGaucheInstance.name = "AnimalGauche" + NumeroAnimalGauche;	
+			NumeroAnimalGauche++;
 		}
 	}
 }
