@@ -98,7 +98,7 @@ public class CadeauxArgent : MonoBehaviour {
 					if(bIsCielLevel)
 					{
 						go.transform.localScale /= 1.5f;
-						go.transform.gameObject.GetComponent<SphereCollider>().enabled = false;
+						go.GetComponent<SphereCollider>().enabled = false;
 						ControlAnimalScript.IsMoving = false;
 						go.transform.parent = GoEnclosDroit.transform;
 					}
@@ -157,7 +157,7 @@ public class CadeauxArgent : MonoBehaviour {
 					if(bIsCielLevel)
 					{
 						go.transform.localScale /= 1.5f;
-						go.transform.gameObject.GetComponent<SphereCollider>().enabled = false;
+						go.GetComponent<SphereCollider>().enabled = false;
 						ControlAnimalScript.IsMoving = false;
 						go.transform.parent = GoEnclosGauche.transform;
 					}

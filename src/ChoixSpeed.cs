@@ -24,7 +24,7 @@ public class ChoixSpeed : MonoBehaviour
 
 	void Start()
 	{
-		if(this.gameObject.name.ToString() == "2")
+		if(this.gameObject.name == "2")
 		{
 			if(PlayerPrefs.GetInt("Speed") == 2)
 			{
@@ -54,7 +54,7 @@ public class ChoixSpeed : MonoBehaviour
 				this.GetComponent<SpriteRenderer>().sprite = SLocked;
 			}
 		}
-		else if(this.gameObject.name.ToString() == "3")
+		else if(this.gameObject.name == "3")
 		{
 			if(PlayerPrefs.GetInt("Speed") == 3)
 			{

@@ -158,7 +158,7 @@ public class MenuScore : MonoBehaviour {
 				iScoreTotal += 24;
 			}
 			else{	
-				iScoreTotal += (int)(iScoreCurrent/60);
+				iScoreTotal += iScoreCurrent/60;
 			}
 			
 			if(iScoreTotal > iScoreCurrent){									//Pour assurer que le score ne va pas depasser
@@ -243,7 +243,7 @@ public class MenuScore : MonoBehaviour {
 					iScoreTotal += 24;
 				}
 				else{
-					iScoreTotal += (int)(iScoreCurrent/60);
+					iScoreTotal += iScoreCurrent/60;
 				}
 				
 				if(iScoreTotal > iScoreTotalTemp+iScoreCombo){						//detection de depassement de score pour le remplacer

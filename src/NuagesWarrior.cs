@@ -17,7 +17,7 @@ public class NuagesWarrior : MonoBehaviour
 
     IEnumerator DeplacementNuages()
     {
-        float fRandomTime = UnityEngine.Random.Range(4.5f, 12);
+        float fRandomTime = Random.Range(4.5f, 12);
         yield return new WaitForSeconds(fRandomTime);
         StartCoroutine(ChangeSpeed());
     }
@@ -26,13 +26,13 @@ public class NuagesWarrior : MonoBehaviour
     {
         StartCoroutine(DeplacementNuages());
 
-        float fRandomVitesse = UnityEngine.Random.Range(-fVitesseMaxi, fVitesseMaxi);
+        float fRandomVitesse = Random.Range(-fVitesseMaxi, fVitesseMaxi);
         bool bGoodValue = false;
         while (!bGoodValue)
         {
             if (fRandomVitesse >= -fVitesseMini && fRandomVitesse <= fVitesseMini)
             {
-                fRandomVitesse = UnityEngine.Random.Range(-fVitesseMaxi, fVitesseMaxi);
+                fRandomVitesse = Random.Range(-fVitesseMaxi, fVitesseMaxi);
             }
             else
             {
