@@ -50,9 +50,9 @@ public class MultiAnim : MonoBehaviour {
 			{
 				AnimeStartFin.instance.AnimStartFini = false;
 				AnimMove = Instantiate(PrefabAnimMove) as GameObject;
-				AnimMove.name += NumeroFlaque;
-				AnimMove.transform.position = GameObject.Find("FlaqueEau(Clone)" + NumeroFlaque).transform.position;
-				AnimMove.transform.parent = GameObject.Find("FlaqueEau(Clone)" + NumeroFlaque).transform;
+				AnimMove.name += NbrAnim;
+				AnimMove.transform.position = GameObject.Find("FlaqueEau(Clone)" + NbrAnim).transform.position;
+				AnimMove.transform.parent = GameObject.Find("FlaqueEau(Clone)" + NbrAnim).transform;
 				if (AnimStart) {
 					Destroy (AnimStart);
 				}

@@ -2,6 +2,7 @@
 // animal walks into it (animals walk down at the start), or with a loose animal moved onto it; the
 // engine's triggers, taps and frames do the rest.
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -252,8 +253,14 @@ public class BonusTests : GameTest
 		Find("AccelStart(Clone)").SendMessage("StartEnd");
 		Host.Step();
 		Assert.True(Find("FlaqueMove(Clone)1").transform.parent == pad.transform);
-		// A second puddle: the first one's end still takes its own animation away.
-		Put(prefab, 5, -4);
+		// A second puddle: its start's end puts its own move under it, and the first one's end still takes only its own away.
+		GameObject pad2 = Put(prefab, 5, -4);
+		Host.Step();
+		Find("AccelStart(Clone)").SendMessage("StartEnd");
+		Host.Step();
+		GameObject move2 = Find("FlaqueMove(Clone)2");
+		Assert.True(move2 != null && move2.transform.parent == pad2.transform);
+		Assert.Equal(1, pad.transform.Cast<Transform>().Count(t => t.name.StartsWith("FlaqueMove")));
 		Host.Run(1.5f);
 		Assert.True(!pad.collider.enabled && Find("AccelEnd(Clone)") != null && Find("FlaqueMove(Clone)1") == null);
 		Assert.Equal(4f, a.Speed);
